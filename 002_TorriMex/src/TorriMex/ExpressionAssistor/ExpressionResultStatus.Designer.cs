@@ -1,0 +1,7 @@
+namespace TorriMex.ExpressionAssistor {
+    internal class ExpressionResultStatus {
+        
+        public ExpressionResultStatus() {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.CoreVariables
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    class IFC_CoreVariables
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using TorriMex.iBolt.MapperNS.Schemas.XMLNS;
+
+
+namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.DestinationBuilder
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    class XSD_DestinationBuilder
+    {
+    }
+}

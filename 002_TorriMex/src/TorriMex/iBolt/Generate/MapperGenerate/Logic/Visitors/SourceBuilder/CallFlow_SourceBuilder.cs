@@ -1,0 +1,11 @@
+using TorriMex.iBolt.MapperNS.Schemas.CallFlowNS;
+
+namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    class CallFlow_SourceBuilder
+    {
+    }
+}

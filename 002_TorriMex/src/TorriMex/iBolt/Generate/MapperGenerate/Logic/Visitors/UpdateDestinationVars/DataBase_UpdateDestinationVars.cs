@@ -1,0 +1,19 @@
+using ibDataMapperGenerate.Classes.CreateUniPaas;
+using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
+using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
+using TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.UpdateDestinationVars;
+using TorriMex.iBolt.MapperNS;
+using TorriMex.iBolt.MapperNS.Connections;
+using TorriMex.iBolt.MapperNS.Schemas;
+using TorriMex.iBolt.MapperNS.Schemas.DataBaseNS;
+
+namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.UpdateDestinationVars
+{
+    /// <summary>
+    /// Holds no members. Database destinations are handled only by the shared loop in
+    /// UpdateDestinationVars_.
+    /// </summary>
+    class DataBase_UpdateDestinationVars
+    {
+    }
+}

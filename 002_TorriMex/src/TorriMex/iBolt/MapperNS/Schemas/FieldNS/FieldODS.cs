@@ -1,0 +1,38 @@
+using System;
+using System.Xml.Serialization;
+using System.Windows;
+
+using TorriMex.iBolt.MapperNS;
+using TorriMex.iBolt.MapperNS.GridView.CellComponents;
+using TorriMex.iBolt.MapperNS.Schemas;
+using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
+
+namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
+{
+    /// <summary>
+    /// Simple field whose identifier is the type name itself.
+    /// </summary>
+    public class FieldODS : SimpleField
+    {
+        public FieldODS()
+        { }
+
+        public FieldODS(MagicType fieldType, Schema schema, String FieldName = null)
+        {
+            // Without an explicit name the type name is used, e.g. MagicType.Date gives a field
+            // named "Date".
+            if (FieldName == null)
+                FieldName = fieldType.ToString();
+            this.MagicFieldType = fieldType;
+            this.MagicPicture = GetDefaultPirture(fieldType);
+            this.Unicode = false;
+            this.nodeType = NodeType.Simple;
+            // Identifier is always the type name, so two fields of one type in a schema share it.
+            this.Identifier = fieldType.ToString();
+            this.FieldName = FieldName;
+            this.SchemaParent = schema;
+        }
+
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace TorriMex.iBolt.Utils
+{
+    class iBExpressionUtility
+    {
+        public iBExpressionUtility()
+        {
+
+        }
+    }
+}
