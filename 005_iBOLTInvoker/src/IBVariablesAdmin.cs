@@ -222,8 +222,8 @@ namespace iBOLTInvoker
         }
 
         /// <summary>
-        /// Lists changed entries as "Name[index". Indexes run from 1 to Count inclusive, so the
-        /// store's get_Item is taken to be 1-based.
+        /// Lists changed entries as "Name[index", walking each store's own entries, since its
+        /// indexes need not run from 1 to Count.
         /// </summary>
         internal string[] GetODSChanges(object Target)
         {
@@ -231,21 +231,16 @@ namespace iBOLTInvoker
 
             object lvODSs = null;
             object lvVar = null;
-            int lvODS_Length;
             foreach (string lvODSName in (System.Collections.ICollection)IBODS_VsType.GetMethod("Names").Invoke(Target, null))
             {
                 lvODSs = this.IBODS_VsType.GetMethod("get_Item").Invoke(Target, new object[] { lvODSName });
-                // Count is called as a method through InvokeMember.
-                lvODS_Length = (int)IBODS_IType.InvokeMember("Count",
-                               System.Reflection.BindingFlags.InvokeMethod,
-                               null, lvODSs, null);
-
-                for (int lvVarIndex = 1; lvVarIndex <= lvODS_Length; lvVarIndex++)
+                System.Collections.IDictionaryEnumerator lvEntries = (System.Collections.IDictionaryEnumerator)IBODS_IType.GetMethod("GetEnumerator").Invoke(lvODSs, null);
+                while (lvEntries.MoveNext())
                 {
-                    lvVar = this.IBODS_IType.GetMethod("get_Item").Invoke(lvODSs, new object[] { lvVarIndex });
+                    lvVar = lvEntries.Value;
                     if ((bool)this.IBODS_VType.GetProperty("isChanged").GetValue(lvVar, null))
                     {
-                        lvChangeList.Add("" + lvODSName + '['+ lvVarIndex + "");
+                        lvChangeList.Add("" + lvODSName + '['+ lvEntries.Key + "");
                     }
                     lvVar = null;
                 }

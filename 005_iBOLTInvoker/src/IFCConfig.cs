@@ -52,11 +52,11 @@ namespace iBOLTInvoker
                     {
                         // The variables object is invoked by name because its type comes from the
                         // framework assembly and is only known at run time.
-                        mConfigVarsType.InvokeMember("AddVar", (BindingFlags.Default | BindingFlags.InvokeMethod | BindingFlags.Instance | BindingFlags.Public), null, mGlobalVars, new Object[] { Name, Type });
+                        mConfigVarsType.InvokeMember("AddVar", (BindingFlags.Default | BindingFlags.InvokeMethod | BindingFlags.Instance | BindingFlags.NonPublic), null, mGlobalVars, new Object[] { Name, Type });
                     }
                     else
                     {
-                        mConfigVarsType.InvokeMember("AddVar", (BindingFlags.Default | BindingFlags.InvokeMethod | BindingFlags.Instance | BindingFlags.Public), null, mFlowVars, new Object[] { Name, Type });
+                        mConfigVarsType.InvokeMember("AddVar", (BindingFlags.Default | BindingFlags.InvokeMethod | BindingFlags.Instance | BindingFlags.NonPublic), null, mFlowVars, new Object[] { Name, Type });
                     }
                     strResult = ("");
                 }

@@ -18,7 +18,7 @@ namespace iBOLTInvoker
         private const int v2_5sp1 = 2050100;
 
         private string miBOLTFrameworkFilePath;
-        private string mUserString;
+        private string mUserString = "";
         private Byte[] mUserBLOB;
         private double mUserStatusCode;
         private Byte[] mUserXML;
@@ -320,8 +320,7 @@ namespace iBOLTInvoker
             {
                 if (exc.InnerException != null)
                 {
-                    // Both branches return the outer message.
-                    return new String[1] { exc.Message };
+                    return new String[1] { exc.InnerException.Message };
                 }
                 else
                 {
@@ -433,8 +432,8 @@ namespace iBOLTInvoker
             }
 
             // Values are copied back only after a successful call; on failure the previous user
-            // and error values remain. A null UserString or ErrorMessage throws here, outside the
-            // try block.
+            // and error values remain. Both start as "", so only a component that sets UserString or
+            // ErrorMessage to null makes this read back throw, outside the try block.
             mUserString = IBFCType.GetProperty("UserString").GetValue(oFlowContext, null).ToString();
             mUserBLOB = (Byte[])IBFCType.GetProperty("UserBLOB").GetValue(oFlowContext, null);
             mUserStatusCode = (double)IBFCType.GetProperty("UserCode").GetValue(oFlowContext, null);
