@@ -95,12 +95,12 @@ namespace iBoltBuildTasks
         {
             // The file lives in the server folder and is overwritten on every run. TempInI exposes
             // its path to the calling target.
-            TempInI = ServerPath + "\\" + INI_FILE_NAME;
-            using (StreamWriter writer = File.CreateText(ServerPath + "\\" + INI_FILE_NAME))
+            TempInI = Path.Combine(ServerPath, INI_FILE_NAME);
+            using (StreamWriter writer = File.CreateText(TempInI))
             {
-                // The trailing backslash matters because %ibolt3% is expanded inside ib3RootFolder
+                // The trailing separator matters because %ibolt3% is expanded inside ib3RootFolder
                 // on the next written line.
-                writer.WriteLine(iBolt3Folder + ServerPath + "\\");
+                writer.WriteLine(iBolt3Folder + ServerPath + Path.DirectorySeparatorChar);
                 writer.WriteLine("");
                 writer.WriteLine(ib3RootFolder);
                 writer.WriteLine(ib3IBpFileName + Path.Combine(ProjectDir,IBPFileName));

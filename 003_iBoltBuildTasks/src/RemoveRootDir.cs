@@ -26,15 +26,15 @@ namespace iBoltBuildTasks
             Log.LogMessage(MessageImportance.Normal, "RemoveRootDir Task Started");
             // The task's main function.
             bool success = true;
-            // Only the first backslash-separated segment is used. For example, "obj\Debug\x"
+            // Only the first backslash- or slash-separated segment is used. For example, "obj\Debug\x"
             // deletes "obj" and everything under it. A relative segment resolves against the
             // current working folder.
-            string[] dirToRemove = dirctory.Split('\\');
+            string[] dirToRemove = dirctory.Split('\\', '/');
             // A missing folder is not an error, and success stays true.
             if (Directory.Exists(dirToRemove[0]))
             {
                 bool unauthorizedAccess = false;
-                Log.LogMessage(MessageImportance.Normal, "RemoveRootDir.Removing", dirToRemove[0]);
+                Log.LogMessage(MessageImportance.Normal, "Removing directory \"{0}\".", dirToRemove[0]);
                 // The first attempt does not log an access error because a retry may follow.
                 success = RemoveDirectory(dirToRemove[0], false, out unauthorizedAccess);
 
@@ -67,7 +67,7 @@ namespace iBoltBuildTasks
             }
             else
             {
-                Log.LogMessage(MessageImportance.Normal, "RemoveRootDir.SkippingNonexistentDirectory", dirToRemove[0]);
+                Log.LogMessage(MessageImportance.Normal, "Directory \"{0}\" doesn't exist. Skipping.", dirToRemove[0]);
             }
 
             // Returning false fails this build step.
@@ -94,7 +94,7 @@ namespace iBoltBuildTasks
                 successful = false;
                 if (logUnauthorizedError)
                 {
-                    Log.LogMessage("RemoveDir.Error", directory, e.Message);
+                    Log.LogMessage("Unable to remove directory \"{0}\". {1}", directory, e.Message);
                 }
                 // Only this exception type signals the caller to retry. Other errors return false
                 // with no retry.
@@ -102,7 +102,7 @@ namespace iBoltBuildTasks
             }
             catch (System.Exception e)
             {
-                Log.LogMessage("RemoveDir.Error", directory, e.Message);
+                Log.LogMessage("Unable to remove directory \"{0}\". {1}", directory, e.Message);
                 successful = false;
             }
             return successful;
@@ -152,7 +152,7 @@ namespace iBoltBuildTasks
             }
             catch (System.Exception e)
             {
-                Log.LogMessage("RemoveDir.Error", directory, e.Message);
+                Log.LogMessage("Unable to remove directory \"{0}\". {1}", directory, e.Message);
                 // Any error is logged and reported as false, which prevents the retry delete.
                 successful = false;
             }
