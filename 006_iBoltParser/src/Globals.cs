@@ -276,7 +276,7 @@ namespace iBoltParser
                     // A repeated Name makes Add throw, which aborts the whole load; a Function
                     // missing Name or Description throws a NullReferenceException here.
                     _functions.Add(function.Element("Name").Value, function.Element("Description").Value);
-                    _functionDataDic.Add(function.Element("Name").Value, new FunctionDescription(function));
+                    _functionDataDic.Add(function.Element("Name").Value.ToLower(), new FunctionDescription(function));
                 }
 
                 FunctionNames = _functions;
