@@ -45,6 +45,7 @@ namespace XmlSerializationHowTo
         public Skip Skip { get; set; }
     }
     public class Attribute { [XmlAttribute] public int val { get; set; } [XmlIgnore] public bool valSpecified { get; set; } }
+    // 0 = no type: LogicLineBlockLogic writes Type only when it is not 0.
     public enum BLOCKType { I = 1, L }
     public class ColumnType
     {
@@ -102,9 +103,10 @@ namespace XmlSerializationHowTo
     public class FormName { [XmlAttribute] public string valUnicode { get; set; } }
     public class Format { [XmlAttribute] public string val { get; set; } [XmlAttribute] public string valUnicode { get; set; } }
     public class Height { [XmlAttribute] public string val { get; set; } }
-    public enum InvokeConventionVal {  }
-    public enum InvokeExecuteOn_Val {  }
-    public enum InvokeOptionVal {  }
+    // The Invoke option, convention and execute-on codes are set nowhere in the tree; the serializer needs one member.
+    public enum InvokeConventionVal { None }
+    public enum InvokeExecuteOn_Val { None }
+    public enum InvokeOptionVal { None }
     public class Left { [XmlAttribute] public string val { get; set; } }
     public class Level { [XmlAttribute] public LevelVal val { get; set; } }
     public enum LevelVal { R, T }

@@ -44,7 +44,7 @@ namespace XmlSerializationHowTo_D_S
     [XmlType("DS_DataObjectTypePosition")] public class DataObjectTypePosition { [XmlAttribute] public DataObjectTypePositionVal val { get; set; } }
     [XmlType("DS_DataObjectTypePositionVal")] public enum DataObjectTypePositionVal { D }
     [XmlType("DS_DataObjectTypeResident")] public enum DataObjectTypeResident { N }
-    [XmlType("DS_MODEL_TYPEAttr_obj")] public enum MODEL_TYPEAttr_obj { FIELD_DATE, FIELD_ALPHA, FIELD_BLOB, FIELD_LOGICAL, FIELD_NUMERIC, FIELD_TIME, FIELD_UNICODE }
+    [XmlType("DS_MODEL_TYPEAttr_obj")] public enum MODEL_TYPEAttr_obj { FIELD_ALPHA, FIELD_BLOB, FIELD_NUMERIC, FIELD_DATE, FIELD_LOGICAL, FIELD_TIME, FIELD_UNICODE }
     [XmlType("DS_Picture")] public class Picture { [XmlAttribute] public string valUnicode { get; set; } }
     [XmlType("DS_PropertyListTypeContent")] public class PropertyListTypeContent { [XmlAttribute] public int val { get; set; } [XmlIgnore] public bool valSpecified { get; set; } }
     [XmlType("DS_PropertyListTypeDbColumnName")] public class PropertyListTypeDbColumnName { [XmlAttribute] public string val { get; set; } }
