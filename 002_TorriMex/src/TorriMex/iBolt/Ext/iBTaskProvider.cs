@@ -17,6 +17,7 @@ using Microsoft.VisualStudio.Text;
 using Microsoft.VisualStudio.TextManager.Interop;
 using System.ComponentModel.Design;
 using Microsoft.VisualStudio.OLE.Interop;
+using IServiceProvider = System.IServiceProvider;
 
 namespace TorriMex.iBolt.Ext
 {
