@@ -8,12 +8,10 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TextManager.Interop;
 using Microsoft.VisualStudio.Shell;
 
-using ImageKeys = Microsoft.VisualStudio.Shell.Interop.__VSHIERARCHYITEMIMAGEINDEX;
 using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
-using TorriMex.iBolt.Classes.CategoryProp;
 using System.Windows;
 
 namespace TorriMex.iBolt
