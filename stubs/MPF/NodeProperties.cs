@@ -9,9 +9,9 @@ namespace Microsoft.VisualStudio.Project
 {
     /// <summary>
     /// Names the TypeConverter the Properties window uses for a property of a NodeProperties
-    /// object.
+    /// object (set on the property or on its type).
     /// </summary>
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Property, Inherited = false, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Enum | AttributeTargets.Property, Inherited = false, AllowMultiple = false)]
     public sealed class PropertyPageTypeConverterAttribute : Attribute
     {
         public PropertyPageTypeConverterAttribute(Type converterType)
@@ -67,7 +67,8 @@ namespace Microsoft.VisualStudio.Project
             List<PropertyDescriptor> properties = new List<PropertyDescriptor>();
             foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(this, attributes, true))
             {
-                PropertyPageTypeConverterAttribute converter = property.Attributes[typeof(PropertyPageTypeConverterAttribute)] as PropertyPageTypeConverterAttribute;
+                PropertyPageTypeConverterAttribute converter = (property.Attributes[typeof(PropertyPageTypeConverterAttribute)]
+                    ?? TypeDescriptor.GetAttributes(property.PropertyType)[typeof(PropertyPageTypeConverterAttribute)]) as PropertyPageTypeConverterAttribute;
                 properties.Add(converter == null ? property
                     : TypeDescriptor.CreateProperty(GetType(), property, new TypeConverterAttribute(converter.ConverterType)));
             }
