@@ -102,24 +102,23 @@ namespace Microsoft.VisualStudio.Project
         }
 
         /// <summary>
-        /// Names of the configurations the project file has PropertyGroups for; with none, the
-        /// Configuration property (or Debug).
+        /// Names of the configurations: the default Configuration property (Debug when the file
+        /// has none), then those the project file has conditioned PropertyGroups for.
         /// </summary>
         public IList<string> ConfigurationNames
         {
             get
             {
-                List<string> names = PropertyGroups()
+                IEnumerable<string> conditioned = PropertyGroups()
                     .Select(g => (string)g.Attribute("Condition"))
                     .Where(c => c != null)
                     .Select(c => ConfigurationCondition.Match(c))
                     .Where(m => m.Success)
-                    .Select(m => m.Groups[2].Value.Trim())
+                    .Select(m => m.Groups[2].Value.Trim());
+                return new[] { GetProjectProperty("Configuration", false) ?? "Debug" }
+                    .Concat(conditioned)
                     .Distinct(StringComparer.OrdinalIgnoreCase)
                     .ToList();
-                if (names.Count == 0)
-                    names.Add(GetProjectProperty("Configuration", false) ?? "Debug");
-                return names;
             }
         }
 
