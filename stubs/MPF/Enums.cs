@@ -51,6 +51,14 @@ namespace Microsoft.VisualStudio.Project
     }
 
     /// <summary>
+    /// OLE command results.
+    /// </summary>
+    public static class OleConstants
+    {
+        public const int OLECMDERR_E_NOTSUPPORTED = unchecked((int)0x80040100);
+    }
+
+    /// <summary>
     /// Command groups and shell context menus used by the project nodes.
     /// </summary>
     public static class VsMenus

@@ -367,7 +367,7 @@ namespace Microsoft.VisualStudio.Project
 
         #region commands
 
-        private static readonly int NotSupported = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
+        private const int NotSupported = OleConstants.OLECMDERR_E_NOTSUPPORTED;
 
         /// <summary>
         /// State of a command on this node: Delete and Remove when the node can be deleted,

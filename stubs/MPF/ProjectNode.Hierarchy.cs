@@ -18,7 +18,7 @@ namespace Microsoft.VisualStudio.Project
     /// </summary>
     public abstract partial class ProjectNode : IVsUIHierarchy
     {
-        private static readonly int CommandNotSupported = (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
+        private const int CommandNotSupported = OleConstants.OLECMDERR_E_NOTSUPPORTED;
 
         private readonly Dictionary<uint, IVsHierarchyEvents> eventSinks = new Dictionary<uint, IVsHierarchyEvents>();
         private readonly Dictionary<int, object> shellProperties = new Dictionary<int, object>();
