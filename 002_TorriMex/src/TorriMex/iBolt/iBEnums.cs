@@ -3,7 +3,6 @@ using System.ComponentModel;
 using TorriMex.iBolt.Attributes;
 using TorriMex.iBolt.Classes;
 using Repository = iBoltParser.Globals.Repository;
-using ExpConverterType = iBoltParser.Globals.ExpConverterType;
 
 namespace TorriMex.iBolt
 {
@@ -182,18 +181,6 @@ namespace TorriMex.iBolt
     {
         public const int CROSS_NO_PERMIT = 2;
         public const int ARROW_GOTO_FROM = 4;
-    }
-
-    /// <summary>
-    /// How the parser asks ExpConverter for an object: the values are those of
-    /// iBoltParser.Globals.ExpConverterType (flow references are physical blocks, mapper node
-    /// references are runtime lookups).
-    /// </summary>
-    public enum ExpressionConvertType
-    {
-        None = ExpConverterType.None,
-        PhysicalBlock = ExpConverterType.FlowReference,
-        Runtime = ExpConverterType.NodeReference
     }
 
     /// <summary>

@@ -8,25 +8,16 @@ using Microsoft.Build.Tasks;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using TorriMex.Common.Controls;
-using TorriMex.iBolt.Menu;
 using TorriMex.Common.Forms;
-using TorriMex.Common.Security;
 
 using System.Security.Cryptography;
 using Microsoft.VisualStudio.TextManager.Interop;
-using TorriMex.iBolt.Studio.ToolWindows;
 using TorriMex.iBolt.ScreenBuilder;
 using System.Windows.Controls.Primitives;
-using TorriMex.Common.ScreenBuilder;
 using log4net;
 using log4net.Config;
-using TorriMex.iBolt.Studio;
 using TorriMex.iBolt.MapperNS.Schemas;
-using TorriMex.iBoltConfiguration;
 using TorriMex.iBolt.Repositories;
-using TorriMex.iBolt.Studio.Common;
-using TorriMex.iBolt.Studio.Tools;
-using TorriMex.iBolt.Collections;
 using TorriMex.iBolt.Utils;
 using iBoltParser;
 

@@ -4,7 +4,6 @@ namespace TorriMex.iBolt.Triggers
     using System.ComponentModel;
     using TorriMex.iBolt.Classes;
     using TorriMex.iBolt.Picklist;
-    using TorriMex.iBolt.PickList;
     using TorriMex.iBolt.Repositories;
     using TorriMex.iBolt.ScreenBuilder;
     using System.Xml.Serialization;

@@ -6,7 +6,6 @@ namespace TorriMex.iBolt.Triggers
     using System.Xml.Serialization;
     using TorriMex.iBolt.Classes;
     using TorriMex.iBolt.Picklist;
-    using TorriMex.iBolt.PickList;
     using TorriMex.iBolt.Repositories;
     using TorriMex.iBolt.ScreenBuilder;
     using TorriMex.iBolt.Utility;

@@ -5,7 +5,6 @@ using TorriMex.iBolt.Picklist;
 using TorriMex.iBolt.Repositories;
 using TorriMex.iBolt.ScreenBuilder;
 using TorriMex.iBolt.Utility;
-using TorriMex.Common.Validation;
 
 namespace TorriMex.iBolt.Triggers
 {

@@ -11,7 +11,6 @@ using TorriMex.iBolt.Utility;
 using System.ComponentModel;
 using Microsoft.Win32;
 using TorriMex.Common.Controls.DataGrid;
-using TorriMex.Common.Controls.DataGrid.DataColumns;
 using TorriMex.iBolt.test;
 
 namespace TorriMex.iBolt.Repositories.Editor
