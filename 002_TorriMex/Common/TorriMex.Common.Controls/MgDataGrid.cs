@@ -20,8 +20,8 @@ namespace TorriMex.Common.Controls
             DataGridRow row = (DataGridRow)ItemContainerGenerator.ContainerFromIndex(index);
             if (row == null)
             {
-                UpdateLayout();
                 ScrollIntoView(Items[index]);
+                UpdateLayout();
                 row = (DataGridRow)ItemContainerGenerator.ContainerFromIndex(index);
             }
             return row;
