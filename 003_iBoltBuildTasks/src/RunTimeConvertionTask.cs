@@ -45,10 +45,10 @@ namespace iBoltBuildTasks
 
         List<RepositoryType> repositoryToConvert = new List<RepositoryType>() 
         { 
-            RepositoryType.ContextVariables,
-            RepositoryType.GlobalVariables,
+            RepositoryType.ContextVariable,
+            RepositoryType.GlobalVariable,
             RepositoryType.UDS,
-            RepositoryType.Servers
+            RepositoryType.Server
         };
         
         /// <summary>
@@ -110,7 +110,6 @@ namespace iBoltBuildTasks
 
         public override bool Execute()
         {
-            GenetaretErrorsForTest();
             if(Log!=null)
                 Log.LogMessage("RunTimeConvertion Task Started");
 
@@ -154,7 +153,7 @@ namespace iBoltBuildTasks
         /// </summary>
         private void GenetaretErrorsForTest()
         {
-            ExtNavigateArgs udsArgs = new ExtNavigateArgs(NavigationLocation.UDS_Main_Form);
+            ExtNavigateArgs udsArgs = new ExtNavigateArgs(NavigationLocation.UDS);
             udsArgs.StepID = 1;
             udsArgs.UniqueID = 2;
             udsArgs.ParamUniqeID = 3;
@@ -162,7 +161,7 @@ namespace iBoltBuildTasks
             iBBuildErrorEventArgs argsUDS = new iBBuildErrorEventArgs(Path.Combine(projectPath, "Repositories\\UDS.ibr")
             , "Error", "BP1", "BP1", "Flow1", "Step1", "My Descrption", udsArgs);
 
-            ExtNavigateArgs stepPropertiesArgs = new ExtNavigateArgs(NavigationLocation.Flow_StepProperties);
+            ExtNavigateArgs stepPropertiesArgs = new ExtNavigateArgs(NavigationLocation.StepProperties);
             stepPropertiesArgs.StepID = 1;
             stepPropertiesArgs.UniqueID = 2;
             stepPropertiesArgs.CtrlID = "Message";
@@ -171,12 +170,12 @@ namespace iBoltBuildTasks
             iBBuildErrorEventArgs argsSP = new iBBuildErrorEventArgs(Path.Combine(projectPath, "Source\\BP1\\Flow1\\Flow.flw")
                 , "Error", "BP1", "BP1", "Flow1", "Step1", "Error in step configuration", stepPropertiesArgs);
 
-            ExtNavigateArgs flowStepArgs = new ExtNavigateArgs(NavigationLocation.Flow_Step);
+            ExtNavigateArgs flowStepArgs = new ExtNavigateArgs(NavigationLocation.FlowObjectFocus);
             flowStepArgs.StepID = 1;
             iBBuildErrorEventArgs argsS = new iBBuildErrorEventArgs(Path.Combine(projectPath, "Source\\BP1\\Flow1\\Flow.flw")
                 , "Error", "BP1", "BP1", "Flow1", "Step1", "Error in step properties", flowStepArgs);
 
-            ExtNavigateArgs flowArgs = new ExtNavigateArgs(NavigationLocation.Flow_Properties);
+            ExtNavigateArgs flowArgs = new ExtNavigateArgs(NavigationLocation.FlowProperties);
             flowArgs.StepID = 1;
             iBBuildErrorEventArgs argsF = new iBBuildErrorEventArgs(Path.Combine(projectPath, "Source\\BP1\\Flow1\\Flow.flw")
                 , "Error", "BP1", "BP1", "Flow1", "Step1", "Error in flow properties", flowArgs);
@@ -270,7 +269,7 @@ namespace iBoltBuildTasks
                     string repoName = iBUtility.GetRepositoryType(repoType).Type;
                     RepositoryData repoData = RepositoryData.CreateRepositoryData(name, repoName);
                     // Flow variable repositories are keyed by flow ID plus type.
-                    // ConvertFlowsExpression reads them back with RepositoryType.Flow_Vars and the
+                    // ConvertFlowsExpression reads them back with RepositoryType.FlowVariables and the
                     // same ID.
                     repositoryManager.AddDataCollection(kvp.Key, repoData, repoType);
                 }
@@ -283,7 +282,7 @@ namespace iBoltBuildTasks
         {
             bool retval = true;
             // The repository from with all contain defnition of ib properties, runtime properties and logic
-            IEnumerable<ITaskItem> repositoryFiles = this.repositoryFiles.Where(repo => repo.GetMetadata("Filename") == "ContextVariables" || repo.GetMetadata("Filename") == "GlobalVariables" || repo.GetMetadata("Filename") == "UDS" || repo.GetMetadata("Filename") == "Servers");
+            IEnumerable<ITaskItem> repositoryFiles = this.repositoryFiles.Where(repo => repo.GetMetadata("Filename") == "ContextVariable" || repo.GetMetadata("Filename") == "GlobalVariable" || repo.GetMetadata("Filename") == "UDS" || repo.GetMetadata("Filename") == "Server");
 
             foreach (ITaskItem repoFictionary in repositoryFiles)
             {
@@ -354,7 +353,7 @@ namespace iBoltBuildTasks
                             return retval;
                         }
                         // After the flow has been builded lets get the flow variables and build it
-                        IBuildable flowVarRepo = (IBuildable)repositoryManager[RepositoryType.Flow_Vars, flowData.Properties.ID];
+                        IBuildable flowVarRepo = (IBuildable)repositoryManager[RepositoryType.FlowVariables, flowData.Properties.ID];
                         if (!flowVarRepo.Build(dataProvider))
                         {
                             Log.LogMessage(MessageImportance.Normal, "Failed to build flow variable object");

@@ -96,9 +96,8 @@ namespace BuildTasks
                 webMonitorArguments = "http://127.0.0.1" + internetDispatcherPath + "/?AppName=IFS" + projectName + "&PrgName=Login";
 
                 description = projectName;
-                // Arguments are whatever the last shortcut built, which is the Restart arguments
-                // when all types are requested.
-                webMonitorShortcut = CreateShortcut(shortcutDirPath + "\\WebMonitor.lnk", arguments, webMonitorArguments, description, iconLocation + "Ibolt_monitor.ico");
+                // The monitor is the URL itself: it takes no arguments.
+                webMonitorShortcut = CreateShortcut(shortcutDirPath + "\\WebMonitor.lnk", string.Empty, webMonitorArguments, description, iconLocation + "Ibolt_monitor.ico");
             }
            
             // Returns true only when all four shortcuts were created, so asking for fewer types

@@ -37,8 +37,7 @@ namespace TorriMex.iBolt.Build.ProjectPeripheral
                 {
                     if (currLine.EndsWith("+"))
                     {
-                        // Every '+' in the line is removed, not only the final one.
-                        string appendTxt = currLine.Replace("+", "");
+                        string appendTxt = currLine.Remove(currLine.Length - 1);
                         StringBuilder tempStr = new StringBuilder();
                         tempStr.Append(appendTxt);
                         bool isAppendCompared = true;
@@ -47,7 +46,7 @@ namespace TorriMex.iBolt.Build.ProjectPeripheral
                             string str = reader.ReadLine();
                             if (str != null && str.EndsWith("+"))
                             {
-                                tempStr.Append(str.Replace("+", ""));
+                                tempStr.Append(str.Remove(str.Length - 1));
                             }
                             else
                             {
