@@ -20,17 +20,18 @@ namespace TorriMex.iBolt.MapperNS
     }
 
     /// <summary>
-    /// Kind of a mapper field node.
+    /// Kind of a mapper field node. ComplexType, Compound, Struct, Element and SourceField are
+    /// other names the code uses for Complex (a field with sub-fields).
     /// </summary>
     public enum NodeType
     {
         Simple,
         Complex,
-        ComplexType,
-        Compound,
-        Struct,
-        Element,
         Attribute,
-        SourceField
+        ComplexType = Complex,
+        Compound = Complex,
+        Struct = Complex,
+        Element = Complex,
+        SourceField = Complex
     }
 }
