@@ -3,11 +3,9 @@ using System.IO;
 using System.Diagnostics;
 using System;
 using System.Windows.Forms;
-using TorriMex.iBolt.NodeTypes.Object;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Generate.Logic;
 using TorriMex.iBolt.Repositories;
 
 namespace TorriMex.iBolt.NodeTypes.Mapper

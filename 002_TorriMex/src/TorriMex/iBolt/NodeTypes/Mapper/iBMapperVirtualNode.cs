@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using iBolt.Project;
 using Microsoft.Build.Execution;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Project;

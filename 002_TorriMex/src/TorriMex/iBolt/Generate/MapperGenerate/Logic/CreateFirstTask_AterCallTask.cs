@@ -2,7 +2,6 @@ using System;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.XsdNS;
 using ibDataMapperGenerate.Classes.CreateUniPaas;
-using TorriMex.iBolt.NamesTranslate;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas.TemplateNS;

@@ -1,21 +1,11 @@
 using System;
 using ibDataMapperGenerate.Classes.CreateUniPaas;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
-using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services.Delimited;
-using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services.Xsd;
 using TorriMex.iBolt.MapperNS.Schemas.DataBaseNS;
-using TorriMex.iBolt.MapperNS.Schemas.DelimitedNS;
-using TorriMex.iBolt.MapperNS.Schemas.IFC;
-using TorriMex.iBolt.MapperNS.Schemas.ProjectionNS;
-using TorriMex.iBolt.MapperNS.Schemas.SoapNS;
 using TorriMex.iBolt.MapperNS.Schemas.XsdNS;
 using TorriMex.iBolt.MapperNS;
 
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.Schemas.DataBaseNS;
-using TorriMex.iBolt.Schemas.DelimitedNS;
-using TorriMex.iBolt.Schemas.XsdNS;
-using SchemaNamespace = TorriMex.iBolt.Schemas;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
 {

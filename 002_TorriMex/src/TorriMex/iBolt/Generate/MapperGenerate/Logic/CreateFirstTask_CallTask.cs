@@ -3,7 +3,6 @@ using ibDataMapperGenerate.Classes.CreateUniPaas;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas.DataBaseNS;
-using TorriMex.iBolt.MapperNS.Schemas.IFC;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
 {

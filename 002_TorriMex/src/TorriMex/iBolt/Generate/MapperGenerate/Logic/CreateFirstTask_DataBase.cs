@@ -5,7 +5,6 @@ using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.DataBaseNS;
-using TorriMex.iBolt.Service;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
 {

@@ -6,11 +6,7 @@ using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using TorriMex.iBolt.MapperNS.Schemas.FlatFileNS;
 using TorriMex.iBolt.MapperNS.Schemas.TemplateNS;
-using TorriMex.iBolt.Service;
-using TorriMex.iBolt.MapperUnipaasProject;
 using TorriMex.iBolt.MapperNS.Schemas.DataBaseNS;
-using ibModel;
-using ibHandler;
 using ibDataMapperGenerate.Classes.CreateUniPaas;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic

@@ -1,11 +1,8 @@
 using System;
-using TorriMex.iBolt.Generate.MapperGenerate.Classes;
 using TorriMex.iBolt.MapperNS;
-using TorriMex.iBolt.NamesTranslate;
 using ibDataMapperGenerate.Classes.CreateUniPaas;
 using System.Windows.Controls;
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.MapperNS.CreateMapperNS;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
 {

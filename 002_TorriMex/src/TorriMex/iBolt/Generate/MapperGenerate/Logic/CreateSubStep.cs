@@ -4,7 +4,6 @@ using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas;
-using TorriMex.iBolt.MapperNS.XmlStructure;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic{
     /// <summary>

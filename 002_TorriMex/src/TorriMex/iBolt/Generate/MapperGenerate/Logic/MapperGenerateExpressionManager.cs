@@ -48,7 +48,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
             {
                 string uniField = field.GenerateInfo.UniPaasFieldId;
                 // Alpha values are wrapped in rTrim in the generated expression.
-                if (field.MagicFieldType == ibMasterView.Caltavio.MagicProp.MagicType.Alpha)
+                if (field.MagicFieldType == MagicType.Alpha)
                 {
                     uniField = "rTrim(" + uniField + ")";
                 }

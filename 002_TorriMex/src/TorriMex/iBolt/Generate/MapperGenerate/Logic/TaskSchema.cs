@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TorriMex.iBolt.MapperNS;
 using System.Windows;
 using System.Reflection.Emit;
-using ibBLL.Mapping;
 using System.Xml.Serialization;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.OleDb;
 using System.Data.Odbc;
-using TorriMex.Common.Properties;
 using System.Data;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using TorriMex.iBolt.Classes;

@@ -2,13 +2,11 @@ using System;
 using System.Xml.Serialization;
 using System.ComponentModel;
 using TorriMex.iBolt.MapperNS;
-using TorriMex.iBolt.MapperNS.GridView.CellComponents;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.ExpressionAssistor;
 using System.Drawing.Design;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using System.Windows;
-using TorriMex.iBolt.DataFlowView.Design;
 
 namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
 {

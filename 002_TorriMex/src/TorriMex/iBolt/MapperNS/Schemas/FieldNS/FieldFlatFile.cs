@@ -1,5 +1,4 @@
 using System;
-using TorriMex.iBolt.MapperNS.GridView.CellComponents;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Windows;
 
 using TorriMex.iBolt.MapperNS;
-using TorriMex.iBolt.MapperNS.GridView.CellComponents;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 

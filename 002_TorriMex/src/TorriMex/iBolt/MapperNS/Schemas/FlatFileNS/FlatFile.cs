@@ -1,13 +1,10 @@
 using System;
-using TorriMex.iBolt.PropertyDescriptors.FlatFile;
 using TorriMex.iBolt.Classes;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
-using TorriMex.iBolt.NodeTypes.Mapper.Exceptions;
 using TorriMex.iBolt.NodeTypes.Mapper.Schemas.FlatFile;
-using TorriMex.iBolt.NodeTypes.Mapper.Logic.EventArguments;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.ExpressionAssistor;
 using System.Drawing.Design;

@@ -1,8 +1,6 @@
 using System;
-using TorriMex.iBolt.NodeTypes.Mapper.Exceptions;
 using System.Collections.ObjectModel;
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.PropertyDescriptors.FlatFile;
 using System.ComponentModel;
 
 namespace TorriMex.iBolt.MapperNS.Schemas.FlatFileNS

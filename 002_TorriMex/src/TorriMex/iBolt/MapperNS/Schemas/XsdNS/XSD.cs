@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TorriMex.Common.Project.PropertiesWindow;
-using TorriMex.Common.Project.HelperWindow;
 using System.ComponentModel;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;

@@ -1,44 +1,10 @@
 using System;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using ibDataMapperGenerate.Classes.CreateUniPaas;
-using TorriMex.Common.Utilities.UtilitiesProvider;
 using TorriMex.iBolt.Classes;
 
-using TorriMex.Vulcan.iBolt.BizPaasUnit.UnitMapper;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines;
-using TorriMex.Vulcan.Universa.ProviderParserToDataBuffer;
-using TorriMex.Vulcan.Universa.ProviderParserToDataBuffer.Writer;
-using TorriMex.iBolt.Logic.MapperLogic;
-using TorriMex.Vulcan.PaasUnit.UnitClass;
-using TorriMex.Vulcan.PaasUnit.Infra.GeneratePaas;
-using TorriMex.Vulcan.PaasUnit.Infra;
-using TorriMex.Vulcan.Universa.UtilityExt;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL;
-using TorriMex.Common.Utilities.Utilities.File;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
-using TorriMex.Vulcan.iBolt.BizPaasUnit.UnitDocument;
-using TorriMex.Vulcan.Unipaas.UnitDocument.GenerateDocument.TagProperty;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Exception;
 using Microsoft.VisualStudio.Project;
-using TorriMex.Vulcan.Universa.ProviderParserToDataModelFormat;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Classes.enums;
-using TorriMex.Common.Utilities.UtilitiesProvider.UtilitiesProviderAppEnum;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.UnitClass.Interface;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.StaticDataStructures;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.AdditionalTypes;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.DataStructure;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Classes.Utils;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Classes.structure;
-using TorriMex.Vulcan.Universa.Defines.Compilation_DLL.Classes.Variables;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Classes.structure.Definition;
-using TorriMex.Vulcan.Universa.UtilityExt.ResourceManager;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Functions;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Classes.structure.PaasUnitScheme;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Classes.DataMap;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Classes.ExpressionAnalyzer;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.EvalClasses;
-using TorriMex.Vulcan.Universa.DataBuffering.Defines.Compilation_DLL.Classes;
-using TorriMex.Vulcan.Universa.UtilityExt.Encryption;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors
 {

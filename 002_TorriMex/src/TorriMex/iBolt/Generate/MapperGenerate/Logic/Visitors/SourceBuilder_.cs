@@ -11,7 +11,6 @@ using TorriMex.iBolt.NodeTypes.Mapper.Schemas.CallFlowNS;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.TaskPropertyes;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
-using ibDataMapperGenerate.Classes.XmlLoadAndSave;
 
 
 

@@ -10,7 +10,6 @@ using TorriMex.iBolt.NodeTypes.Mapper.Schemas.VariableNS;
 using TorriMex.iBolt.NodeTypes.Mapper.Schemas.CallFlowNS;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.TaskPropertyes;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
-using ibDataMapperGenerate.Classes.XmlLoadAndSave;
 
 
 

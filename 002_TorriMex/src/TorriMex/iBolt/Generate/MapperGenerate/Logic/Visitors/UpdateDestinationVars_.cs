@@ -3,7 +3,7 @@ using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.UpdateDestinationVars;
 using TorriMex.iBolt.MapperNS;
-using TorriMex.iBolt.MapperNS.Connections;
+using TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.DataBaseNS;
 using TorriMex.iBolt.MapperNS.Schemas.FlatFileNS;

@@ -2,18 +2,12 @@ using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.Collections;
 using TorriMex.iBolt.Resources;
 using System.Collections.Generic;
-using TorriMex.iBolt.NodeTypes.Common;
 using System.ComponentModel;
-using TorriMex.iBolt.Dialogs;
-using TorriMex.iBolt.MapperNS.Schemas.ConnectorNS;
 using System.Windows;
 using System.Data.SqlTypes;
-using TorriMex.iBolt.Measurements;
 using TorriMex.iBolt.MapperNS.Schemas.DataBaseNS;
-using TorriMex.iBolt.NodeTypes.Common.Dialogs;
 using TorriMex.iBolt.RcToolWindow;
 using TorriMex.iBolt.Utility;
 

@@ -1,7 +1,6 @@
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using SchemaVariable = TorriMex.iBolt.NodeTypes.Mapper.Schemas.VariableNS.Variable;
 using VariableRepoItem = TorriMex.iBolt.Repositories.VariableRepositoryItem;
-using GUIDHelper= iBoltParser.Utils.GUIDHelper;
 
 namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields
 {

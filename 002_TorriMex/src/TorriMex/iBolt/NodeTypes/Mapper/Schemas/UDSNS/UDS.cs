@@ -12,7 +12,6 @@ using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields;
-using TorriMex.Repositories;
 using TorriMex.iBolt.Repositories;
 
 

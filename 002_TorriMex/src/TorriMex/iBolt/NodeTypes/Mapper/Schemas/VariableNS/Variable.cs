@@ -1,9 +1,7 @@
 using System;
 
-using TorriMex.iBolt.Actions.Data;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
-using TorriMex.iBolt.MapperNS.Functoids;
 
 using System.Collections.Generic;
 

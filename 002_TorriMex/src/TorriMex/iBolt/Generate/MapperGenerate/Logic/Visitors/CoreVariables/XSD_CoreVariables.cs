@@ -1,6 +1,5 @@
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using ibDataMapperGenerate.Classes.CreateUniPaas;
-using TorriMex.iBolt.MapperNS.RuleNS;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 using TorriMex.iBolt.MapperNS.Schemas.XsdNS;
 

@@ -1,7 +1,6 @@
 using System;
 using ibDataMapperGenerate.Classes;
 using ibDataMapperGenerate.Classes.CreateUniPaas;
-using TorriMex.iBolt.CommonNS;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas.FlatFileNS;

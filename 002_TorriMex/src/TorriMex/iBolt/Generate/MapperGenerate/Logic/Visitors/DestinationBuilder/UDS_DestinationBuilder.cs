@@ -1,4 +1,4 @@
-using TorriMex.iBolt.MapperNS.Schemas.UdsNS;
+using TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS;
 
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.DestinationBuilder

@@ -1,4 +1,4 @@
-using TorriMex.iBolt.MapperNS.Schemas.VariablesNS;
+using TorriMex.iBolt.NodeTypes.Mapper.Schemas.VariableNS;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.DestinationBuilder
 {

@@ -1,4 +1,3 @@
-using TorriMex.iBolt.MapperNS.Schemas.XMLNS;
 
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.DestinationBuilder

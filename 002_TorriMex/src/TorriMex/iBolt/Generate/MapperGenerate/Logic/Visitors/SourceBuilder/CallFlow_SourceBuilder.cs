@@ -1,4 +1,4 @@
-using TorriMex.iBolt.MapperNS.Schemas.CallFlowNS;
+using TorriMex.iBolt.NodeTypes.Mapper.Schemas.CallFlowNS;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 {

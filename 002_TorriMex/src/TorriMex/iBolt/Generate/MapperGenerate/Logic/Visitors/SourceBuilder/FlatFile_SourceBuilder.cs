@@ -9,8 +9,6 @@ using TorriMex.iBolt.MapperNS.Schemas.FlatFileNS;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using XmlSerializationHowTo;
-using GuiComponent;
-using TorriMex.iBolt.Generate.MapperGenerate.Logic.Wrappers;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 {

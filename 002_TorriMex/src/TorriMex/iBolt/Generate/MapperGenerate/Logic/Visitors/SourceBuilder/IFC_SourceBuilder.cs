@@ -1,4 +1,3 @@
-using TorriMex.iBolt.MapperNS.Runtime;
 using TorriMex.iBolt.MapperNS.Schemas;
 using ibDataMapperGenerate.Classes.CreateUniPaas;
 using ibDataMapperGenerate.Classes;

@@ -2,10 +2,10 @@ using ibDataMapperGenerate.Classes.CreateUniPaas;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
-using TorriMex.iBolt.NodeTypes.Mapper.Connections;
+using TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.UpdateDestinationVars;
 using TorriMex.iBolt.MapperNS;
-using TorriMex.iBolt.MapperNS.Connections;
+using TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.UpdateDestinationVars
 {

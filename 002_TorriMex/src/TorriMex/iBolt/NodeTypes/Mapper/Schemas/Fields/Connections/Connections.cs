@@ -16,7 +16,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections {
 		/// errorsConnectionCollection instead of failing the whole load; a null input gives two
 		/// empty lists.
 		/// </summary>
-		public static List<Connection> Convert(List<ConnectionData> connections, Mapper mapper, out List<ConnectionData> errorsConnectionCollection) {
+		public static List<Connection> Convert(List<ConnectionData> connections, MapperNS.Mapper mapper, out List<ConnectionData> errorsConnectionCollection) {
 			errorsConnectionCollection = new List<ConnectionData>();
 
 			List<Connection> connectionCollection = new List<Connection>();
@@ -60,7 +60,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections {
 		/// Returns null as soon as either schema or either field cannot be resolved, so the caller
 		/// counts the link as an error.
 		/// </summary>
-		private static Connection Convert(ConnectionData connectionData, Mapper mapper) {
+		private static Connection Convert(ConnectionData connectionData, MapperNS.Mapper mapper) {
 			//
 			// try to get schema by ID
 			//

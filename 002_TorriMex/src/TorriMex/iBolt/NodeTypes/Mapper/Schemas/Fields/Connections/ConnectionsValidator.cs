@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
-using TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.BeOperations;
 using TorriMex.iBolt.MapperNS.Schemas;
 
 namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections
