@@ -46,8 +46,8 @@ namespace Microsoft.VisualStudio.Project
     /// </summary>
     public enum NodePropertiesIDs
     {
-        /// <summary>The object a node stands for.</summary>
-        PROPID_RelatedObject = 1
+        /// <summary>The object a node stands for (the mapper data iBMapperEditorFactory reads as 4097).</summary>
+        PROPID_RelatedObject = 4097
     }
 
     /// <summary>

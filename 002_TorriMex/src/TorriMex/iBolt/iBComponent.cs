@@ -6,7 +6,7 @@ using TorriMex.iBolt.Utility;
 using System.Windows.Documents;
 using TorriMex.iBolt.Utils;
 using TorriMex.iBolt.Component;
-using TorriMex.iBolt.Animation;
+using TorriMex.iBolt.Classes;
 
 namespace TorriMex.iBolt
 {

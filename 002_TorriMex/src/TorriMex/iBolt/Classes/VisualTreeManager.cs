@@ -9,7 +9,6 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio;
 using TorriMex.iBolt.Controls;
 using TorriMex.iBolt.ScreenBuilder;
-using CommonTypes;
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.Utility;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.MapperNS.Schemas.FlowChart;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.Repositories;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;

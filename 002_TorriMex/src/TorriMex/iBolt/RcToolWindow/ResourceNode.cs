@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using TorriMex.Common.VisualStudio.Tree;
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.Classes.CommonTypes;
-using TorriMex.iBolt.RcToolWindow.Panes.ResourceProject;
+using static TorriMex.iBolt.Classes.CommonTypes;
 
 namespace TorriMex.iBolt.RcToolWindow
 {

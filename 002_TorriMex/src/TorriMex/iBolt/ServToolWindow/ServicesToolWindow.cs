@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using TorriMex.iBolt.Utility;
 using TorriMex.iBolt.RcToolWindow;
 using System.Windows;
-using TorriMex.iBolt.Classes.CommonTypes;
+using static TorriMex.iBolt.Classes.CommonTypes;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.ComponentModel.Design;

@@ -9,7 +9,6 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.Project;
-using Microsoft.Build.BuildEngine.Shared;
 using Microsoft.VisualStudio.Shell.Design.Serialization;
 using TorriMex.Common;
 using System.IO;

@@ -10,17 +10,10 @@ using Microsoft.VisualStudio.Shell.Interop;
 using WinForms = System.Windows.Forms;
 using IWshRuntimeLibrary;
 using Microsoft.VisualStudio.Designer.Interfaces;
-using TorriMex.iBolt.NodeTypes.Flow.Base;
-using TorriMex.iBolt.NodeTypes.Repository.Editors;
 using System.Windows.Controls;
 using System.Xml.XPath;
 using TorriMex.iBolt.Resources;
-using iBolt.Server.Exceptions;
-using iBoltParser.Exceptions;
-using iBoltParser.Visitors;
 using iBoltParser;
-using TorriMex.Modeler.Parsers.Utility;
-using iBolt.Server.Keywords;
 
 
 namespace TorriMex.iBolt.NodeTypes.Flow

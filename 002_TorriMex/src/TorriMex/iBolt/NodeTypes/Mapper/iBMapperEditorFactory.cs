@@ -18,8 +18,6 @@ namespace TorriMex.iBolt.NodeTypes.Mapper
 	using IServiceProvider = System.IServiceProvider;
 	using TorriMex.iBolt.MapperNS;
 	using TorriMex.iBolt.Classes;
-	using TorriMex.iBolt.NodeTypes.Service.Editor;
-	using TorriMex.iBolt.Common;
 
 	/// <summary>
 	/// Manages a mapper editor instance within Visual Studio.  You should use

@@ -1,0 +1,97 @@
+using System;
+using System.Runtime.InteropServices;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+using TorriMex.iBolt.Classes;
+
+namespace TorriMex.iBolt.NodeTypes.Mapper
+{
+    /// <summary>
+    /// The mapper editor of a mapper step: hosts iBMapperEditor on the step's mapper file
+    /// (mapper_&lt;step id&gt;.xml in the flow's folder, as the mapper generation reads it) and
+    /// is the document data the shell saves and reloads.
+    /// </summary>
+    [ComVisible(true)]
+    public sealed class iBMapperEditorPane : WindowPane, IVsPersistDocData
+    {
+        private readonly MapperNS.Mapper mapper;
+
+        public iBMapperEditorPane(Package package, iBMapperData mapperData)
+            : base(package)
+        {
+            mapper = new MapperNS.Mapper(mapperData.ProjectSourceFolder + "mapper_" + mapperData.StepID + ".xml", mapperData);
+            mapper.Load();
+            ShowMapper();
+        }
+
+        private void ShowMapper()
+        {
+            iBMapperEditor editor = new iBMapperEditor(mapper);
+            editor.onGetCurrentMapper += () => mapper;
+            Content = editor;
+        }
+
+        #region IVsPersistDocData
+
+        public int GetGuidEditorType(out Guid pClassID)
+        {
+            pClassID = iBGuids.guidMapperEditorFactory;
+            return VSConstants.S_OK;
+        }
+
+        public int IsDocDataDirty(out int pfDirty)
+        {
+            pfDirty = mapper.isDirty ? 1 : 0;
+            return VSConstants.S_OK;
+        }
+
+        public int SetUntitledDocPath(string pszDocDataPath)
+        {
+            return VSConstants.S_OK;
+        }
+
+        public int LoadDocData(string pszMkDocument)
+        {
+            mapper.Load();
+            ShowMapper();
+            return VSConstants.S_OK;
+        }
+
+        public int SaveDocData(VSSAVEFLAGS dwSave, out string pbstrMkDocumentNew, out int pfSaveCanceled)
+        {
+            pbstrMkDocumentNew = null;
+            pfSaveCanceled = 0;
+            mapper.Save();
+            return VSConstants.S_OK;
+        }
+
+        public int Close()
+        {
+            return VSConstants.S_OK;
+        }
+
+        public int OnRegisterDocData(uint docCookie, IVsHierarchy pHierNew, uint itemidNew)
+        {
+            return VSConstants.S_OK;
+        }
+
+        public int RenameDocData(uint grfAttribs, IVsHierarchy pHierNew, uint itemidNew, string pszMkDocumentNew)
+        {
+            return VSConstants.S_OK;
+        }
+
+        public int IsDocDataReloadable(out int pfReloadable)
+        {
+            pfReloadable = 1;
+            return VSConstants.S_OK;
+        }
+
+        public int ReloadDocData(uint grfFlags)
+        {
+            return LoadDocData(mapper.MapperFileName);
+        }
+
+        #endregion
+    }
+}
