@@ -245,10 +245,10 @@ namespace TorriMex.iBolt.test
                     case cmdClearErrorList:
                         return VSConstants.S_OK;
                     default:
-                        return Microsoft.VisualStudio.VSConstants.OLECMDERR_E_NOTSUPPORTED;
+                        return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
                 }
             }
-            return Microsoft.VisualStudio.VSConstants.OLECMDERR_E_UNKNOWNGROUP;
+            return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_UNKNOWNGROUP;
         }
 
         int IOleCommandTarget.QueryStatus(ref Guid pguidCmdGroup, uint cCmds, OLECMD[] prgCmds, IntPtr pCmdText)
@@ -266,7 +266,7 @@ namespace TorriMex.iBolt.test
                         return VSConstants.S_OK;
                 }
             }
-            return Microsoft.VisualStudio.VSConstants.OLECMDERR_E_NOTSUPPORTED;
+            return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
         }
 
         private void ErrorFilter_Click(object sender, EventArgs e)

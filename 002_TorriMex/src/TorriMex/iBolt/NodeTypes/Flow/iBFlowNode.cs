@@ -369,7 +369,7 @@ namespace TorriMex.iBolt.NodeTypes.Flow
             // a disposed project.
             if (this.ProjectMgr == null || this.ProjectMgr.IsClosed)
             {
-                return VSConstants.OLECMDERR_E_NOTSUPPORTED;
+                return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
             }
             return base.ExecCommandOnNode(cmdGroup, cmd, nCmdexecopt, pvaIn, pvaOut);
         }
