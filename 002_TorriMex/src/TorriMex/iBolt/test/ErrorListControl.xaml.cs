@@ -49,7 +49,7 @@ namespace TorriMex.iBolt.test
             //We want to process only clicks on the rows and not the headers. 
             if (element != null && element is FrameworkElement && ((FrameworkElement)element).Parent is DataGridCell)
             {
-                DataGrid grid = sender as DataGrid;
+                System.Windows.Controls.DataGrid grid = sender as System.Windows.Controls.DataGrid;
                 if (grid != null && grid.SelectedItems != null)
                 {
                     //Double click processing is supported for only one row selection.
