@@ -1,0 +1,135 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using BuildTasks;
+using iBoltBuildTasks;
+using Microsoft.Build.Framework;
+using Microsoft.Build.Utilities;
+using TorriMex.iBolt.Build.ProjectPeripheral;
+using Xunit;
+
+namespace ProjectBuild.Tests
+{
+    class Engine : IBuildEngine
+    {
+        public List<string> Errors = new List<string>();
+        public void LogErrorEvent(BuildErrorEventArgs e) => Errors.Add(e.Message);
+        public void LogWarningEvent(BuildWarningEventArgs e) { }
+        public void LogMessageEvent(BuildMessageEventArgs e) { }
+        public void LogCustomEvent(CustomBuildEventArgs e) { }
+        public bool BuildProjectFile(string f, string[] t, IDictionary g, IDictionary o) => false;
+        public bool ContinueOnError => false;
+        public int LineNumberOfTaskNode => 0;
+        public int ColumnNumberOfTaskNode => 0;
+        public string ProjectFileOfTaskNode => "Orders.edp";
+    }
+
+    /// <summary>The tasks run on a copy of examples/EdpProject (project and server folder).</summary>
+    public class ProjectBuildTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "edp-" + Guid.NewGuid().ToString("N"));
+        readonly string server;
+        readonly Engine engine = new Engine();
+
+        public ProjectBuildTests()
+        {
+            string example = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples/EdpProject"));
+            foreach (string f in Directory.GetFiles(example, "*", SearchOption.AllDirectories))
+            {
+                string to = dir + f.Substring(example.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            server = Path.Combine(dir, "server");
+            // The shortcut folders of the example's magic.ini are relative; here they go under the copy (see Orders.edp).
+            File.WriteAllText(Path.Combine(server, "magic.ini"), File.ReadAllText(Path.Combine(server, "magic.ini"))
+                .Replace("shortcuts\\", dir + "\\shortcuts\\"));
+            Directory.CreateDirectory(Path.Combine(dir, "shortcuts", "Desktop", "projects", "Orders"));
+        }
+
+        public void Dispose() { Directory.Delete(dir, true); }
+
+        string Read(params string[] path) => File.ReadAllText(Path.Combine(dir, Path.Combine(path)));
+
+        // Text of a .lnk: its StringData is UTF-16.
+        static string Lnk(string path) => Encoding.Unicode.GetString(File.ReadAllBytes(path));
+
+        [Fact]
+        public void RunTimeConvertion_WritesConvertedProjectToOutput()
+        {
+            var items = new List<ITaskItem>();
+            foreach (string r in new[] { "ContextVariable", "GlobalVariable", "UDS", "Server" })
+                items.Add(new TaskItem("Repositories\\" + r + ".ibr", new Hashtable { { "SubType", "Repository Item" } }));
+            items.Add(new TaskItem("BP_Sales\\Sales.bp", new Hashtable { { "SubType", "BP Node" } }));
+            items.Add(new TaskItem("BP_Sales\\FlowNewOrder\\Flow.flw", new Hashtable { { "SubType", "BP-Flow Node" }, { "DependentUpon", "BP_Sales\\Sales.bp" } }));
+            new CopyFolder { BuildEngine = engine, ProjectDir = dir, SourceFolder = "Repositories", DestinationFolder = "bin/Repositories" }.Execute();
+            new CopyFolder { BuildEngine = engine, ProjectDir = dir, SourceFolder = "BP_Sales", DestinationFolder = "bin/BP_Sales" }.Execute();
+            File.Delete(Path.Combine(dir, "bin", "BP_Sales", "FlowNewOrder", "Variables.flr"));
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                var task = new RunTimeConvertionTask { BuildEngine = engine, SourceFiles = items.ToArray(), ProjectPath = dir, OutputPath = "bin", ServerPath = server };
+                Assert.True(task.Execute());
+            }
+            finally { Environment.CurrentDirectory = cwd; }
+
+            Assert.Empty(engine.Errors);
+            Assert.Contains("C.OrderCount", Read("bin", "Repositories", "ContextVariable.ibr"));
+            Assert.Contains("F.OrderID", Read("bin", "BP_Sales", "FlowNewOrder", "Variables.flr"));
+            Assert.Contains("NewOrder", Read("bin", "BP_Sales", "FlowNewOrder", "Flow.flw"));
+        }
+
+        [Fact]
+        public void CreatePeripherals_WritesServerFilesAndShortcuts()
+        {
+            File.WriteAllText(Path.Combine(dir, "DebugSRV.ini"), "[MAGIC_IBOLT]DebugServer=Y");
+            var task = new CreatePeripheralsTask { BuildEngine = engine, ProjectName = "Orders", ProjectDir = dir, ProjectNameFullPath = Path.Combine(dir, "Orders.edp"), ServerPath = server };
+
+            Assert.True(task.Execute());
+            Assert.Equal("[MAGIC_GATEWAYS]MGDB20= " + Path.Combine(server, "Gateways\\mgmssql.dll"), Read("DBMS.ini").Trim());
+            string ifs = Read("ifs.ini");
+            Assert.Contains("[MAGIC_ENV]GeneralErrorLog =* %log%Orders_error.log", ifs);
+            Assert.Contains("[MAGIC_SERVICES]IFS = localhost/3000,IFSOrders,,,", ifs);
+            Assert.Contains("[MAGIC_IBOLT]DebugServer =N", ifs);
+            Assert.Contains("IFSOrders=iBoltServer.exe @" + Path.Combine(dir, "ifs.ini") + " ,,,,1", Read("Reload_MGRB.txt"));
+            Assert.False(File.Exists(Path.Combine(dir, "DebugSRV.ini")));
+            foreach (string lnk in new[] { "Start", "Stop", "Restart", "WebMonitor" })
+            {
+                Assert.True(File.Exists(Path.Combine(dir, lnk + ".lnk")));
+                Assert.True(File.Exists(Path.Combine(dir, "shortcuts", "Desktop", "projects", "Orders", lnk + ".lnk")));
+            }
+        }
+
+        [Fact]
+        public void Shortcuts_EachCarriesItsOwnCommand()
+        {
+            string links = Path.Combine(dir, "links");
+            Assert.True(new ShortcutsGenerator().Create(links, server, dir, "Orders", "host1", "3000",
+                ShortcutType.Start | ShortcutType.Stop | ShortcutType.Restart | ShortcutType.WebMonitor));
+
+            string project = Path.Combine(links, "Orders");
+            Assert.Contains("/@\"" + Path.Combine(dir, "ifs.ini") + "\"", Lnk(Path.Combine(project, "Start.lnk")));
+            Assert.Contains("-arguments=-AIFS,-N2,-N1 -HOST=host1 -PORT=3000", Lnk(Path.Combine(project, "Stop.lnk")));
+            Assert.Contains("-arguments=-AIFS,-N2,-N1,-N1 -HOST=host1", Lnk(Path.Combine(project, "Restart.lnk")));
+            string monitor = Lnk(Path.Combine(project, "WebMonitor.lnk"));
+            Assert.Contains("/scripts/mgrqispi.dll/?AppName=IFSOrders&PrgName=Login", monitor);
+            Assert.DoesNotContain("ShutDownServer", monitor);
+        }
+
+        [Fact]
+        public void INIResolver_JoinsContinuedLinesDroppingOnlyTheFinalPlus()
+        {
+            string ini = Path.Combine(dir, "magic.ini");
+            File.WriteAllLines(ini, new[] { "[MAGIC_ENV]", "Path=a+b+", "c+", "d", "Last=x+" });
+
+            INIResolver.Resolve(ini);
+
+            Assert.Equal(new[] { "[MAGIC_ENV]", "Path=a+bcd", "Last=x" }, File.ReadAllLines(ini));
+            Assert.False(File.Exists(Path.Combine(dir, "temp.ini")));
+        }
+    }
+}
