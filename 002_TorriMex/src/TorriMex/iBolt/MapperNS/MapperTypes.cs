@@ -45,7 +45,7 @@ namespace TorriMex.iBolt.MapperNS
     }
 }
 
-namespace TorriMex.iBolt.Classes
+namespace TorriMex.iBolt
 {
     /// <summary>
     /// Where a file schema's data is kept: in a variable or in a file.

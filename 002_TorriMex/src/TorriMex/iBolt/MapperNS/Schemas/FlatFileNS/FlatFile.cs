@@ -413,7 +413,7 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FlatFileNS
         /// <summary>
         /// Get the Data Destination
         /// </summary>
-        public override TorriMex.iBolt.Classes.DataDestination GetDataDestination()
+        public override DataDestination GetDataDestination()
         {
             // Static or dynamic destination; when dynamic, GetDataExpression holds the target
             // expression.

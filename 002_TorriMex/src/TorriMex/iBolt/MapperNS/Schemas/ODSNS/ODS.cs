@@ -128,7 +128,7 @@ namespace TorriMex.iBolt.MapperNS.Schemas.ODSNS
             RootField.SchemaParent = this;
             // add a single index field
             Field newField;
-            if (SchemaLocation == SchemaLocations.Source)
+            if (SchemaLocation == SchemaLocation.Source)
             {
                 newField = new FieldODS(MagicType.Numeric, this, "Index");
                 AddField(newField, RootField);

@@ -173,7 +173,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Editor.ViewModel
             Field destinationField = destination as Field;
             if (destinationField == null)
                 return new MgMapperActionResult(MgMapperActionResultType.Error, "Destination type is not a field", 0, 0);
-            if (destinationField.SchemaLocation == MgMapperTreeLocation.SourceTree)
+            if (MapperDefines.ConvertLocation(destinationField.SchemaLocation) == MgMapperTreeLocation.SourceTree)
                 return new MgMapperActionResult(MgMapperActionResultType.Error, string.Empty, 0, 0);
 
             Connection newConnection;

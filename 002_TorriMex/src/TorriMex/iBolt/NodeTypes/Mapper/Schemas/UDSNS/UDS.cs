@@ -306,7 +306,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
 
                 Schema s = (Schema)context;
 
-                IBProject project = s.MapperParent.MapperData.CommonData.ProjectNode;
+                iBProjectNode project = s.MapperParent.MapperData.CommonData.ProjectNode;
 
                 List<UDSRepositoryItem> udsl = new List<UDSRepositoryItem>();
 

@@ -1,3 +1,4 @@
+using FlatFileType = TorriMex.iBolt.MapperNS.Delimited_Positional;
 using System;
 using ibDataMapperGenerate.Classes;
 using ibDataMapperGenerate.Classes.CreateUniPaas;

@@ -33,7 +33,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
         {
 
 
-            // Errors are not rethrown; each step records its message in Mapper.General.lastError
+            // Errors are not rethrown; each step records its message in General.lastError
             // and the remaining steps still run.
             try
             {
@@ -65,7 +65,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFlatFileSourceBuilder: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFlatFileSourceBuilder: " + e.Message);
             }
         }
         private static void InsertIo(FlatFile schema)
@@ -92,7 +92,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
                 if (schema.DataDestination == DataDestination.File)
                 {
 
-                    schema.DataDestinationExpObj.setRuntimeExpression(Mapper.General.DataProvider);
+                    schema.DataDestinationExpObj.setRuntimeExpression(General.DataProvider);
 
                     // The file path expression is added first so that CreateProg.LastExp refers to
                     // it when it is assigned to IoExpressionVal.
@@ -119,7 +119,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIo: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIo: " + e.Message);
             }
         }
 
@@ -154,7 +154,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertForm: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertForm: " + e.Message);
             }
         }
 
@@ -223,7 +223,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIForm: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIForm: " + e.Message);
             }
         }
 
@@ -311,7 +311,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIFormFld: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIFormFld: " + e.Message);
             }
         }
 
@@ -361,7 +361,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFld: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFld: " + e.Message);
             }
         }
 
@@ -400,7 +400,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertRecordDelimterBeginBlock: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertRecordDelimterBeginBlock: " + e.Message);
             }
         }
 
@@ -425,7 +425,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFormInput: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFormInput: " + e.Message);
             }
         }
         private static void InsertRecordDelimterEndBlock(FlatFile schema)
@@ -511,7 +511,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertRecordDelimterEndBlock: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertRecordDelimterEndBlock: " + e.Message);
             }
         }
 
@@ -549,7 +549,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertDelimterSPACE: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertDelimterSPACE: " + e.Message);
             }
         }
         private static void InsertIncludeDelimterInData(FlatFile schema)
@@ -590,7 +590,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIncludeDelimterInData: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIncludeDelimterInData: " + e.Message);
             }
         }
         private static void InsertUpdateFldDelimited(FlatFile schema)
@@ -691,7 +691,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertUpdateFldDelimitedr: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertUpdateFldDelimitedr: " + e.Message);
             }
         }
 

@@ -74,7 +74,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
                     // count of 0 gives no passes.
                     AddExp.InsertExp("LoopCounter ()<=getparam('ODSArrayCnt_" + schema.SchemaID + "')", "L", false);
                     CreateProg.LogicLineBLOCKStructSet = new LogicLineBlockStruct();
-                    CreateProg.LogicLineBLOCKStructSet.Type = ibDataMapperGenerate.Classes.XmlLoadAndSave.XmlSerializationHowTo.BLOCKType.L;
+                    CreateProg.LogicLineBLOCKStructSet.Type = XmlSerializationHowTo.BLOCKType.L;
                     CreateProg.LogicLineBLOCKStructSet.ConditionExp = CreateProg.LastExp.ToString();
                     CreateProg.LogicLineBLOCKStructSet.CndisYes = false;
                     CreateProg.LogicLineBlock = new LogicLineBlockLogic(CreateProg.LogicLineBLOCKStructSet);

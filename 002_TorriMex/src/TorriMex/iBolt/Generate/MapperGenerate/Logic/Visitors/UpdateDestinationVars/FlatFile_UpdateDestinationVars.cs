@@ -1,3 +1,4 @@
+using FlatFileType = TorriMex.iBolt.MapperNS.Delimited_Positional;
 using ibDataMapperGenerate.Classes.CreateUniPaas;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Services;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;

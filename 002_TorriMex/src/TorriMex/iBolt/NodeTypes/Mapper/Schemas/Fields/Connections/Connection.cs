@@ -1,5 +1,6 @@
 using System;
 using TorriMex.Common.Controls.MgTreeMapper.Models;
+using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 
 namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections
@@ -28,6 +29,23 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections
     {
         public Field SourceField { get; private set; }
         public Field DestinationField { get; private set; }
+
+        /// <summary>
+        /// The connection as saved: schema IDs and field identifiers.
+        /// </summary>
+        public ConnectionData connectionData
+        {
+            get
+            {
+                return new ConnectionData
+                {
+                    SourceSchemaID = SourceField.SchemaID,
+                    SourceIdentifier = SourceField.Identifier,
+                    DestinationSchemaID = DestinationField.SchemaID,
+                    DestinationIdentifier = DestinationField.Identifier
+                };
+            }
+        }
 
         public IMgMapperItem Source { get { return SourceField; } }
         public IMgMapperItem Destination { get { return DestinationField; } }
