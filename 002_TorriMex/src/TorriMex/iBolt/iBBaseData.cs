@@ -20,5 +20,14 @@ namespace TorriMex.iBolt
                 PropertyChanged(this, new PropertyChangedEventArgs(name));
             }
         }
+
+        /// <summary>
+        /// Prepares the runtime form of the data (buildable step configurations override it);
+        /// data with nothing to prepare succeeds.
+        /// </summary>
+        public virtual bool BuildObj(Classes.CommonDataProvider dataProvider)
+        {
+            return true;
+        }
     }
 }

@@ -10,8 +10,6 @@ using TorriMex.iBolt.Classes;
 using TorriMex.Common;
 using System.Data.SqlClient;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.PickLists;
-using TorriMex.iBolt.Commands;
 using TorriMex.Common.Controls.DataGrid;
 using TorriMex.iBolt.DataProviders;
 
@@ -128,6 +126,14 @@ namespace TorriMex.iBolt.Component
             paramValusCol.Header = "Value";
             paramValusCol.Width = new DataGridLength(1, DataGridLengthUnitType.Star);
             this.dgparam.Columns.Add(paramValusCol);
+        }
+
+        /// <summary>
+        /// The view model loads the configuration in the constructor.
+        /// </summary>
+        public override bool LoadData()
+        {
+            return this.damViewModel.ConfigurationData != null;
         }
 
         /// <summary>
@@ -249,7 +255,7 @@ namespace TorriMex.iBolt.Component
             if (e.OriginalSource is ComboBox && e.AddedItems.Count > 0 && e.RemovedItems.Count > 0)
             {
                 int methodCode = ((DAMMethodMaster)e.AddedItems[0]).MethodCode;
-                DAMMethodMaster DAMMethodMst = this.damViewModel.ComponentDefinitionData.GetMethodDefByMethodCode(methodCode);
+                DAMMethodDefinition DAMMethodMst = this.damViewModel.ComponentDefinitionData.GetMethodDefByMethodCode(methodCode);
                 DAMMethodData Method = this.damViewModel.SelectedMethod;
                 Method.MethodCode = methodCode;
                 Method.PublicName = ((DAMMethodMaster)e.AddedItems[0]).MethodName;

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.VisualStudio.PlatformUI;
 using System.Collections.Generic;
+using TorriMex.iBolt.NodeTypes.FileManagerNode;
 
 namespace TorriMex.iBolt.Controls
 {

@@ -9,6 +9,7 @@ using System.ComponentModel;
 using TorriMex.iBolt.RcToolWindow;
 using TorriMex.iBolt.Resources;
 using TorriMex.iBolt.Utility;
+using TorriMex.iBolt.NodeTypes.FileManagerNode;
 
 namespace TorriMex.iBolt.Controls
 

@@ -45,7 +45,7 @@ namespace TorriMex.iBolt.DataGrid
                    return this.FindResource("EditColumne") as DataTemplate;
                case "iBDataGridCheckBoxColumne":
                    return this.FindResource("CheckBoxColumne") as DataTemplate;
-               case "iBDataGridMIXColumne":
+               case "DataGridMIXColumne":
                    return this.FindResource("MIXColumne") as DataTemplate;
             }
            return null;
@@ -295,7 +295,7 @@ namespace TorriMex.iBolt.DataGrid
         /// With no ItemsSource this yields a single null, so callers must allow a null element.
         /// Items whose row has not been generated, as with virtualization, are skipped.
         /// </summary>
-        public IEnumerable<DataGridRow> GetDataGridRows(DataGrid grid)
+        public IEnumerable<DataGridRow> GetDataGridRows(System.Windows.Controls.DataGrid grid)
         {
             System.Collections.IEnumerable itemsSource = grid.ItemsSource;
             if (null == itemsSource)

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Markup;
 
 using System.Data;
+using VariableKind = iBoltParser.Globals.VariableKind;
 
 namespace TorriMex.iBolt.DataGrid
 {

@@ -6,12 +6,10 @@ using System.Windows.Controls;
 using System.ComponentModel;
 using System.Windows.Markup;
 using TorriMex.iBolt.Interfaces;
-using TorriMex.iBolt.ScreenBuilder.Controls;
 using TorriMex.iBolt.Utils;
 using TorriMex.iBolt.Classes;
 using TorriMex.Common.Forms;
 using TorriMex.iBolt.test;
-using TorriMex.Common.VisualStudio.Project;
 using System.Windows.Interop;
 using EnvDTE;
 using System.Diagnostics;
@@ -35,7 +33,7 @@ namespace TorriMex.iBolt.ScreenBuilder
             InitializeComponent();
             this.buttonsData = new List<DialogButtonData>();
             this.buttonsData.Add(new DialogButtonData((int)MessageBoxButton.OK, DockSide.Right, (object)"OK", Commands.AcceptCommand));
-            this.buttonsData.Add(new DialogButtonData((int)MessageBoxButton.Cancel, DockSide.Right, (object)"Cancel", Commands.CancelCommand));
+            this.buttonsData.Add(new DialogButtonData((int)MessageBoxResult.Cancel, DockSide.Right, (object)"Cancel", Commands.CancelCommand));
             this.Loaded += new RoutedEventHandler(iBGenericScreenPresenter_Loaded);
             this.Unloaded += new RoutedEventHandler(iBGenericScreenPresenter_Unloaded);
 
@@ -54,7 +52,7 @@ namespace TorriMex.iBolt.ScreenBuilder
 
             this.buttonsData = new List<DialogButtonData>();
             this.buttonsData.Add(new DialogButtonData((int)MessageBoxButton.OK, DockSide.Right, (object)"OK", Commands.AcceptCommand));
-            this.buttonsData.Add(new DialogButtonData((int)MessageBoxButton.Cancel, DockSide.Right, (object)"Cancel", Commands.CancelCommand));
+            this.buttonsData.Add(new DialogButtonData((int)MessageBoxResult.Cancel, DockSide.Right, (object)"Cancel", Commands.CancelCommand));
             this.Loaded += new RoutedEventHandler(iBGenericScreenPresenter_Loaded);
             this.Unloaded += new RoutedEventHandler(iBGenericScreenPresenter_Unloaded);
 

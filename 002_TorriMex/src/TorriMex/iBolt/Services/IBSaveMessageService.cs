@@ -4,16 +4,12 @@ using TorriMex.iBolt.ScreenBuilder;
 using TorriMex.iBolt.Resources;
 using System.Windows;
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.ExpressionEngine;
 using TorriMex.iBolt.Utils;
 using System.Xml;
 using System.Xml.Serialization;
-using TorriMex.iBolt.ExpressionEngine.runtimeEngine;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Utility.Dialogs;
 using System.Windows.Controls;
 using System.Runtime.CompilerServices;
-using TorriMex.iBolt.TypeUtilities;
 using TorriMex.iBolt.DataProviders;
 
 

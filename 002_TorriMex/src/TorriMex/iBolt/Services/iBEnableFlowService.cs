@@ -181,13 +181,13 @@ namespace TorriMex.iBolt.Services
         }
     }
 
-    internal class iBEnableComboList : List<iBCombo>, IiBListCombo
+    internal class iBEnableComboList : List<Utility.iBCombo>, IiBListCombo
     {
         public iBEnableComboList()
         {
-            this.Add(new iBCombo() { DisplayValue = "Enable", SelectedValue = "1" });
-            this.Add(new iBCombo() { DisplayValue = "Disable", SelectedValue = "2" });
-            this.Add(new iBCombo() { DisplayValue = "Expression", SelectedValue = "3" });
+            this.Add(new Utility.iBCombo() { DisplayValue = "Enable", SelectedValue = "1" });
+            this.Add(new Utility.iBCombo() { DisplayValue = "Disable", SelectedValue = "2" });
+            this.Add(new Utility.iBCombo() { DisplayValue = "Expression", SelectedValue = "3" });
 
         }
         /// <summary>

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using System.Xml;
 using TorriMex.iBolt.ScreenBuilder;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Utility.Tasks;
 using log4net;
 
 namespace TorriMex.iBolt.Services

@@ -5,7 +5,6 @@ using System.Xml;
 using TorriMex.iBolt.ScreenBuilder;
 using System.ComponentModel;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Utility.Tasks;
 using log4net;
 
 namespace TorriMex.iBolt.Services

@@ -5,7 +5,6 @@ using System.Xml;
 using TorriMex.iBolt.ScreenBuilder;
 using System.Windows;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Utility.Tasks;
 using TorriMex.iBolt.DataProviders;
 using log4net;
 using System.Threading;

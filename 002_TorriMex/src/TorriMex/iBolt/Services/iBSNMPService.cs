@@ -143,13 +143,13 @@ namespace TorriMex.iBolt.Services
         #endregion       
     }
 
-    class iBPriorityComboList : System.Collections.Generic.List<iBCombo>, IiBListCombo
+    class iBPriorityComboList : System.Collections.Generic.List<Utility.iBCombo>, IiBListCombo
     {
         public iBPriorityComboList()
         {
-            this.Add(new iBCombo { DisplayValue = "High", SelectedValue = "1" });
-            this.Add(new iBCombo { DisplayValue = "Medium", SelectedValue = "2" });
-            this.Add(new iBCombo { DisplayValue = "Low", SelectedValue = "3" });
+            this.Add(new Utility.iBCombo { DisplayValue = "High", SelectedValue = "1" });
+            this.Add(new Utility.iBCombo { DisplayValue = "Medium", SelectedValue = "2" });
+            this.Add(new Utility.iBCombo { DisplayValue = "Low", SelectedValue = "3" });
         }
         #region IiBListCombo Members
 

@@ -4,12 +4,10 @@ using System.Xml;
 using System.Xml.Serialization;
 using TorriMex.iBolt.Utils;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Utility.CommonData;
 using TorriMex.iBolt.ScreenBuilder;
 using TorriMex.iBolt.Picklist;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.DataProviders;
-using TorriMex.iBolt.Utility.Dialogs;
 using TorriMex.iBolt.Resources;
 using System.Threading;
 

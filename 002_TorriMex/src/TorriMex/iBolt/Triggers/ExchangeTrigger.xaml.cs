@@ -9,14 +9,12 @@ namespace TorriMex.iBolt.Triggers
 	using TorriMex.iBolt.ScreenBuilder;
 	using TorriMex.iBolt.test;
 	using TorriMex.iBolt.Utility;
-	using TorriMex.iBolt.UI;
 	using TorriMex.iBolt.Utils;
 	using Microsoft.Build.Evaluation;
 	using Microsoft.Build.Execution;
 	using Microsoft.Build.Framework;
 	using Microsoft.VisualStudio.TextManager.Interop;
 	using Microsoft.Win32;
-	using Proxies;
 	using System;
 	using System.Collections.Generic;
 	using System.Runtime.CompilerServices;

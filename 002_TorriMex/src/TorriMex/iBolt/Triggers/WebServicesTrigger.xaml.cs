@@ -15,7 +15,6 @@ using TorriMex.Common.Forms;
 using System.CodeDom.Compiler;
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.Utils;
-using TorriMex.iBolt.DAP;
 using TorriMex.iBolt.test;
 using System.Reflection;
 

@@ -1,17 +1,11 @@
 using System.Xml;
 using System.Xml.Serialization;
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.Classes.ESF;
-using TorriMex.iBolt.Classes.Repositories;
-using TorriMex.iBolt.Internal;
-using TorriMex.iBolt.Internal.Classes;
-using TorriMex.iBolt.Internal.Classes.Xml;
 using TorriMex.iBolt.Picklist;
 using TorriMex.iBolt.Repositories;
 using TorriMex.iBolt.ScreenBuilder;
 using TorriMex.iBolt.Triggers;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBoltParser.Analysis.Triggers;
 
 namespace TorriMex.iBolt.Triggers
 {

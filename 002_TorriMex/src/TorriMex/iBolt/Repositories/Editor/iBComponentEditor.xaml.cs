@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Shapes;
-using TorriMex.iBolt.WPFComponents;
-using TorriMex.iBolt.SupportedFormats;
 using TorriMex.iBolt.Resources;
 using TorriMex.iBolt.Utility;
 using System.ComponentModel;
