@@ -35,6 +35,10 @@ namespace TorriMex.iBolt.MapperNS.Schemas
         [Category("Schema Definition")]
         public string Name { get; set; }
 
+        /// <summary>
+        /// Not saved: the mapper file keeps source and destination schemas in separate lists.
+        /// </summary>
+        [XmlIgnore]
         [Browsable(false)]
         public SchemaLocation SchemaLocation { get; set; }
 

@@ -22,6 +22,7 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
     public abstract class Field : IMgMapperItem
     {
         #region Fields
+        [XmlIgnore]
         public NodeType nodeType;
         private bool isDirtyValue;
         #endregion
