@@ -51,6 +51,7 @@ namespace TorriMex.iBolt.Classes
         /// </summary>
         public string DataClassName { get; set; }
 
+        [XmlAnyElement("Configuration")]
         public XmlElement Configuration { get; set; }
 
         /// <summary>
