@@ -10,6 +10,14 @@ namespace TorriMex.Common.Controls
     public class MgDataGrid : System.Windows.Controls.DataGrid
     {
         /// <summary>
+        /// Ends the edit of the current row without committing it.
+        /// </summary>
+        public void CancelRowEdit()
+        {
+            CancelEdit(DataGridEditingUnit.Row);
+        }
+
+        /// <summary>
         /// Returns the row container of the item at index, scrolling it into view when the row is
         /// virtualized. Returns null for an index outside the items.
         /// </summary>

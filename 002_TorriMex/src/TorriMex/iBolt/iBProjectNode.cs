@@ -214,7 +214,7 @@ namespace TorriMex.iBolt
         /// </summary>
         public override object GetProperty(int propId)
         {
-            if (propId == (int)__VSHPROPID.VSHPROPID_PropertyPagesCLSIDList)
+            if (propId == (int)__VSHPROPID2.VSHPROPID_PropertyPagesCLSIDList)
                 return "{" + iBGuids.guidGeneralPropertyPageString + "};{" + iBGuids.guidSamplePropertyPageString + "}";
             return base.GetProperty(propId);
         }

@@ -11,6 +11,7 @@ using TorriMex.iBolt.Controls;
 using TorriMex.iBolt.ScreenBuilder;
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.Utility;
+using static TorriMex.iBolt.Classes.CommonTypes;
 
 namespace TorriMex.iBolt.Classes
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Xml;
-using Magic.Localization;
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.NodeTypes;
 using TorriMex.iBolt.Repositories;
@@ -11,7 +10,6 @@ using System.Collections.Generic;
 using TorriMex.iBolt.NodeTypes.Flow;
 using System.Windows.Controls;
 using System.Windows.Input;
-using iBolt;
 using TorriMex.iBolt.Utils;
 using TorriMex.iBolt.Utility;
 using TorriMex.iBolt.Resources;
@@ -28,9 +26,9 @@ using TorriMex.iBolt.Services;
 using TorriMex.iBolt.Component;
 using TorriMex.iBolt.RcToolWindow.CustomUIEditors;
 using System.Globalization;
-using iBExpression;
 using TorriMex.iBolt.Attributes;
 
+using static TorriMex.iBolt.Classes.iBExpression;
 namespace TorriMex.iBolt.Classes
 {
     public class iBStep : IiBDataInterface, ICustomTypeDescriptor

@@ -11,6 +11,7 @@ using TorriMex.Common;
 using System.Data.SqlClient;
 using TorriMex.iBolt.Utility;
 using TorriMex.Common.Controls.DataGrid;
+using TorriMex.Common.Controls;
 using TorriMex.iBolt.DataProviders;
 
 namespace TorriMex.iBolt.Component

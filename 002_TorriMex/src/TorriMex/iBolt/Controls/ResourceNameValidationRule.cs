@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Globalization;
+using TorriMex.iBolt.NodeTypes.FileManagerNode;
 
 namespace TorriMex.iBolt.Controls
 {

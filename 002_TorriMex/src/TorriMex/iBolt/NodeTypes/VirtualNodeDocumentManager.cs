@@ -1,3 +1,4 @@
+using Microsoft.VisualStudio;
 using System;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Runtime.InteropServices;

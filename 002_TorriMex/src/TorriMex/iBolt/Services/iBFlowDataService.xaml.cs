@@ -54,7 +54,7 @@ namespace TorriMex.iBolt.Services
             // handlers are ready.
             FillActionData();
             
-            flowData = iBUtility.FromXml<iBFlowData>(ServiceData);
+            flowData = iBUtility.FromXml<iBFlowData>(ServiceData, false);
             
             // With no stored rows MasterView stays null; AddBtn_Click checks for that and builds
             // the collection on the first add.

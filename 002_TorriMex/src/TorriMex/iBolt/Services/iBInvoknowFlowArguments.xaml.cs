@@ -52,7 +52,7 @@ namespace TorriMex.iBolt.Services
             // not yet exist and the index would throw.
             this.Loaded +=
                 (s, e) =>
-                   ((DataGrid)dg).Columns[0].Width = new DataGridLength(1, DataGridLengthUnitType.Star)
+                   ((System.Windows.Controls.DataGrid)dg).Columns[0].Width = new DataGridLength(1, DataGridLengthUnitType.Star)
                 ;
         }
 

@@ -11,13 +11,10 @@
  using System.Reflection;
  using TorriMex.iBolt.NodeTypes;
  using TorriMex.iBolt.Ext;
- using TorriMex.iBolt.CMN.WTypes;
- using TorriMex.iBolt.XAML;
  using System.Xml.Linq;
  using System.Windows;
 using System.Diagnostics;
 using System.ComponentModel;
-using TorriMex.iBolt.Configuration;
 using System.Text.RegularExpressions;
 using TorriMex.iBolt.RcToolWindow;
  using TorriMex.iBolt.Repositories;
@@ -629,7 +626,7 @@ using TorriMex.iBolt.Utils;
          public static void MoveTo(Window currentXAML, List<iBUtilsData> _MoveToData)
          {
              bool ReverseYet = false;
-             DataGrid dGrid = null;
+             System.Windows.Controls.DataGrid dGrid = null;
              if (_MoveToData != null)
              {
                  // The list is walked from last to first. A DataGrid entry (one with a
@@ -663,7 +660,7 @@ using TorriMex.iBolt.Utils;
                          }
                          else
                          {
-                             dGrid = (DataGrid)currentXAML.FindName(item.ControlName);
+                             dGrid = (System.Windows.Controls.DataGrid)currentXAML.FindName(item.ControlName);
                              if (dGrid != null)
                              {
                                  dGrid.Focus();

@@ -35,6 +35,10 @@ namespace TorriMex.iBolt.Repositories.Editor
         /// </summary>
         private string savedState;
 
+        public GenricRepositoryControl()
+        {
+        }
+
         public GenricRepositoryControl(RepositoryData repoData)
         {
             repositoryData = repoData;

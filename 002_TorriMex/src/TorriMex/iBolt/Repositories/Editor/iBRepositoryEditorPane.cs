@@ -1011,7 +1011,7 @@ namespace TorriMex.iBolt.Repositories.Editor
                            0,                   // Help context
                            OLEMSGBUTTON.OLEMSGBUTTON_YESNOCANCEL,    // Sets the buttons on the Message Box.
                            OLEMSGDEFBUTTON.OLEMSGDEFBUTTON_FIRST, // Set the default button
-                           OLEMSGICON.OLEMSGICON_QUESTION,        // Set the the icon on the message box.
+                           OLEMSGICON.OLEMSGICON_QUERY,        // Set the the icon on the message box.
                            0,                   // controls the visibility of this message box (set this to 0/false)
                            out result));        // result of the message box  
             }

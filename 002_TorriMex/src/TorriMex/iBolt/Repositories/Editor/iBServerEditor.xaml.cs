@@ -45,7 +45,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             iBRepositoryEditorPane pane = (iBRepositoryEditorPane)OnGetEditorPane();
 
             ProjectRepositoryData projectRepo = (ProjectRepositoryData)(pane.DataProvider.ProjectNode.ProjectRepository[TorriMex.iBolt.RepositoryType.ProjectProperties]);
-            List<string> types = projectRepo.RepositoryList;
+            var types = projectRepo.RepositoryList;
             string resourceDir = pane.DataProvider.ProjectNode.ResourceFilePath;
             // ToList takes a snapshot, so the ResourceName combo box shows only what was in
             // resourceDir when Loaded last fired. Until then it has no items.
