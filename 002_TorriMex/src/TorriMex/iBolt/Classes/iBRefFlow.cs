@@ -1,7 +1,4 @@
 using System;
-using TorriMex.iBolt.Classes.Dom;
-using TorriMex.iBolt.Classes.Attributes;
-using TorriMex.iBolt.Classes.SdkExpr;
 
 namespace TorriMex.iBolt.Classes
 {

@@ -2,7 +2,6 @@ namespace TorriMex.iBolt.Classes
 {
     using TorriMex.Common.Forms;
     using TorriMex.iBolt.Interfaces;
-    using TorriMex.iBolt.ModelBuilder;
     using TorriMex.iBolt.ScreenBuilder;
     using TorriMex.iBolt.Utility;
     using TorriMex.iBolt.Utils;

@@ -4,9 +4,7 @@ using System.Xml.Serialization;
 
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.Interfaces;
-using TorriMex.iBolt.Common;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Exceptions;
 using TorriMex.iBolt.Resources;
 
 namespace TorriMex.iBolt.Repositories

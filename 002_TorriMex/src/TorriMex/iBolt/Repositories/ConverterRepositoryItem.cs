@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TorriMex.Converters;
 using TorriMex.iBolt.Converters;
 using System.Xml.Serialization;
 using System.ComponentModel;

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Exceptions;
 
 
 namespace TorriMex.iBolt.Repositories

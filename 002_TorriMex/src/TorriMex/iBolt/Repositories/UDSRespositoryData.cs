@@ -6,9 +6,7 @@ using System.Linq;
 
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.Common;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Exceptions;
 using TorriMex.iBolt.Resources;
 using System.Text.RegularExpressions;
 

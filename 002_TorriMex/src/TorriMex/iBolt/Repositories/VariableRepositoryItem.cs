@@ -7,7 +7,6 @@ using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.Resources;
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.Utility;
-using TorriMex.iBolt.Exceptions;
 using TorriMex.iBolt.Converters;
 
 

@@ -6,9 +6,6 @@ using System.Linq;
 using System.Reflection;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.Controls;
-using TorriMex.iBolt.Controls.FormControls;
-using TorriMex.iBolt.Parser.GridView;
-using TorriMex.iBolt.Parser.Validator;
 
 
 
