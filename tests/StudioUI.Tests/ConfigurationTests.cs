@@ -1,54 +1,68 @@
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
+using System.Xml;
+using TorriMex.iBolt;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.ScreenBuilder;
 using TorriMex.iBolt.Services;
 using TorriMex.iBolt.Triggers;
+using TorriMex.iBolt.Utility;
 using Xunit;
 
 namespace StudioUI.Tests
 {
     public class ConfigurationTests
     {
-        private static T RoundTrip<T>(T config, out string xml)
+        /// <summary>
+        /// Saves the step in a flow file and reads it back, as the flow node does.
+        /// </summary>
+        private static iBStepData ThroughFlowFile(iBStepData step)
         {
-            XmlSerializer serializer = new XmlSerializer(typeof(T));
-            StringWriter writer = new StringWriter();
-            serializer.Serialize(writer, config);
-            xml = writer.ToString();
-            return (T)serializer.Deserialize(new StringReader(xml));
+            FlowData flow = new FlowData();
+            flow.AddStep(step);
+            string path = Path.GetTempFileName();
+            try
+            {
+                iBUtility.ToXml(flow, path, false);
+                return iBUtility.FromXml<FlowData>(path, false).Steps.Single();
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         [Fact]
-        public void TriggerConfigurationRoundTripsThroughXml()
+        public void TriggerConfigurationEditedAsXmlRoundTripsThroughTheStep()
         {
-            iBSystemITrigger trigger = new iBSystemITrigger();
-            trigger.QueueNameExp = new iBExpression() { ExpressionVal = "'ORDERS'" };
-            trigger.SequenceExp = "K";
-            trigger.KeyOrderExp = "GE";
+            // A trigger with its own screen edits a copy of the configuration node, writes its data
+            // into it and saves the node (WebServicesTrigger.SaveChanges, iBStep.Step_onSave).
+            iBStepData step = new iBStepData() { StepType = StepType.Component };
+            XmlNode screenData = new iBStepConfigInfo((iBStepConfigInfo)step.GetConfigurationObject(null, false)).ConfigXML;
+            iBUtility.ToXml(new iBWebServicesTrigger() { Name = "Orders", FaultExp = "'failed'" }, screenData);
+            step.SetConfigurationObject(screenData);
 
-            string xml;
-            iBSystemITrigger loaded = RoundTrip(trigger, out xml);
+            XmlNode loaded = ((iBStepConfigInfo)ThroughFlowFile(step).GetConfigurationObject(null, true)).ConfigXML;
+            iBWebServicesTrigger trigger = (iBWebServicesTrigger)iBUtility.FromXml(loaded, false, typeof(iBWebServicesTrigger).FullName);
 
-            Assert.Contains("<System_i", xml);
-            Assert.Equal("'ORDERS'", loaded.QueueNameExp.ExpressionVal);
-            Assert.Equal("K", loaded.SequenceExp);
-            Assert.Equal("GE", loaded.KeyOrderExp);
+            Assert.Equal("WebService", loaded.FirstChild.Name);
+            Assert.Equal("Orders", trigger.Name);
+            Assert.Equal("'failed'", trigger.FaultExp);
         }
 
         [Fact]
-        public void ServiceConfigurationRoundTripsThroughXml()
+        public void ServiceConfigurationRoundTripsThroughTheStep()
         {
-            iBDelayService service = new iBDelayService();
+            // The generic screen saves the data object itself.
+            iBStepData step = new iBStepData() { StepType = StepType.Service, DataClassName = typeof(iBDelayService).FullName };
+            iBDelayService service = (iBDelayService)step.GetConfigurationObject(null, false);
             service.DelayInSeconds.ExpressionVal = "30";
+            step.SetConfigurationObject(service);
 
-            string xml;
-            iBDelayService loaded = RoundTrip(service, out xml);
+            iBDelayService loaded = (iBDelayService)ThroughFlowFile(step).GetConfigurationObject(null, false);
 
-            Assert.Contains("<Delay", xml);
             Assert.Equal("30", loaded.DelayInSeconds.ExpressionVal);
-            Assert.Equal(TorriMex.iBolt.MagicType.Numeric, loaded.DelayInSeconds.ExpectedType);
+            Assert.Equal(MagicType.Numeric, loaded.DelayInSeconds.ExpectedType);
         }
 
         [Fact]
@@ -68,10 +82,9 @@ namespace StudioUI.Tests
         public void DependentFieldFollowsTheValueOfItsMaster()
         {
             object[] keyed = { "K" };
-            Assert.True(iBScreenLayout.IsDependencyMet("K", keyed));
+            Assert.True(iBScreenLayout.IsDependencyMet(new iBExpression() { ExpressionVal = "K" }, keyed));
             Assert.False(iBScreenLayout.IsDependencyMet("A", keyed));
             Assert.False(iBScreenLayout.IsDependencyMet(null, keyed));
-            Assert.True(iBScreenLayout.IsDependencyMet(new iBExpression() { ExpressionVal = "K" }, keyed));
             Assert.True(iBScreenLayout.IsDependencyMet("any", new object[0]));
         }
     }

@@ -76,8 +76,8 @@ namespace TorriMex.iBolt.Classes
         }
 
         /// <summary>
-        /// The mapper is component definition 11; a component whose screen class is an iBService
-        /// is a Service; any other is a component.
+        /// The mapper is component definition 11; a component whose screen is the generic screen
+        /// (built from its data class) is a Service; any other (own screen editing XML) is a component.
         /// </summary>
         public static StepType GetStepType(int ifcDefinition, string nameSpace)
         {
@@ -86,7 +86,7 @@ namespace TorriMex.iBolt.Classes
                 return StepType.Mapper;
             }
             Type screenType = string.IsNullOrEmpty(nameSpace) ? null : typeof(iBStepData).Assembly.GetType(nameSpace);
-            if (screenType != null && typeof(iBService).IsAssignableFrom(screenType))
+            if (screenType != null && typeof(ScreenBuilder.iBGenericScreenPresenter).IsAssignableFrom(screenType))
             {
                 return StepType.Service;
             }
