@@ -81,7 +81,8 @@ namespace uniStudio
             try
             {
                 XmlDocument doc = new XmlDocument();
-                doc.Load(file);
+                using (FileStream stream = File.OpenRead(file))
+                    doc.Load(stream);
                 return "OK " + doc.DocumentElement.Name + " " + doc.GetElementsByTagName("Task").Count + " tasks";
             }
             catch (XmlException e)

@@ -26,6 +26,7 @@ namespace TorriMex.iBolt.MapperNS.Schemas
         [Browsable(false)]
         public SchemaTypes _schemaType;
         private bool isDirtyValue;
+        private Field rootField;
 
         #region Properties
         [ReadOnly(true)]
@@ -53,9 +54,21 @@ namespace TorriMex.iBolt.MapperNS.Schemas
         [Browsable(false)]
         public Mapper MapperParent { get; set; }
 
+        /// <summary>
+        /// Setting the root of a rebuilt tree gives it the saved root's data and connections.
+        /// </summary>
         [XmlIgnore]
         [Browsable(false)]
-        public Field RootField { get; set; }
+        public Field RootField
+        {
+            get { return rootField; }
+            set
+            {
+                rootField = value;
+                if (value != null)
+                    AddField(value, null);
+            }
+        }
 
         [XmlIgnore]
         [Browsable(false)]

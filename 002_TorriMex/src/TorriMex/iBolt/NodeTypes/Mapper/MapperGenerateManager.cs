@@ -151,7 +151,8 @@ namespace TorriMex.iBolt.NodeTypes.Mapper
                 string uniStudioAddresss = iBUtility.PathCombine(InstallationFolder, @"uniStudio.exe");
                 Process proc = new Process();
                 proc.StartInfo.FileName = uniStudioAddresss;
-                proc.StartInfo.Arguments = "@" + iBUtility.PathCombine(InstallationFolder, @"temp\builder.ini");
+                proc.StartInfo.UseShellExecute = false;
+                proc.StartInfo.Arguments = "\"@" + iBUtility.PathCombine(InstallationFolder, @"temp\builder.ini") + "\"";
                 proc.Start();
                 // Blocks the calling thread until the studio process exits. Failures to start the
                 // process are shown in a message box; the process exit code is not checked.

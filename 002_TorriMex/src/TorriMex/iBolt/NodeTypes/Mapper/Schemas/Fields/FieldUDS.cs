@@ -7,7 +7,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields
     /// <summary>
     /// Simple field for one member of a user-defined structure.
     /// </summary>
-    class FieldUDS:SimpleField
+    public class FieldUDS:SimpleField
     {
         public FieldUDS()
         {   
