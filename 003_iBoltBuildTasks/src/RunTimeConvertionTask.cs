@@ -16,6 +16,9 @@ using TorriMex.iBolt.test;
 
 namespace iBoltBuildTasks
 {
+    /// <summary>Component definition codes the build tells apart: the mapper step's.</summary>
+    enum GeneralDefinition { Mapper = iBStepData.MapperDefinition }
+
     /// <summary>
     /// Will convert a flow project for execution location
     /// </summary>
@@ -109,6 +112,9 @@ namespace iBoltBuildTasks
             if(Log!=null)
                 Log.LogMessage("RunTimeConvertion Task Started");
 
+            // Outside the studio no package has set the server paths (the expression parser reads its
+            // FunctionDescription.xml from the server root).
+            iBConstants.SetWorkingDirectory(ServerPath);
             // Create a dummy iBProjectNode the will be hold the project
             // contextvars, globalvars, uds, flws and others files
             dummyProjNode = new iBProjectNode();
@@ -391,7 +397,7 @@ namespace iBoltBuildTasks
                         if (step.Properties.IFCDefinition == (int)GeneralDefinition.Mapper)
                         {
                             // Full path name to the input file
-                            var sourceFile = this.ProjectPath + "\\" + flwItem.ItemSpec;
+                            var sourceFile = this.ProjectPath + "\\" + flwItem.ItemSpec.Replace('/', '\\');
                             // Full path name to the output file
                             var destinationFile = this.ProjectPath + "\\" + this.OutputPath + flwItem.ItemSpec;
                             // Generate the map code befor converting the flow

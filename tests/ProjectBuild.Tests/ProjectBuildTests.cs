@@ -9,6 +9,8 @@ using iBoltBuildTasks;
 using Microsoft.Build.Framework;
 using Microsoft.Build.Utilities;
 using TorriMex.iBolt.Build.ProjectPeripheral;
+using TorriMex.iBolt.Classes;
+using TorriMex.iBolt.Utility;
 using Xunit;
 
 namespace ProjectBuild.Tests
@@ -60,14 +62,20 @@ namespace ProjectBuild.Tests
         [Fact]
         public void RunTimeConvertion_WritesConvertedProjectToOutput()
         {
+            // Item paths as MSBuild gives them on this platform.
+            string flow = Path.Combine("BP_Sales", "FlowNewOrder", "Flow.flw"), bp = Path.Combine("BP_Sales", "Sales.bp");
             var items = new List<ITaskItem>();
             foreach (string r in new[] { "ContextVariable", "GlobalVariable", "UDS", "Server" })
-                items.Add(new TaskItem("Repositories\\" + r + ".ibr", new Hashtable { { "SubType", "Repository Item" } }));
-            items.Add(new TaskItem("BP_Sales\\Sales.bp", new Hashtable { { "SubType", "BP Node" } }));
-            items.Add(new TaskItem("BP_Sales\\FlowNewOrder\\Flow.flw", new Hashtable { { "SubType", "BP-Flow Node" }, { "DependentUpon", "BP_Sales\\Sales.bp" } }));
+                items.Add(new TaskItem(Path.Combine("Repositories", r + ".ibr"), new Hashtable { { "SubType", "Repository Item" } }));
+            items.Add(new TaskItem(bp, new Hashtable { { "SubType", "BP Node" } }));
+            items.Add(new TaskItem(flow, new Hashtable { { "SubType", "BP-Flow Node" }, { "DependentUpon", bp } }));
             new CopyFolder { BuildEngine = engine, ProjectDir = dir, SourceFolder = "Repositories", DestinationFolder = "bin/Repositories" }.Execute();
             new CopyFolder { BuildEngine = engine, ProjectDir = dir, SourceFolder = "BP_Sales", DestinationFolder = "bin/BP_Sales" }.Execute();
             File.Delete(Path.Combine(dir, "bin", "BP_Sales", "FlowNewOrder", "Variables.flr"));
+            // The server installation's parser functions and mapper studio (see Orders.edp's Server target).
+            foreach (string f in new[] { "FunctionDescription.xml", "uniStudio.exe" })
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f), Path.Combine(server, f));
+            Directory.CreateDirectory(Path.Combine(server, "temp"));
             string cwd = Environment.CurrentDirectory;
             Environment.CurrentDirectory = dir;
             try
@@ -80,7 +88,10 @@ namespace ProjectBuild.Tests
             Assert.Empty(engine.Errors);
             Assert.Contains("C.OrderCount", Read("bin", "Repositories", "ContextVariable.ibr"));
             Assert.Contains("F.OrderID", Read("bin", "BP_Sales", "FlowNewOrder", "Variables.flr"));
-            Assert.Contains("NewOrder", Read("bin", "BP_Sales", "FlowNewOrder", "Flow.flw"));
+            FlowData converted = iBUtility.FromXml<FlowData>(Path.Combine(dir, "bin", flow), true);
+            Assert.Equal("C.OrderCount>0", converted.Steps[0].Properties.StepCondition.RuntimeExpression);
+            Assert.Contains("map_1_1_2", Read("mappergenerate", "exp", "1_1_2.Exp"));
+            Assert.Contains("1_1_2.Exp,OK", Read("server", "temp", "log"));
         }
 
         [Fact]

@@ -48,9 +48,12 @@ namespace TorriMex.iBolt.DataProviders
             return GetList().FirstOrDefault(item => item.Name == name);
         }
 
+        /// <summary>
+        /// The parser's expression lookups pass the GUID quoted ('guid').
+        /// </summary>
         public virtual RepositoryBaseItem GetItem(iBGUID guid)
         {
-            return guid == null ? null : GetList().FirstOrDefault(item => item.GUID == guid.GUID);
+            return guid == null ? null : GetList().FirstOrDefault(item => item.GUID == guid.GUID.Trim('\''));
         }
 
         public virtual RepositoryBaseItem GetItem(double id)
