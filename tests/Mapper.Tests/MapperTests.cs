@@ -42,7 +42,7 @@ namespace Mapper.Tests
             string project = Path.Combine(dir, "proj");
             string installation = Path.Combine(dir, "inst") + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(project);
-            Directory.CreateDirectory(installation);
+            Directory.CreateDirectory(installation + "temp");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "uniStudio.exe"), Path.Combine(installation, "uniStudio.exe"));
             string flowFile = project + "\\Flow2.flw";
 
