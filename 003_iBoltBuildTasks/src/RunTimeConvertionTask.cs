@@ -7,19 +7,18 @@ using TorriMex.iBolt.NodeTypes.Flow;
 using TorriMex.iBolt.Repositories;
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.Classes;
-using TorriMex.iBolt.NodeTypes.Flow.Condition;
 using System.Linq;
 using System.IO;
 using System;
-using TorriMex.iBolt.NodeTypes.Flow.Connections;
-using iBolt.Encryption;
-using TorriMex.iBolt.Repositories.Data;
 using TorriMex.iBolt.NodeTypes.Mapper;
 using TorriMex.iBolt.DataProviders;
 using TorriMex.iBolt.test;
 
 namespace iBoltBuildTasks
 {
+    /// <summary>Component definition codes the build tells apart: the mapper step's.</summary>
+    enum GeneralDefinition { Mapper = iBStepData.MapperDefinition }
+
     /// <summary>
     /// Will convert a flow project for execution location
     /// </summary>
@@ -45,10 +44,10 @@ namespace iBoltBuildTasks
 
         List<RepositoryType> repositoryToConvert = new List<RepositoryType>() 
         { 
-            RepositoryType.ContextVariables,
-            RepositoryType.GlobalVariables,
+            RepositoryType.ContextVariable,
+            RepositoryType.GlobalVariable,
             RepositoryType.UDS,
-            RepositoryType.Servers
+            RepositoryType.Server
         };
         
         /// <summary>
@@ -110,10 +109,12 @@ namespace iBoltBuildTasks
 
         public override bool Execute()
         {
-            GenetaretErrorsForTest();
             if(Log!=null)
                 Log.LogMessage("RunTimeConvertion Task Started");
 
+            // Outside the studio no package has set the server paths (the expression parser reads its
+            // FunctionDescription.xml from the server root).
+            iBConstants.SetWorkingDirectory(ServerPath);
             // Create a dummy iBProjectNode the will be hold the project
             // contextvars, globalvars, uds, flws and others files
             dummyProjNode = new iBProjectNode();
@@ -154,7 +155,7 @@ namespace iBoltBuildTasks
         /// </summary>
         private void GenetaretErrorsForTest()
         {
-            ExtNavigateArgs udsArgs = new ExtNavigateArgs(NavigationLocation.UDS_Main_Form);
+            ExtNavigateArgs udsArgs = new ExtNavigateArgs(NavigationLocation.UDS);
             udsArgs.StepID = 1;
             udsArgs.UniqueID = 2;
             udsArgs.ParamUniqeID = 3;
@@ -162,7 +163,7 @@ namespace iBoltBuildTasks
             iBBuildErrorEventArgs argsUDS = new iBBuildErrorEventArgs(Path.Combine(projectPath, "Repositories\\UDS.ibr")
             , "Error", "BP1", "BP1", "Flow1", "Step1", "My Descrption", udsArgs);
 
-            ExtNavigateArgs stepPropertiesArgs = new ExtNavigateArgs(NavigationLocation.Flow_StepProperties);
+            ExtNavigateArgs stepPropertiesArgs = new ExtNavigateArgs(NavigationLocation.StepProperties);
             stepPropertiesArgs.StepID = 1;
             stepPropertiesArgs.UniqueID = 2;
             stepPropertiesArgs.CtrlID = "Message";
@@ -171,12 +172,12 @@ namespace iBoltBuildTasks
             iBBuildErrorEventArgs argsSP = new iBBuildErrorEventArgs(Path.Combine(projectPath, "Source\\BP1\\Flow1\\Flow.flw")
                 , "Error", "BP1", "BP1", "Flow1", "Step1", "Error in step configuration", stepPropertiesArgs);
 
-            ExtNavigateArgs flowStepArgs = new ExtNavigateArgs(NavigationLocation.Flow_Step);
+            ExtNavigateArgs flowStepArgs = new ExtNavigateArgs(NavigationLocation.FlowObjectFocus);
             flowStepArgs.StepID = 1;
             iBBuildErrorEventArgs argsS = new iBBuildErrorEventArgs(Path.Combine(projectPath, "Source\\BP1\\Flow1\\Flow.flw")
                 , "Error", "BP1", "BP1", "Flow1", "Step1", "Error in step properties", flowStepArgs);
 
-            ExtNavigateArgs flowArgs = new ExtNavigateArgs(NavigationLocation.Flow_Properties);
+            ExtNavigateArgs flowArgs = new ExtNavigateArgs(NavigationLocation.FlowProperties);
             flowArgs.StepID = 1;
             iBBuildErrorEventArgs argsF = new iBBuildErrorEventArgs(Path.Combine(projectPath, "Source\\BP1\\Flow1\\Flow.flw")
                 , "Error", "BP1", "BP1", "Flow1", "Step1", "Error in flow properties", flowArgs);
@@ -270,7 +271,7 @@ namespace iBoltBuildTasks
                     string repoName = iBUtility.GetRepositoryType(repoType).Type;
                     RepositoryData repoData = RepositoryData.CreateRepositoryData(name, repoName);
                     // Flow variable repositories are keyed by flow ID plus type.
-                    // ConvertFlowsExpression reads them back with RepositoryType.Flow_Vars and the
+                    // ConvertFlowsExpression reads them back with RepositoryType.FlowVariables and the
                     // same ID.
                     repositoryManager.AddDataCollection(kvp.Key, repoData, repoType);
                 }
@@ -283,7 +284,7 @@ namespace iBoltBuildTasks
         {
             bool retval = true;
             // The repository from with all contain defnition of ib properties, runtime properties and logic
-            IEnumerable<ITaskItem> repositoryFiles = this.repositoryFiles.Where(repo => repo.GetMetadata("Filename") == "ContextVariables" || repo.GetMetadata("Filename") == "GlobalVariables" || repo.GetMetadata("Filename") == "UDS" || repo.GetMetadata("Filename") == "Servers");
+            IEnumerable<ITaskItem> repositoryFiles = this.repositoryFiles.Where(repo => repo.GetMetadata("Filename") == "ContextVariable" || repo.GetMetadata("Filename") == "GlobalVariable" || repo.GetMetadata("Filename") == "UDS" || repo.GetMetadata("Filename") == "Server");
 
             foreach (ITaskItem repoFictionary in repositoryFiles)
             {
@@ -354,7 +355,7 @@ namespace iBoltBuildTasks
                             return retval;
                         }
                         // After the flow has been builded lets get the flow variables and build it
-                        IBuildable flowVarRepo = (IBuildable)repositoryManager[RepositoryType.Flow_Vars, flowData.Properties.ID];
+                        IBuildable flowVarRepo = (IBuildable)repositoryManager[RepositoryType.FlowVariables, flowData.Properties.ID];
                         if (!flowVarRepo.Build(dataProvider))
                         {
                             Log.LogMessage(MessageImportance.Normal, "Failed to build flow variable object");
@@ -396,7 +397,7 @@ namespace iBoltBuildTasks
                         if (step.Properties.IFCDefinition == (int)GeneralDefinition.Mapper)
                         {
                             // Full path name to the input file
-                            var sourceFile = this.ProjectPath + "\\" + flwItem.ItemSpec;
+                            var sourceFile = this.ProjectPath + "\\" + flwItem.ItemSpec.Replace('/', '\\');
                             // Full path name to the output file
                             var destinationFile = this.ProjectPath + "\\" + this.OutputPath + flwItem.ItemSpec;
                             // Generate the map code befor converting the flow

@@ -9,9 +9,9 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio;
 using TorriMex.iBolt.Controls;
 using TorriMex.iBolt.ScreenBuilder;
-using CommonTypes;
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.Utility;
+using static TorriMex.iBolt.Classes.CommonTypes;
 
 namespace TorriMex.iBolt.Classes
 {

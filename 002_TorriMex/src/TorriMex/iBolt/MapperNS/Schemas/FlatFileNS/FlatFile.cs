@@ -1,13 +1,10 @@
 using System;
-using TorriMex.iBolt.PropertyDescriptors.FlatFile;
 using TorriMex.iBolt.Classes;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Xml.Serialization;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
-using TorriMex.iBolt.NodeTypes.Mapper.Exceptions;
 using TorriMex.iBolt.NodeTypes.Mapper.Schemas.FlatFile;
-using TorriMex.iBolt.NodeTypes.Mapper.Logic.EventArguments;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.ExpressionAssistor;
 using System.Drawing.Design;
@@ -416,7 +413,7 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FlatFileNS
         /// <summary>
         /// Get the Data Destination
         /// </summary>
-        public override TorriMex.iBolt.Classes.DataDestination GetDataDestination()
+        public override DataDestination GetDataDestination()
         {
             // Static or dynamic destination; when dynamic, GetDataExpression holds the target
             // expression.

@@ -12,7 +12,6 @@ using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields;
-using TorriMex.Repositories;
 using TorriMex.iBolt.Repositories;
 
 
@@ -307,7 +306,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
 
                 Schema s = (Schema)context;
 
-                IBProject project = s.MapperParent.MapperData.CommonData.ProjectNode;
+                iBProjectNode project = s.MapperParent.MapperData.CommonData.ProjectNode;
 
                 List<UDSRepositoryItem> udsl = new List<UDSRepositoryItem>();
 

@@ -9,8 +9,6 @@ using TorriMex.iBolt.MapperNS.Schemas.FlatFileNS;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using XmlSerializationHowTo;
-using GuiComponent;
-using TorriMex.iBolt.Generate.MapperGenerate.Logic.Wrappers;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 {
@@ -35,7 +33,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
         {
 
 
-            // Errors are not rethrown; each step records its message in Mapper.General.lastError
+            // Errors are not rethrown; each step records its message in General.lastError
             // and the remaining steps still run.
             try
             {
@@ -67,7 +65,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFlatFileSourceBuilder: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFlatFileSourceBuilder: " + e.Message);
             }
         }
         private static void InsertIo(FlatFile schema)
@@ -94,7 +92,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
                 if (schema.DataDestination == DataDestination.File)
                 {
 
-                    schema.DataDestinationExpObj.setRuntimeExpression(Mapper.General.DataProvider);
+                    schema.DataDestinationExpObj.setRuntimeExpression(General.DataProvider);
 
                     // The file path expression is added first so that CreateProg.LastExp refers to
                     // it when it is assigned to IoExpressionVal.
@@ -121,7 +119,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIo: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIo: " + e.Message);
             }
         }
 
@@ -156,7 +154,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertForm: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertForm: " + e.Message);
             }
         }
 
@@ -225,7 +223,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIForm: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIForm: " + e.Message);
             }
         }
 
@@ -313,7 +311,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIFormFld: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIFormFld: " + e.Message);
             }
         }
 
@@ -363,7 +361,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFld: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFld: " + e.Message);
             }
         }
 
@@ -402,7 +400,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertRecordDelimterBeginBlock: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertRecordDelimterBeginBlock: " + e.Message);
             }
         }
 
@@ -427,7 +425,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
             }
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFormInput: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertFormInput: " + e.Message);
             }
         }
         private static void InsertRecordDelimterEndBlock(FlatFile schema)
@@ -513,7 +511,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertRecordDelimterEndBlock: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertRecordDelimterEndBlock: " + e.Message);
             }
         }
 
@@ -551,7 +549,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertDelimterSPACE: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertDelimterSPACE: " + e.Message);
             }
         }
         private static void InsertIncludeDelimterInData(FlatFile schema)
@@ -592,7 +590,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIncludeDelimterInData: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertIncludeDelimterInData: " + e.Message);
             }
         }
         private static void InsertUpdateFldDelimited(FlatFile schema)
@@ -693,7 +691,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
 
             catch (Exception e)
             {
-                Mapper.General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertUpdateFldDelimitedr: " + e.Message);
+                General.lastError = string.Concat("Error in FlatFile_SourceBuilder:InsertUpdateFldDelimitedr: " + e.Message);
             }
         }
 
