@@ -152,7 +152,15 @@ namespace TorriMex.iBolt
             iBGlobalFactory.CurrentProjectInstance = this;
             iBProjectPackage package = Package as iBProjectPackage;
             if (package != null)
+            {
                 package.CurrentProjct = this;
+                // The Services and Resources Settings windows show this project's settings files.
+                if (File.Exists(ServiceFilePath) && File.Exists(ResourceFilePath))
+                {
+                    ((ServToolWindow.ServicesToolWindow)package.FindToolWindow(typeof(ServToolWindow.ServicesToolWindow), 0, true)).Init(ServiceFilePath, ResourceFilePath);
+                    ((RcToolWindow.ResourceToolWindow)package.FindToolWindow(typeof(RcToolWindow.ResourceToolWindow), 0, true)).Init(ResourceFilePath);
+                }
+            }
         }
 
         protected internal override FileNode CreateFileNode(ProjectElement item)
