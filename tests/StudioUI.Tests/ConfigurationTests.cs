@@ -1,8 +1,11 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
 using TorriMex.iBolt;
 using TorriMex.iBolt.Classes;
+using TorriMex.iBolt.Interfaces;
+using TorriMex.iBolt.Repositories;
 using TorriMex.iBolt.ScreenBuilder;
 using TorriMex.iBolt.Services;
 using TorriMex.iBolt.Triggers;
@@ -63,6 +66,30 @@ namespace StudioUI.Tests
 
             Assert.Equal("30", loaded.DelayInSeconds.ExpressionVal);
             Assert.Equal(MagicType.Numeric, loaded.DelayInSeconds.ExpectedType);
+        }
+
+        [Fact]
+        public void ServiceBuildWritesTheRuntimeExpressionOfItsVariable()
+        {
+            // The project build: server root for the parser, a project node holding the repositories.
+            iBConstants.SetWorkingDirectory(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<ContextVarRepository xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Variable xsi:type=\"VariableRepositoryItem\">"
+                + "<GUID>00000001-0000-0000-0000-000000000000</GUID><ID>1</ID><Order>1</Order><Name>C.Retries</Name>"
+                + "<Type><Type>Numeric</Type><Picture>9</Picture></Type></Variable></ContextVarRepository>");
+            RepositoryManager repositories = new RepositoryManager();
+            repositories.AddDataCollection(RepositoryType.ContextVariable, RepositoryData.CreateRepositoryData(file,
+                iBUtility.GetRepositoryType(RepositoryType.ContextVariable).Type));
+            File.Delete(file);
+            CommonDataProvider provider = new CommonDataProvider(new iBProjectNode() { ProjectRepository = repositories }, null, null);
+
+            // The screen stores what the user typed in its development form.
+            iBDelayService service = new iBDelayService();
+            service.DelayInSeconds.getDataProvider += () => provider;
+            service.DelayInSeconds.ExpressionVal = service.DelayInSeconds.setDevelopmentExpression("C.Retries*10");
+
+            Assert.True(((IBuildable)service).Build(provider));
+            Assert.Equal("GetParam ('C.Retries')*10", service.DelayInSeconds.RuntimeExpression);
         }
 
         [Fact]
