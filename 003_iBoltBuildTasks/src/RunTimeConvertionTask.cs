@@ -284,7 +284,7 @@ namespace iBoltBuildTasks
         {
             bool retval = true;
             // The repository from with all contain defnition of ib properties, runtime properties and logic
-            IEnumerable<ITaskItem> repositoryFiles = this.repositoryFiles.Where(repo => repo.GetMetadata("Filename") == "ContextVariable" || repo.GetMetadata("Filename") == "GlobalVariable" || repo.GetMetadata("Filename") == "UDS" || repo.GetMetadata("Filename") == "Server");
+            IEnumerable<ITaskItem> repositoryFiles = this.repositoryFiles.Where(repo => repo.GetMetadata("Filename") == "ContextVariables" || repo.GetMetadata("Filename") == "GlobalVariables" || repo.GetMetadata("Filename") == "UDS" || repo.GetMetadata("Filename") == "Servers");
 
             foreach (ITaskItem repoFictionary in repositoryFiles)
             {

@@ -65,7 +65,7 @@ namespace ProjectBuild.Tests
             // Item paths as MSBuild gives them on this platform.
             string flow = Path.Combine("BP_Sales", "FlowNewOrder", "Flow.flw"), bp = Path.Combine("BP_Sales", "Sales.bp");
             var items = new List<ITaskItem>();
-            foreach (string r in new[] { "ContextVariable", "GlobalVariable", "UDS", "Server" })
+            foreach (string r in new[] { "ContextVariables", "GlobalVariables", "UDS", "Servers" })
                 items.Add(new TaskItem(Path.Combine("Repositories", r + ".ibr"), new Hashtable { { "SubType", "Repository Item" } }));
             items.Add(new TaskItem(bp, new Hashtable { { "SubType", "BP Node" } }));
             items.Add(new TaskItem(flow, new Hashtable { { "SubType", "BP-Flow Node" }, { "DependentUpon", bp } }));
@@ -74,7 +74,7 @@ namespace ProjectBuild.Tests
             File.Delete(Path.Combine(dir, "bin", "BP_Sales", "FlowNewOrder", "Variables.flr"));
             // The server installation's parser functions and mapper studio (see Orders.edp's Server target).
             foreach (string f in new[] { "FunctionDescription.xml", "uniStudio.exe" })
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f), Path.Combine(server, f));
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f), Path.Combine(server, f), true);
             Directory.CreateDirectory(Path.Combine(server, "temp"));
             string cwd = Environment.CurrentDirectory;
             Environment.CurrentDirectory = dir;
@@ -86,7 +86,7 @@ namespace ProjectBuild.Tests
             finally { Environment.CurrentDirectory = cwd; }
 
             Assert.Empty(engine.Errors);
-            Assert.Contains("C.OrderCount", Read("bin", "Repositories", "ContextVariable.ibr"));
+            Assert.Contains("C.OrderCount", Read("bin", "Repositories", "ContextVariables.ibr"));
             Assert.Contains("F.OrderID", Read("bin", "BP_Sales", "FlowNewOrder", "Variables.flr"));
             FlowData converted = iBUtility.FromXml<FlowData>(Path.Combine(dir, "bin", flow), true);
             Assert.Equal("C.OrderCount>0", converted.Steps[0].Properties.StepCondition.RuntimeExpression);

@@ -19,7 +19,7 @@ namespace Studio.Tests
         public ProjectFolder()
         {
             Write("Repositories/Encoding.ibr", "<EncodingRepository />");
-            Write("Repositories/ContextVariable.ibr", Variables("ContextVarRepository", "C.OrderCount", "Numeric", 1));
+            Write("Repositories/ContextVariables.ibr", Variables("ContextVarRepository", "C.OrderCount", "Numeric", 1));
             Write("BP_Sales/Sales.bp", "<BP><ID>1</ID><Name>Sales</Name></BP>");
             Write("BP_Sales/BPVariables.bpr", "<BpVariableRepository />");
             Write("BP_Sales/FlowNewOrder/Flow.flw", "<Flow><Properties><ID>7</ID><Name>NewOrder</Name></Properties><Steps /><Triggers /><DrawProperties /></Flow>");

@@ -32,7 +32,7 @@ namespace TorriMex.iBolt
         None = Repository.None,
         [RepositoryInfo("Application.ibr", "TorriMex.iBolt.Repositories.ApplicationRepositoryData", ProviderNames.List)]
         Application = Repository.Application,
-        [RepositoryInfo("Server.ibr", "TorriMex.iBolt.Repositories.ServerRespositoryData", ProviderNames.List)]
+        [RepositoryInfo("Servers.ibr", "TorriMex.iBolt.Repositories.ServerRespositoryData", ProviderNames.List)]
         Server = Repository.Server,
         [RepositoryInfo("Component.ibr", "TorriMex.iBolt.Repositories.IFCDefRespositoryData", "TorriMex.iBolt.DataProviders.ComponentListDataProvider")]
         Component = Repository.Component,
@@ -48,9 +48,9 @@ namespace TorriMex.iBolt
         XMLDataType = Repository.XMLDataType,
         [RepositoryInfo("User.ibr", "TorriMex.iBolt.Repositories.UserRespositoryData", ProviderNames.List)]
         User = Repository.User,
-        [RepositoryInfo("ContextVariable.ibr", "TorriMex.iBolt.Repositories.ContextRepositoryData", ProviderNames.Variable)]
+        [RepositoryInfo("ContextVariables.ibr", "TorriMex.iBolt.Repositories.ContextRepositoryData", ProviderNames.Variable)]
         ContextVariable = Repository.ContextVariable,
-        [RepositoryInfo("GlobalVariable.ibr", "TorriMex.iBolt.Repositories.GlobalRepositoryData", ProviderNames.Variable)]
+        [RepositoryInfo("GlobalVariables.ibr", "TorriMex.iBolt.Repositories.GlobalRepositoryData", ProviderNames.Variable)]
         GlobalVariable = Repository.GlobalVariable,
         [RepositoryInfo("Right.ibr", "TorriMex.iBolt.Repositories.RightRespositoryData", ProviderNames.List)]
         Right = Repository.Right,
