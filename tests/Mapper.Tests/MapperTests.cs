@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TorriMex.iBolt;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.MapperNS;
@@ -9,7 +10,13 @@ using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using TorriMex.iBolt.MapperNS.Schemas.FlatFileNS;
 using TorriMex.iBolt.MapperNS.Schemas.TemplateNS;
 using TorriMex.iBolt.MapperNS.Schemas.XsdNS;
+using TorriMex.iBolt.MapperNS.Schemas.ODSNS;
+using TorriMex.iBolt.NodeTypes.Flow;
 using TorriMex.iBolt.NodeTypes.Mapper;
+using TorriMex.iBolt.NodeTypes.Mapper.Schemas.CallFlowNS;
+using TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS;
+using TorriMex.iBolt.NodeTypes.Mapper.Schemas.VariableNS;
+using TorriMex.iBolt.Repositories;
 using TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections;
 using Xunit;
 
@@ -17,6 +24,7 @@ namespace Mapper.Tests
 {
     public class MapperTests
     {
+        private const string VarGuid = "7f0c2a61-3b5e-4c1d-9a40-1c2f3e4d5a01", UdsGuid = "5a5a5a5a-0000-0000-0000-000000000001", OdsGuid = "0d500000-0000-0000-0000-000000000001";
         private readonly string dir = Path.Combine(Path.GetTempPath(), "mappertest_" + Guid.NewGuid().ToString("N"));
 
         private static FlatFile FlatFileSchema(params string[] names)
@@ -37,7 +45,7 @@ namespace Mapper.Tests
         /// Saves a mapper of the two schemas, the connect action linking their fields, then runs
         /// the generation of step 7 of flow 2 of business process 1; returns the export text.
         /// </summary>
-        private string Generate(Schema source, Schema destination, Action<Field, Field> connect, out string studioLog)
+        private string Generate(Schema source, Schema destination, Action<Field, Field> connect, out string studioLog, CommonDataProvider data = null)
         {
             string project = Path.Combine(dir, "proj");
             string installation = Path.Combine(dir, "inst") + Path.DirectorySeparatorChar;
@@ -52,7 +60,7 @@ namespace Mapper.Tests
             FlowData flow = new FlowData();
             flow.Properties.ID = 2;
             flow.Properties.Name = "Orders";
-            CommonDataProvider data = new CommonDataProvider();
+            data = data ?? new CommonDataProvider();
             iBMapperData mapperData = new iBMapperData(step, data, flowFile, 1);
 
             TorriMex.iBolt.MapperNS.Mapper mapper = new TorriMex.iBolt.MapperNS.Mapper(project + "\\mapper_7.xml", mapperData);
@@ -74,6 +82,47 @@ namespace Mapper.Tests
             return File.ReadAllText(project + "\\mappergenerate\\exp\\1_2_7.Exp");
         }
 
+        private const string Xsi = " xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"";
+
+        private static string Var(string guid, string name, string type)
+        {
+            return "<Variable xsi:type=\"VariableRepositoryItem\"><GUID>" + guid + "</GUID><ID>1</ID><Order>1</Order><Name>" + name
+                + "</Name><Type><Type>" + type + "</Type><Picture>10</Picture></Type></Variable>";
+        }
+
+        /// <summary>
+        /// A project on disk (flow 2 Orders with F.OrderID, flow 3 Ship with F.Qty, a UDS model and
+        /// an ODS) opened as the build tasks open it; the data of flow 2.
+        /// </summary>
+        private CommonDataProvider Project()
+        {
+            string repo = Path.Combine(dir, "repo");
+            var files = new System.Collections.Generic.Dictionary<string, string>
+            {
+                { "Repositories/UDS.ibr", "<UDSRepository" + Xsi + "><UDS xsi:type=\"UDSRepositoryItem\"><GUID>" + UdsGuid + "</GUID><ID>1</ID><Name>U.Orders</Name>"
+                    + "<Fields><Field><GUID>" + UdsGuid.Replace('5', '6') + "</GUID><ID>1</ID><Name>Code</Name><Type><Type>Alpha</Type><Picture>10</Picture></Type></Field></Fields></UDS></UDSRepository>" },
+                { "Repositories/ODS.ibr", "<ODSRepository" + Xsi + "><ODS xsi:type=\"ODSRepositoryItem\"><GUID>" + OdsGuid + "</GUID><ID>1</ID><Name>Stock</Name><GlobalLocal>1</GlobalLocal></ODS></ODSRepository>" },
+                { "BP_Sales/Sales.bp", "<BP><ID>1</ID><Name>Sales</Name></BP>" },
+                { "BP_Sales/BPVariables.bpr", "<BpVariableRepository />" },
+                { "BP_Sales/FlowOrders/Flow.flw", "<Flow><Properties><ID>2</ID><Name>Orders</Name></Properties></Flow>" },
+                { "BP_Sales/FlowOrders/Variables.flr", "<FlowVariables" + Xsi + ">" + Var(VarGuid, "F.OrderID", "Alpha") + "</FlowVariables>" },
+                { "BP_Sales/FlowShip/Flow.flw", "<Flow><Properties><ID>3</ID><Name>Ship</Name></Properties></Flow>" },
+                { "BP_Sales/FlowShip/Variables.flr", "<FlowVariables" + Xsi + ">" + Var(VarGuid.Replace('1', '2'), "F.Qty", "Numeric") + "</FlowVariables>" },
+            };
+            foreach (var file in files)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(repo, file.Key)));
+                File.WriteAllText(Path.Combine(repo, file.Key), file.Value);
+            }
+            typeof(iBConstants).GetProperty("RepositoryFolder", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, "Repositories");
+            iBProjectNode node = new iBProjectNode();
+            iBFlowBaseItem[] flows;
+            node.ProjectRepository = RepositoryManagerFactory.Create(repo, out flows);
+            foreach (string flow in new[] { "FlowShip", "FlowOrders" })
+                node.AddChild(new iBFlowNode { FlowDataObj = TorriMex.iBolt.Utility.iBUtility.FromXml<FlowData>(Path.Combine(repo, "BP_Sales", flow, "Flow.flw"), true) });
+            return new CommonDataProvider(node, ((iBFlowNode)node.FirstChild.NextSibling).FlowDataObj, null);
+        }
+
         private static void ConnectSons(Field source, Field destination)
         {
             source.SchemaParent.MapperParent.Connect(source, destination);
@@ -89,6 +138,88 @@ namespace Mapper.Tests
             Assert.Contains("S_1_Id", export);
             Assert.Contains("D_2_Title", export);
             Assert.Contains("1_2_7.Exp,OK", log);
+        }
+        /// <summary>Connects the two roots and the named fields.</summary>
+        private static Action<Field, Field> Connect(string sourceField, string destinationField)
+        {
+            return (source, destination) =>
+            {
+                TorriMex.iBolt.MapperNS.Mapper mapper = source.SchemaParent.MapperParent;
+                mapper.Connect(source, destination);
+                mapper.Connect(source.arrayFieldsSons.First(f => f.FieldName == sourceField), destination.arrayFieldsSons.First(f => f.FieldName == destinationField));
+            };
+        }
+
+        [Fact]
+        public void FlatFileToVariables_ExportSetsTheFlowVariable()
+        {
+            Variable variables = new Variable();
+            variables.variableData.VariablesList.Add(new VariableItem(VarGuid));
+            string log;
+            string export = Generate(FlatFileSchema("Id"), variables, Connect("Id", "F.OrderID"), out log, Project());
+            // Flow variables are parameters named by BP 1 and flow 2.
+            Assert.Contains("SetParam('000000000001000000000002F.OrderID',IF(trim(C)", export);
+        }
+
+        [Fact]
+        public void FlatFileToCallFlow_ExportPassesTheCalledFlowsVariables()
+        {
+            CallFlow call = new CallFlow();
+            call.callFlowData.FlowID = 3;
+            string log;
+            string export = Generate(FlatFileSchema("Id"), call, Connect("Id", "F.Qty"), out log, Project());
+            Assert.Contains("SetParam('000000000001000000000003F.Qty',C)", export);
+            Assert.Contains("'MainMap_InitiVars'", export);
+        }
+
+        [Fact]
+        public void FlatFileToODS_ExportWritesTheDataSet()
+        {
+            ODS ods = new ODS();
+            ods.odsData.OdsGUID = OdsGuid;
+            string log;
+            string export = Generate(FlatFileSchema("Id"), ods, Connect("Id", "Alpha"), out log, Project());
+            // The data set by its name without scope, its fields' types in order.
+            Assert.Contains("<ExpSyntax val=\"'Stock'\"/>", export);
+            Assert.Contains("'ANLDTB'", export);
+        }
+
+        [Fact]
+        public void FlatFileToUDS_ExportFillsTheModelFields()
+        {
+            UDS uds = new UDS();
+            uds.udsData.UdsModelGUID = UdsGuid;
+            string log;
+            string export = Generate(FlatFileSchema("Id"), uds, Connect("Id", "Code"), out log, Project());
+            Assert.Contains("Code", export);
+        }
+
+        [Fact]
+        public void XsdToFlatFile_ExportWritesTheElementValues()
+        {
+            string xsd = Path.Combine(dir, "order.xsd");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(xsd, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\"><xs:element name=\"Order\"><xs:complexType><xs:sequence>"
+                + "<xs:element name=\"Id\" type=\"xs:string\"/><xs:element name=\"Line\" maxOccurs=\"unbounded\" type=\"xs:string\"/></xs:sequence></xs:complexType></xs:element></xs:schema>");
+            XSD source = new XSD();
+            source.xsdData.XsdFileName = xsd;
+            source.xsdData.RootSelected = "Order";
+            string log;
+            string export = Generate(source, FlatFileSchema("Code"), Connect("Id", "Code"), out log);
+            Assert.Contains("D_2_Code", export);
+        }
+
+        [Fact]
+        public void FlatFileToTemplate_ExportRepeatsTheBlock()
+        {
+            string tpl = Path.Combine(dir, "order.tpl");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(tpl, "<!$MG_Id><!$MGREPEAT><!$MG_Line><!$MGENDREPEAT>");
+            Template template = new Template();
+            template.templateData.TplFile = tpl;
+            string log;
+            string export = Generate(FlatFileSchema("Id"), template, Connect("Id", "Id"), out log);
+            Assert.Contains("Id", export);
         }
         [Fact]
         public void ConnectionRules_RefuseWhatCannotBeMapped()

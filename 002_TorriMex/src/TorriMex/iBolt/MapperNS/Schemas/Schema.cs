@@ -124,9 +124,13 @@ namespace TorriMex.iBolt.MapperNS.Schemas
         #endregion
 
         #region Methods
+        /// <summary>
+        /// Schemas without a data expression (ODS, UDS, variables, call-flow, database) have no
+        /// data variable to set, so they report File; the file steps only act on file kinds.
+        /// </summary>
         public virtual DataDestination GetDataDestination()
         {
-            return DataDestination.Variable;
+            return DataDestination.File;
         }
 
         public virtual iBExpression GetDataExpression()

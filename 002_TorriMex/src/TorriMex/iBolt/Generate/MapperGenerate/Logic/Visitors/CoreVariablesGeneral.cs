@@ -248,9 +248,9 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors
                 }
 
 
-                // The part before the dot must be a plain integer. A picture such as "N12.4"
-                // throws here, and the whole/negative values stay unset.
-                CreateProg.FldStructSet.PropertyListWholeVal = Int32.Parse(CreateProg.FldStructSet.PropertyListPictureValUniCode.Split('.')[0]);
+                // The part before the dot, less a leading 'N' (as in the default "N12.4"), is the
+                // whole-digit count.
+                CreateProg.FldStructSet.PropertyListWholeVal = Int32.Parse(CreateProg.FldStructSet.PropertyListPictureValUniCode.Split('.')[0].TrimStart('N'));
                 // Marks the field negative-capable only when 'N' appears after the first
                 // character.
                 if (CreateProg.FldStructSet.PropertyListPictureValUniCode.IndexOf('N') > 0)
