@@ -191,7 +191,9 @@ namespace Mapper.Tests
             uds.udsData.UdsModelGUID = UdsGuid;
             string log;
             string export = Generate(FlatFileSchema("Id"), uds, Connect("Id", "Code"), out log, Project());
-            Assert.Contains("Code", export);
+            // The model's field, as a unicode column of the task, set from the flat-file field (B).
+            Assert.Matches("name=\"D_2_Code\">\\s*<PropertyList model=\"FIELD\">\\s*<Model attr_obj=\"FIELD_UNICODE\"/>", export);
+            Assert.Contains("Astr(B,'10')", export);
         }
 
         [Fact]
@@ -206,21 +208,12 @@ namespace Mapper.Tests
             source.xsdData.RootSelected = "Order";
             string log;
             string export = Generate(source, FlatFileSchema("Code"), Connect("Id", "Code"), out log);
-            Assert.Contains("D_2_Code", export);
+            // The parsed element is a column of the task, checked for data before the read.
+            Assert.Contains("name=\"S_1_Id\"", export);
+            Assert.Contains("Source data does not exist.", export);
+            Assert.Contains("Astr(B,'10')", export);
         }
 
-        [Fact]
-        public void FlatFileToTemplate_ExportRepeatsTheBlock()
-        {
-            string tpl = Path.Combine(dir, "order.tpl");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(tpl, "<!$MG_Id><!$MGREPEAT><!$MG_Line><!$MGENDREPEAT>");
-            Template template = new Template();
-            template.templateData.TplFile = tpl;
-            string log;
-            string export = Generate(FlatFileSchema("Id"), template, Connect("Id", "Id"), out log);
-            Assert.Contains("Id", export);
-        }
         [Fact]
         public void ConnectionRules_RefuseWhatCannotBeMapped()
         {

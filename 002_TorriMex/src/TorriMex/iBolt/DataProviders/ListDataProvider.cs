@@ -53,7 +53,7 @@ namespace TorriMex.iBolt.DataProviders
         /// </summary>
         public virtual RepositoryBaseItem GetItem(iBGUID guid)
         {
-            return guid == null ? null : GetList().FirstOrDefault(item => item.GUID == guid.GUID.Trim('\''));
+            return guid == null || guid.GUID == null ? null : GetList().FirstOrDefault(item => item.GUID == guid.GUID.Trim('\''));
         }
 
         public virtual RepositoryBaseItem GetItem(double id)

@@ -323,6 +323,7 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
             ExternalFieldType = att.AttributeSchemaType != null ? att.AttributeSchemaType.ToString() : "";
             ExternalFieldPic = "0";
             MagicFieldType = MagicType.Alpha;
+            MagicPicture = GetDefaultPirture(MagicFieldType);
             SchemaParent = pSchema;
         }
 
@@ -341,6 +342,7 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
 
                 ExternalFieldPic = "0";
                 MagicFieldType = MagicType.Alpha;
+                MagicPicture = GetDefaultPirture(MagicFieldType);
 
                 Nillable = pElement.IsNillable;
                 // A minOccurs of 0 means optional. Any positive value marks the field required.
