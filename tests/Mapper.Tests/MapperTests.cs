@@ -7,6 +7,7 @@ using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.MapperNS;
 using TorriMex.iBolt.MapperNS.Schemas;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
+using TorriMex.iBolt.MapperNS.Schemas.DataBaseNS;
 using TorriMex.iBolt.MapperNS.Schemas.FlatFileNS;
 using TorriMex.iBolt.MapperNS.Schemas.TemplateNS;
 using TorriMex.iBolt.MapperNS.Schemas.XsdNS;
@@ -212,6 +213,48 @@ namespace Mapper.Tests
             Assert.Contains("name=\"S_1_Id\"", export);
             Assert.Contains("Source data does not exist.", export);
             Assert.Contains("Astr(B,'10')", export);
+        }
+
+        [Fact]
+        public void TemplateToFlatFile_ExportWritesTheTagValues()
+        {
+            string tpl = Path.Combine(dir, "order.tpl");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(tpl, "<html><!$MG_Customer><!$MGREPEAT><!$MG_Line><!$MGENDREPEAT></html>");
+            Template source = new Template();
+            source.TemplateFile = tpl;
+            string log;
+            string export = Generate(source, FlatFileSchema("Code"), Connect("Customer", "Code"), out log);
+            Assert.Contains("name=\"S_1_Customer\"", export);
+            Assert.Contains("Astr(B,'10')", export);
+        }
+
+        /// <summary>
+        /// Reads the columns of table orders of database mapper (made by .ci/run) through the
+        /// PostgreSQL resource, whose DSN names this machine.
+        /// </summary>
+        [Fact]
+        public void DataBaseToFlatFile_ExportReadsTheTableColumns()
+        {
+            CommonDataProvider data = Project();
+            data.ProjectNode.ProjectPath = dir;
+            string ini = Path.Combine(dir, "odbc.ini");
+            File.WriteAllText(ini, "[mapper]\nDriver=PostgreSQL Unicode\nServername=localhost\nPort=5432\nDatabase=mapper\n");
+            Environment.SetEnvironmentVariable("ODBCINI", ini);
+            // The statement's runtime form comes from the parser of the installation's functions.
+            typeof(iBConstants).GetProperty("iBoltRootPath", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, AppDomain.CurrentDomain.BaseDirectory);
+            string property = "<Resource_Properties><ExpressionValue>{0}</ExpressionValue></Resource_Properties>";
+            File.WriteAllText(data.ProjectNode.ResourceFilePath, "<Resource_Settings><Resource_Element><Main_Resource_ID>10000</Main_Resource_ID><Main_Resource_Defintion><Resource_Type_Name>Sales</Resource_Type_Name>"
+                + string.Concat(new[] { "20", "", "", "mapper", "", "", "mapper", "mapper" }.Select(v => string.Format(property, v))) + "</Main_Resource_Defintion></Resource_Element></Resource_Settings>");
+            DataBase source = new DataBase();
+            source.DBResource = "Sales";
+            source.Statement = "SELECT id, customer FROM orders";
+            string log;
+            string export = Generate(source, FlatFileSchema("Code"), Connect("customer", "Code"), out log, data);
+            Assert.Contains("name=\"S_1_customer\"", export);
+            // Both columns are read into the task, the statement split at its fields.
+            Assert.Contains("<Argument Variable=\"C\"/>", export);
+            Assert.Contains("Translatenr(' customer FROM orders')", export);
         }
 
         [Fact]

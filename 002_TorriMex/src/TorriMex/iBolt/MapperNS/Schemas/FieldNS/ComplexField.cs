@@ -176,6 +176,7 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
         public ComplexField()
             : base()
         {
+            Init(null);
         }
 
         public ComplexField(MapperNS.Schemas.FlatFileNS.FlatFile schema)
