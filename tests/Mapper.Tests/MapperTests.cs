@@ -231,7 +231,7 @@ namespace Mapper.Tests
 
         /// <summary>
         /// Reads the columns of table orders of database mapper (made by .ci/run) through the
-        /// PostgreSQL resource, whose DSN names this machine.
+        /// ODBC resource (type 20), whose DSN is PostgreSQL on this machine.
         /// </summary>
         [Fact]
         public void DataBaseToFlatFile_ExportReadsTheTableColumns()
