@@ -7,6 +7,7 @@ namespace MagicLanguage
     using iBoltParser;
 
     using Microsoft.VisualStudio.Text;
+    using Microsoft.VisualStudio.Text.Classification;
     using Microsoft.VisualStudio.Text.Tagging;
     using Microsoft.VisualStudio.Utilities;
 
@@ -78,6 +79,72 @@ namespace MagicLanguage
             {
                 ITextSnapshot snapshot = buffer.CurrentSnapshot;
                 handler(this, new SnapshotSpanEventArgs(new SnapshotSpan(snapshot, 0, snapshot.Length)));
+            }
+        }
+    }
+
+    /// <summary>
+    /// Shows the token tags: each kind as one of the editor's standard classifications, errors as
+    /// squiggles carrying the parser's message.
+    /// </summary>
+    [Export(typeof(ITaggerProvider))]
+    [ContentType("Magic")]
+    [TagType(typeof(ClassificationTag))]
+    [TagType(typeof(ErrorTag))]
+    internal sealed class MagicClassifierProvider : ITaggerProvider
+    {
+        [Import]
+        internal IClassificationTypeRegistryService ClassificationTypeRegistry = null;
+
+        [Import]
+        internal IBufferTagAggregatorFactoryService TagAggregatorFactory = null;
+
+        public ITagger<T> CreateTagger<T>(ITextBuffer buffer) where T : ITag
+        {
+            ITagAggregator<MagicTokenTag> tokens = TagAggregatorFactory.CreateTagAggregator<MagicTokenTag>(buffer);
+            if (typeof(IErrorTag).IsAssignableFrom(typeof(T)))
+                return new MagicClassifier<ErrorTag>(buffer, tokens, tag => tag is MagicErrorTag ? new ErrorTag("syntax error", ((MagicErrorTag)tag).message) : null) as ITagger<T>;
+            return new MagicClassifier<ClassificationTag>(buffer, tokens, tag => tag.type == MagicLanguageTokens.Error ? null
+                : new ClassificationTag(ClassificationTypeRegistry.GetClassificationType(ClassificationNames[(int)tag.type]))) as ITagger<T>;
+        }
+
+        // Standard classification of each MagicLanguageTokens kind, in the enum's order (Error has none).
+        private static readonly string[] ClassificationNames = { null, "number", "keyword", "operator", "string", "identifier", "literal", "identifier" };
+    }
+
+    /// <summary>
+    /// Turns the token tags of a buffer into display tags (null: the token shows nothing of this kind).
+    /// </summary>
+    internal sealed class MagicClassifier<TTag> : ITagger<TTag> where TTag : ITag
+    {
+        private readonly ITextBuffer buffer;
+        private readonly ITagAggregator<MagicTokenTag> tokens;
+        private readonly Func<MagicTokenTag, TTag> toTag;
+
+        public MagicClassifier(ITextBuffer buffer, ITagAggregator<MagicTokenTag> tokens, Func<MagicTokenTag, TTag> toTag)
+        {
+            this.buffer = buffer;
+            this.tokens = tokens;
+            this.toTag = toTag;
+            tokens.TagsChanged += (sender, e) =>
+            {
+                EventHandler<SnapshotSpanEventArgs> handler = TagsChanged;
+                if (handler != null)
+                    foreach (SnapshotSpan span in e.Span.GetSpans(this.buffer))
+                        handler(this, new SnapshotSpanEventArgs(span));
+            };
+        }
+
+        public event EventHandler<SnapshotSpanEventArgs> TagsChanged;
+
+        public IEnumerable<ITagSpan<TTag>> GetTags(NormalizedSnapshotSpanCollection spans)
+        {
+            foreach (IMappingTagSpan<MagicTokenTag> token in tokens.GetTags(spans))
+            {
+                TTag tag = toTag(token.Tag);
+                if (tag != null)
+                    foreach (SnapshotSpan span in token.Span.GetSpans(spans[0].Snapshot))
+                        yield return new TagSpan<TTag>(span, tag);
             }
         }
     }
