@@ -208,7 +208,9 @@ namespace Microsoft.VisualStudio.Project
                 int before = dependents.Count;
                 foreach (ProjectElement element in dependents.ToList())
                 {
-                    string parentPath = Path.Combine(Path.GetDirectoryName(element.GetFullPathForElement()), element.GetMetadata(DependentUpon));
+                    // DependentUpon holds the Include of the file depended on (the project build matches it
+                    // against the BP item's ItemSpec).
+                    string parentPath = Path.Combine(ProjectFolder, element.GetMetadata(DependentUpon).Replace('\\', Path.DirectorySeparatorChar));
                     FileNode parent = FindFileNode(parentPath);
                     if (parent != null)
                     {
@@ -396,7 +398,7 @@ namespace Microsoft.VisualStudio.Project
                 HierarchyNode node;
                 if (owner != null)
                 {
-                    element.SetMetadata(DependentUpon, Path.GetFileName(owner.Url));
+                    element.SetMetadata(DependentUpon, MakeInclude(owner.Url));
                     node = CreateDependentFileNode(element);
                 }
                 else
