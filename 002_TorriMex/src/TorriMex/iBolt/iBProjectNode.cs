@@ -154,11 +154,16 @@ namespace TorriMex.iBolt
             if (package != null)
             {
                 package.CurrentProjct = this;
-                // The Services and Resources Settings windows show this project's settings files.
+                // The Services and Resources Settings windows (tabbed with Solution Explorer) show this
+                // project's settings files; no menu command opens them.
                 if (File.Exists(ServiceFilePath) && File.Exists(ResourceFilePath))
                 {
-                    ((ServToolWindow.ServicesToolWindow)package.FindToolWindow(typeof(ServToolWindow.ServicesToolWindow), 0, true)).Init(ServiceFilePath, ResourceFilePath);
-                    ((RcToolWindow.ResourceToolWindow)package.FindToolWindow(typeof(RcToolWindow.ResourceToolWindow), 0, true)).Init(ResourceFilePath);
+                    ServToolWindow.ServicesToolWindow services = (ServToolWindow.ServicesToolWindow)package.FindToolWindow(typeof(ServToolWindow.ServicesToolWindow), 0, true);
+                    services.Init(ServiceFilePath, ResourceFilePath);
+                    RcToolWindow.ResourceToolWindow resources = (RcToolWindow.ResourceToolWindow)package.FindToolWindow(typeof(RcToolWindow.ResourceToolWindow), 0, true);
+                    resources.Init(ResourceFilePath);
+                    ((IVsWindowFrame)services.Frame).Show();
+                    ((IVsWindowFrame)resources.Frame).Show();
                 }
             }
         }
