@@ -14,9 +14,10 @@ namespace Microsoft.VisualStudio.Project
 {
     /// <summary>
     /// The project as the shell sees it: an IVsUIHierarchy whose item ids are those of its
-    /// nodes. Properties and commands for an item go to that node.
+    /// nodes, and the IVsProject through which the shell finds and opens its documents.
+    /// Properties and commands for an item go to that node.
     /// </summary>
-    public abstract partial class ProjectNode : IVsUIHierarchy
+    public abstract partial class ProjectNode : IVsUIHierarchy, IVsProject
     {
         private const int CommandNotSupported = OleConstants.OLECMDERR_E_NOTSUPPORTED;
 
@@ -208,6 +209,56 @@ namespace Microsoft.VisualStudio.Project
             if (node == null || IsClosed)
                 return CommandNotSupported;
             return node.Exec(pguidCmdGroup, nCmdID, nCmdexecopt, pvaIn, pvaOut);
+        }
+
+        #endregion
+
+        #region IVsProject
+
+        /// <summary>
+        /// Whether the document is the project file or one of its items: the shell opens a
+        /// document (OpenDocumentViaProject) in the project that answers found.
+        /// </summary>
+        public int IsDocumentInProject(string pszMkDocument, out int pfFound, VSDOCUMENTPRIORITY[] pdwPriority, out uint pitemid)
+        {
+            pfFound = ErrorHandler.Succeeded(ParseCanonicalName(pszMkDocument, out pitemid)) ? 1 : 0;
+            if (pdwPriority != null && pdwPriority.Length > 0)
+                pdwPriority[0] = pfFound == 1 ? VSDOCUMENTPRIORITY.DP_Standard : VSDOCUMENTPRIORITY.DP_Unsupported;
+            return VSConstants.S_OK;
+        }
+
+        public int GetMkDocument(uint itemid, out string pbstrMkDocument)
+        {
+            return GetCanonicalName(itemid, out pbstrMkDocument);
+        }
+
+        /// <summary>
+        /// Opens the item's document through its node's document manager; the shell shows the
+        /// window.
+        /// </summary>
+        public int OpenItem(uint itemid, ref Guid rguidLogicalView, IntPtr punkDocDataExisting, out IVsWindowFrame ppWindowFrame)
+        {
+            ppWindowFrame = null;
+            HierarchyNode node = NodeFromItemId(itemid);
+            DocumentManager manager = node == null || IsClosed ? null : node.GetDocumentManager();
+            if (manager == null)
+                return VSConstants.E_FAIL;
+            return manager.Open(false, false, ref rguidLogicalView, punkDocDataExisting, out ppWindowFrame, WindowFrameShowAction.DontShow);
+        }
+
+        /// <summary>
+        /// The items offer no services of their own, so the shell uses its own.
+        /// </summary>
+        public int GetItemContext(uint itemid, out IOleServiceProvider ppSP)
+        {
+            ppSP = null;
+            return VSConstants.S_OK;
+        }
+
+        public int GenerateUniqueItemName(uint itemidLoc, string pszExt, string pszSuggestedRoot, out string pbstrItemName)
+        {
+            pbstrItemName = null;
+            return VSConstants.E_NOTIMPL;
         }
 
         #endregion
