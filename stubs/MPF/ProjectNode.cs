@@ -278,6 +278,12 @@ namespace Microsoft.VisualStudio.Project
             Save();
         }
 
+        /// <summary>
+        /// Runs the target of the project file; false when the build failed. The configurations
+        /// (ProjectConfig) run it for the solution's Build, Rebuild and Clean.
+        /// </summary>
+        public abstract bool Build(string target);
+
         #endregion
 
         #region nodes

@@ -251,7 +251,7 @@ namespace TorriMex.iBolt
         /// tasks) with iBBuildLogger: output to the Build pane, errors to the task list and the
         /// iBolt error list. False when the build failed.
         /// </summary>
-        public virtual bool Build(string target)
+        public override bool Build(string target)
         {
             Save();
             IVsOutputWindowPane output = null;
