@@ -400,16 +400,7 @@ namespace Microsoft.VisualStudio.Project
             HierarchyNode first = null;
             foreach (string file in files)
             {
-                ProjectElement element = new ProjectElement(this, MakeInclude(file), "Content");
-                HierarchyNode node;
-                if (owner != null)
-                {
-                    element.SetMetadata(DependentUpon, MakeInclude(owner.Url));
-                    node = CreateDependentFileNode(element);
-                }
-                else
-                    node = CreateFileNode(element);
-                location.AddChild(node);
+                HierarchyNode node = AddNewFileNodeToHierarchy(location, file);
                 first = first ?? node;
             }
             Save();
@@ -418,6 +409,26 @@ namespace Microsoft.VisualStudio.Project
             if (cFilesToOpen > 0 && first != null && Site != null)
                 first.RunDefaultAction();
             return VSConstants.S_OK;
+        }
+
+        /// <summary>
+        /// Adds the file to the project file as a Content item and its node below the parent;
+        /// below a file node the new file depends on that file (DependentUpon: its Include).
+        /// </summary>
+        protected virtual HierarchyNode AddNewFileNodeToHierarchy(HierarchyNode parentNode, string fileName)
+        {
+            ProjectElement element = new ProjectElement(this, MakeInclude(fileName), "Content");
+            FileNode owner = parentNode as FileNode;
+            HierarchyNode node;
+            if (owner != null)
+            {
+                element.SetMetadata(DependentUpon, MakeInclude(owner.Url));
+                node = CreateDependentFileNode(element);
+            }
+            else
+                node = CreateFileNode(element);
+            parentNode.AddChild(node);
+            return node;
         }
 
         /// <summary>

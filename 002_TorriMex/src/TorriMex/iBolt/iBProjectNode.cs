@@ -232,6 +232,43 @@ namespace TorriMex.iBolt
             return base.GetProperty(propId);
         }
 
+        /// <summary>
+        /// A file the studio adds gets the SubType of its node kind, by which the project build
+        /// (RunTimeConvertionTask) selects BPs, flows and repositories. A new BP or flow (Insert
+        /// Business Process, Insert Flow) takes the next free ID, the highest of the project's
+        /// plus one as new repository items are numbered, and joins ProjectRepository and Flows
+        /// as Reload adds them.
+        /// </summary>
+        protected override HierarchyNode AddNewFileNodeToHierarchy(HierarchyNode parentNode, string fileName)
+        {
+            HierarchyNode node = base.AddNewFileNodeToHierarchy(parentNode, fileName);
+            node.ItemNode.SetMetadata("SubType", node is BpNode ? "BP Node" : node is iBFlowNode ? "BP-Flow Node" : node is iBRepositoryNode ? "Repository Item" : null);
+            string folder = Path.GetDirectoryName(node.Url);
+            int id = 0;
+            if (node is BpNode)
+            {
+                List<BpNode> bps = new List<BpNode>();
+                FindNodesOfType(bps);
+                foreach (BpNode other in bps)
+                    id = Math.Max(id, iBUtility.FromXml<Classes.iBBP>(other.Url, true).ID);
+                Classes.iBBP bp = iBUtility.FromXml<Classes.iBBP>(node.Url, true);
+                bp.ID = id + 1;
+                iBUtility.ToXml(bp, node.Url, false);
+                ProjectRepository.AddDataCollection(bp.ID.ToString(), RepositoryData.CreateRepositoryData(Path.Combine(folder, "BPVariables.bpr"), iBUtility.GetRepositoryType(RepositoryType.BpVariable).Type));
+            }
+            else if (node is iBFlowNode && parentNode is BpNode)
+            {
+                iBFlowNode flow = (iBFlowNode)node;
+                foreach (iBFlowBaseItem other in flows)
+                    id = Math.Max(id, (int)other.ID);
+                flow.FlowProperties.ID = id + 1;
+                flow.SaveFlowProperties_Objects();
+                flows.Add(new iBFlowBaseItem(id + 1, flow.FlowProperties.Name, iBUtility.FromXml<Classes.iBBP>(parentNode.Url, true).ID));
+                ProjectRepository.AddDataCollection(id + 1, RepositoryData.CreateRepositoryData(Path.Combine(folder, "Variables.flr"), iBUtility.GetRepositoryType(RepositoryType.FlowVariables).Type), RepositoryType.FlowVariables);
+            }
+            return node;
+        }
+
         #endregion
 
         #region build
