@@ -434,8 +434,9 @@ namespace Microsoft.VisualStudio.Project
         /// <summary>
         /// Copies the template into the folder and returns the new files. A .vstemplate gives its
         /// ProjectItem files ($fileinputname$ in TargetFileName and, with ReplaceParameters, in the
-        /// text becomes the item name; an item without TargetFileName takes the item name if it
-        /// is the first); any other file is copied under the item name. A number is added to the
+        /// text becomes the item name, $safeitemname$ the item name with '_' for each character
+        /// that is no letter, digit or '_'; an item without TargetFileName takes the item name if
+        /// it is the first); any other file is copied under the item name. A number is added to the
         /// item name when the first file exists already.
         /// </summary>
         private static List<string> CloneTemplate(string template, string folder, string itemName)
@@ -461,7 +462,8 @@ namespace Microsoft.VisualStudio.Project
             {
                 string pattern = (string)item.Attribute("TargetFileName")
                     ?? (item == items[0] ? "$fileinputname$" + Path.GetExtension(item.Value.Trim()) : item.Value.Trim());
-                return pattern.Replace("$fileinputname$", name).Replace('\\', Path.DirectorySeparatorChar);
+                return pattern.Replace("$fileinputname$", name).Replace("$safeitemname$", Regex.Replace(name, @"\W", "_"))
+                    .Replace('\\', Path.DirectorySeparatorChar);
             };
             string itemBase = baseName;
             for (int i = 1; items.Count > 0 && File.Exists(Path.Combine(folder, targetName(items[0], itemBase))); i++)
@@ -476,7 +478,7 @@ namespace Microsoft.VisualStudio.Project
                 {
                     string text = File.ReadAllText(source)
                         .Replace("$fileinputname$", itemBase)
-                        .Replace("$safeitemname$", itemBase)
+                        .Replace("$safeitemname$", Regex.Replace(itemBase, @"\W", "_"))
                         .Replace("$itemname$", itemBase);
                     File.WriteAllText(target, text);
                 }

@@ -223,12 +223,18 @@ namespace TorriMex.iBolt
         }
 
         /// <summary>
-        /// The project's property pages (iBGeneralPropertyPage, iBPropertyPageForm).
+        /// The project's property pages (iBGeneralPropertyPage, iBPropertyPageForm); as its file
+        /// nodes do, the full path of its file and the node itself (iBPropID), which Insert
+        /// Business Process reads.
         /// </summary>
         public override object GetProperty(int propId)
         {
             if (propId == (int)__VSHPROPID2.VSHPROPID_PropertyPagesCLSIDList)
                 return "{" + iBGuids.guidGeneralPropertyPageString + "};{" + iBGuids.guidSamplePropertyPageString + "}";
+            if (propId == (int)iBPropID.iBPropID_FileName)
+                return FileName;
+            if (propId == (int)iBPropID.iBPropID_NodeObject)
+                return this;
             return base.GetProperty(propId);
         }
 

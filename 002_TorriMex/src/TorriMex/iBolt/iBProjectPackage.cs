@@ -281,6 +281,16 @@ namespace TorriMex.iBolt
                 oleInsFlow.BeforeQueryStatus += new EventHandler(oleInsertFlow_BeforeQueryStatus);
                 mcs.AddCommand(oleInsFlow);
                 #endregion
+                #region insert business process (project node)
+                // Insert_BP is enabled only when the selected item's path ends in ".edp" (the
+                // project node), as checked in oleInsertBP_BeforeQueryStatus.
+                CommandID commInsBP = new CommandID(
+                    iBGuids.guidiBoltPackageCmdSet,
+                    8201);
+                OleMenuCommand oleInsBP = new OleMenuCommand(new EventHandler(Insert_BP), commInsBP);
+                oleInsBP.BeforeQueryStatus += new EventHandler(oleInsertBP_BeforeQueryStatus);
+                mcs.AddCommand(oleInsBP);
+                #endregion
                 #endregion
             }
             #endregion
@@ -347,8 +357,9 @@ namespace TorriMex.iBolt
                 }
             }
         }
-        // This handler and oleInsertBP_BeforeQueryStatus are not attached to any command in
-        // Initialize.
+        /// <summary>
+        /// Adds a new business process from the BP item template to the selected project.
+        /// </summary>
         private void Insert_BP(object sender, System.EventArgs e)
         {
             uint itemid;
