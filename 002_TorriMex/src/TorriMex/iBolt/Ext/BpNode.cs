@@ -8,6 +8,7 @@ using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.DataProviders;
 using TorriMex.iBolt.Interfaces;
 using TorriMex.iBolt.NodeTypes.Flow;
+using TorriMex.iBolt.Repositories;
 using TorriMex.iBolt.Utility;
 
 namespace TorriMex.iBolt.Ext
@@ -97,6 +98,22 @@ namespace TorriMex.iBolt.Ext
         public FlowRepositoryNode(ProjectNode root, ProjectElement element)
             : base(root, element)
         {
+            LoadRepositoryData(element.GetFullPathForElement());
+        }
+
+        /// <summary>
+        /// Loads the file into the project's repositories under the ID of the flow in the same
+        /// folder (Flow.flw), replacing what was loaded for it, as iBRepositoryNode does.
+        /// </summary>
+        private void LoadRepositoryData(string filePath)
+        {
+            RepositoryManager repositories = ((iBProjectNode)ProjectMgr).ProjectRepository;
+            string flowFile = iBUtility.PathCombine(Path.GetDirectoryName(filePath), "Flow.flw");
+            int flowID = iBUtility.FromXml<FlowData>(flowFile, true).Properties.ID;
+            RepositoryType type = iBUtility.GetRepositoryEnum(Path.GetFileName(filePath));
+            RepositoryData data = RepositoryData.CreateRepositoryData(filePath, iBUtility.GetRepositoryType(type).Type);
+            repositories.Delete(flowID, type);
+            repositories.AddDataCollection(flowID, data, type);
         }
 
         protected override CommonDataProvider CreateDataProvider(iBProjectNode project)

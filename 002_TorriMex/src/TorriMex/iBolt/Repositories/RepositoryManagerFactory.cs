@@ -52,7 +52,7 @@ namespace TorriMex.iBolt.Repositories
 
         /// <summary>
         /// For each BP folder, adds its variables keyed by the BP ID, then each flow's variables
-        /// keyed by the flow ID.
+        /// and errors keyed by the flow ID.
         /// </summary>
         private static iBFlowBaseItem[] AddBPsData(String projectFolder, RepositoryManager projectRepository)
         {
@@ -80,6 +80,10 @@ namespace TorriMex.iBolt.Repositories
                     varType = iBUtility.GetRepositoryEnum(System.IO.Path.GetFileName(flowFiles.FlowVariablesFile));
                     varDataType = iBUtility.GetRepositoryType(varType).Type;
                     varRepData = RepositoryData.CreateRepositoryData(flowFiles.FlowVariablesFile, varDataType);
+                    projectRepository.AddDataCollection(flowData.Properties.ID, varRepData, varType);
+                    varType = iBUtility.GetRepositoryEnum(System.IO.Path.GetFileName(flowFiles.FlowErrorsFile));
+                    varDataType = iBUtility.GetRepositoryType(varType).Type;
+                    varRepData = RepositoryData.CreateRepositoryData(flowFiles.FlowErrorsFile, varDataType);
                     projectRepository.AddDataCollection(flowData.Properties.ID, varRepData, varType);
                 }
             }
