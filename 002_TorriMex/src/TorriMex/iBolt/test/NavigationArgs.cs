@@ -58,6 +58,11 @@ namespace TorriMex.iBolt.test
         FlowTextArea,
         FlowObjectFocus,
         FlowErrors,
+
+        /// <summary>
+        /// No place to go to (warnings, plain MSBuild errors): not listed, so the default case.
+        /// </summary>
+        None,
     }
 
     /// <summary>

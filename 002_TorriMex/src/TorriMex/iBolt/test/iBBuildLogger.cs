@@ -164,9 +164,11 @@ namespace TorriMex.iBolt.test {
 				}else if (errorEvent is iBBuildWarningEventArgs){
 					var iBerrorEventArgs = (iBBuildWarningEventArgs)errorEvent as iBBuildWarningEventArgs;
 					task = new iBErrorTask(iBerrorEventArgs);
+				}else{
+					// A plain MSBuild error (of a target or task): its text and file, no navigation.
+					task = new iBErrorTask((BuildErrorEventArgs)errorEvent);
 				}
-				// Every task is listed as an Error, including ones built from warning events.
-				task.ErrorCategory = TaskErrorCategory.Error;
+				task.ErrorCategory = errorEvent is iBBuildWarningEventArgs ? TaskErrorCategory.Warning : TaskErrorCategory.Error;
 				task.HierarchyItem = hierarchy;
 				return task;
 			});

@@ -20,6 +20,14 @@ namespace TorriMex.iBolt.test
         {
         }
 
+        /// <summary>
+        /// A plain MSBuild error, not one of the studio's.
+        /// </summary>
+        public iBErrorTask(Microsoft.Build.Framework.BuildErrorEventArgs args)
+            : this(args.Message, args.File, null, null, null, null)
+        {
+        }
+
         private iBErrorTask(string message, string document, string objectType, string bpName, string flowName, string stepName)
         {
             Text = message;
@@ -29,6 +37,8 @@ namespace TorriMex.iBolt.test
             FlowName = flowName;
             StepName = stepName;
             Category = TaskCategory.BuildCompile;
+            // Warnings and plain MSBuild errors carry no place to go to: a double click does nothing.
+            NavigationArgs = new NavigateArgs(NavigationLocation.None);
         }
 
         public string ObjectType { get; private set; }
