@@ -241,8 +241,10 @@ namespace TorriMex.iBolt.test
                 {
                     case cmdErrorFilter:
                         errorOleCommand.Checked = !errorOleCommand.Checked;
+                        FilterErrors();
                         return VSConstants.S_OK;
                     case cmdClearErrorList:
+                        ClearErrors();
                         return VSConstants.S_OK;
                     default:
                         return (int)Microsoft.VisualStudio.OLE.Interop.Constants.OLECMDERR_E_NOTSUPPORTED;
@@ -260,9 +262,10 @@ namespace TorriMex.iBolt.test
                 {
                     case cmdErrorFilter:
                     case cmdClearErrorList:
-                        // This flips the checked state on every status query, not only on
-                        // execution.
-                        errorOleCommand.Checked = !errorOleCommand.Checked;
+                        // The filter button shows pressed while only errors are listed.
+                        prgCmds[0].cmdf = (uint)(OLECMDF.OLECMDF_SUPPORTED | OLECMDF.OLECMDF_ENABLED);
+                        if (prgCmds[0].cmdID == cmdErrorFilter && errorOleCommand.Checked)
+                            prgCmds[0].cmdf |= (uint)OLECMDF.OLECMDF_LATCHED;
                         return VSConstants.S_OK;
                 }
             }
@@ -282,8 +285,18 @@ namespace TorriMex.iBolt.test
             if (cmd.CommandID.ID == cmdErrorFilter)
             {
                 errorOleCommand.Checked = !errorOleCommand.Checked;
+                FilterErrors();
             }
 
+        }
+
+        /// <summary>
+        /// While the error filter is on the list shows only errors, else every task (warnings too).
+        /// </summary>
+        private void FilterErrors()
+        {
+            System.Windows.Data.CollectionViewSource.GetDefaultView((elementHost.Child as ErrorListControl).errList).Filter =
+                errorOleCommand.Checked ? item => ((iBErrorTask)item).ErrorCategory == TaskErrorCategory.Error : (Predicate<object>)null;
         }
     }
 }
