@@ -154,8 +154,8 @@ namespace TorriMex.iBolt
             if (package != null)
             {
                 package.CurrentProjct = this;
-                // The Services and Resources Settings windows (tabbed with Solution Explorer) show this
-                // project's settings files; no menu command opens them.
+                // The Services and Resources Settings windows show this project's settings files
+                // (View > Other Windows opens them again).
                 if (File.Exists(ServiceFilePath) && File.Exists(ResourceFilePath))
                 {
                     ServToolWindow.ServicesToolWindow services = (ServToolWindow.ServicesToolWindow)package.FindToolWindow(typeof(ServToolWindow.ServicesToolWindow), 0, true);

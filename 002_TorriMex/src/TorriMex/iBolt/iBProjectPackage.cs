@@ -223,6 +223,11 @@ namespace TorriMex.iBolt
                     new EventHandler(ShowToolWindow),
                     toolwndCommandID);
                 mcs.AddCommand(menuToolWin);
+                // The Resources and Services Settings windows, on the current project's settings files.
+                mcs.AddCommand(new MenuCommand(new EventHandler(ShowResourcesWindow),
+                    new CommandID(iBGuids.guidiBoltPackageCmdSet, iBPkgCmdIDList.cmdidResourcesWindow)));
+                mcs.AddCommand(new MenuCommand(new EventHandler(ShowServicesWindow),
+                    new CommandID(iBGuids.guidiBoltPackageCmdSet, iBPkgCmdIDList.cmdidServicesWindow)));
                 #endregion
 
                 #region Flow Editor menu tool commands (mmnuFlow)
@@ -309,6 +314,31 @@ namespace TorriMex.iBolt
             }
             IVsWindowFrame f = (IVsWindowFrame)window.Frame;
             ErrorHandler.ThrowOnFailure(f.Show());
+        }
+
+        private void ShowResourcesWindow(object sender, EventArgs e)
+        {
+            // Nothing to show before a project is loaded.
+            if (CurrentProjct == null) return;
+            ResourceToolWindow window = (ResourceToolWindow)this.FindToolWindow(typeof(ResourceToolWindow), 0, true);
+            if ((null == window) || (null == window.Frame))
+            {
+                throw new COMException("CanNotCreateWindow");
+            }
+            window.Init(CurrentProjct.ResourceFilePath);
+            ErrorHandler.ThrowOnFailure(((IVsWindowFrame)window.Frame).Show());
+        }
+
+        private void ShowServicesWindow(object sender, EventArgs e)
+        {
+            if (CurrentProjct == null) return;
+            ServicesToolWindow window = (ServicesToolWindow)this.FindToolWindow(typeof(ServicesToolWindow), 0, true);
+            if ((null == window) || (null == window.Frame))
+            {
+                throw new COMException("CanNotCreateWindow");
+            }
+            window.Init(CurrentProjct.ServiceFilePath, CurrentProjct.ResourceFilePath);
+            ErrorHandler.ThrowOnFailure(((IVsWindowFrame)window.Frame).Show());
         }
         #endregion
         #region Project and hierarchy menu commands

@@ -205,6 +205,13 @@ namespace TorriMex.iBolt.Classes
                         openLoadResourceWindow();
                         break;
                     }
+                case 4194:
+                    {
+                        // Delete (toolbar): the selected instance goes as the Delete key's does.
+                        if ((treeNodeData as ResourceNode).NodeType == RcNodeType.Instance)
+                            guiTree_NodeDeleted(treeNodeData);
+                        break;
+                    }
 
 
             }

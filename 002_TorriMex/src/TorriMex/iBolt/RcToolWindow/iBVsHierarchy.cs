@@ -1,4 +1,5 @@
 using System;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell.Interop;
 using System.Runtime.InteropServices;
 using EnvDTE80;
@@ -28,28 +29,28 @@ namespace TorriMex.iBolt.RcToolWindow
 
         public override int Exec(ref Guid guidCmdGroup, uint nCmdId, uint nCmdExecOpt, IntPtr pvaIn, IntPtr pvaOut)
         {
-            // Only the package's own command set is handled here; other groups fall through to the
-            // not-supported return.
+            // Add, Load and Save As of the package's own command set are handled here.
             if (guidCmdGroup.Equals(iBGuids.guidiBoltPackageCmdSet))
             {
                 switch (nCmdId)
                 {
                     case 4193:
                         treeManager.ShowResourceDialog();
-                        break;
+                        return VSConstants.S_OK;
                     case 4195:
                         treeManager.openLoadResourceWindow();
-                        break;
+                        return VSConstants.S_OK;
                     case 4196:
                         treeManager.OpenFileDialog();
-                        break;
+                        return VSConstants.S_OK;
                 }
 
             }
 
 
-            // OLECMDERR_E_NOTSUPPORTED
-            return unchecked((int)0x80040100);
+            // Delete (4194), the Delete and Rename of the standard group and the rest go as in
+            // any tree.
+            return base.Exec(ref guidCmdGroup, nCmdId, nCmdExecOpt, pvaIn, pvaOut);
         }
     }
 }
