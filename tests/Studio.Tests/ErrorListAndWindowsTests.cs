@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Microsoft.Build.Framework;
+using Microsoft.VisualStudio.Shell;
+using TorriMex.iBolt;
+using TorriMex.iBolt.Classes;
+using TorriMex.iBolt.DataProviders;
+using TorriMex.iBolt.NodeTypes.Flow;
+using TorriMex.iBolt.RcToolWindow;
+using TorriMex.iBolt.Repositories;
+using TorriMex.iBolt.Utility;
+using TorriMex.iBolt.test;
+using Xunit;
+
+namespace Studio.Tests
+{
+    public class ErrorListAndWindowsTests
+    {
+        [Fact]
+        public void FlowErrorsRepositoryIsLoadedForItsFlow()
+        {
+            using (ProjectFolder project = new ProjectFolder())
+            {
+                project.Write("BP_Sales/FlowNewOrder/Errors.flr", "<FlowErrors xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">"
+                    + "<Error xsi:type=\"ErrorRepositoryItem\"><ID>1</ID><Name>OrderRejected</Name></Error></FlowErrors>");
+                iBFlowBaseItem[] flows;
+                iBProjectNode node = new iBProjectNode { ProjectRepository = RepositoryManagerFactory.Create(project.Path, out flows) };
+                FlowData flow = new FlowData();
+                flow.Properties.ID = 7;
+
+                // What Flow > Errors' editor pane lists (ListDataProvider.GetViewControl reads the same data).
+                ListDataProvider errors = new ListDataProvider(new CommonDataProvider(node, flow, null)) { RepositoryType = RepositoryType.FlowErrors };
+
+                Assert.Equal("OrderRejected", Assert.Single(errors.GetList()).Name);
+            }
+        }
+
+        [Fact]
+        public void PlainBuildErrorAndStudioWarningBecomeTasksThatNavigateSafely()
+        {
+            Type loggerType = typeof(iBErrorTask).Assembly.GetType("TorriMex.iBolt.test.iBBuildLogger");
+            // The logger's constructor needs the shell (its site, the error list window); its queue does not.
+            object logger = FormatterServices.GetUninitializedObject(loggerType);
+            ConcurrentQueue<Func<ErrorTask>> queue = new ConcurrentQueue<Func<ErrorTask>>();
+            loggerType.GetField("taskQueue", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(logger, queue);
+            MethodInfo errorRaised = loggerType.GetMethod("ErrorHandler", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            errorRaised.Invoke(logger, new object[] { null, new BuildErrorEventArgs(null, "MSB4057", "Orders.edp", 3, 1, 0, 0, "The target \"Clean\" does not exist.", null, "MSBuild") });
+            errorRaised.Invoke(logger, new object[] { null, new iBBuildWarningEventArgs("1", "Flow", "Sales", "NewOrder", "Step1", "Step has no condition") });
+
+            Func<ErrorTask> next;
+            Assert.True(queue.TryDequeue(out next));
+            iBErrorTask error = (iBErrorTask)next();
+            Assert.Equal(new object[] { "The target \"Clean\" does not exist.", "Orders.edp", TaskErrorCategory.Error, NavigationLocation.None },
+                new object[] { error.Text, error.Document, error.ErrorCategory, error.NavigationArgs.NaviLocation });
+            Assert.True(queue.TryDequeue(out next));
+            iBErrorTask warning = (iBErrorTask)next();
+            Assert.Equal(new object[] { "NewOrder", TaskErrorCategory.Warning, NavigationLocation.None },
+                new object[] { warning.FlowName, warning.ErrorCategory, warning.NavigationArgs.NaviLocation });
+        }
+
+        [Fact]
+        public void SettingsTreeDeletesOnlyItsResourcesAndTemplateSettingsLoad()
+        {
+            ResourceNode root = new ResourceNode("Resources", null, CommonTypes.RcNodeType.Root);
+            ResourceNode database = new ResourceNode("Database", root, CommonTypes.RcNodeType.Category);
+            ResourceNode orders = new ResourceNode("OrdersDB", database, CommonTypes.RcNodeType.Instance);
+            VisualTreeManager manager = new VisualTreeManager(root, "resources.xml", null);
+            string deleted = null;
+            manager.OnNodeDelete += (sender, e) => deleted = e.GetType().GetProperty("ParentName").GetValue(e) + "/" + e.GetType().GetProperty("NodeName").GetValue(e);
+
+            // The settings windows' toolbar Delete (0x1062) on a category, then on a resource.
+            manager.ExcecCommand(cmdidDelRc, database);
+            Assert.Null(deleted);
+            manager.ExcecCommand(cmdidDelRc, orders);
+            Assert.Equal("Database/OrdersDB", deleted);
+
+            // A new project's settings files (project template), as the windows read them.
+            string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../ProjectTemplates/Magic Projects/1033/Project.Zip");
+            foreach (string file in new[] { "resources.xml", "services.xml" })
+            {
+                iBResourceSettings settings = iBUtility.FromXml<iBResourceSettings>(Path.Combine(template, file), false);
+                settings.init();
+                Assert.Empty(settings.ResourceElements);
+            }
+        }
+
+        private const int cmdidDelRc = 0x1062;
+    }
+}
