@@ -150,6 +150,9 @@ namespace TorriMex.iBolt
             }
             base.Reload();
             iBGlobalFactory.CurrentProjectInstance = this;
+            // The flow editors' toolbox: one item per component definition of this project.
+            if (Package != null)
+                ToolBox.iBToolboxItemData.CreateComponentToolBox(iBGlobalFactory.getToolBox(), this);
             iBProjectPackage package = Package as iBProjectPackage;
             if (package != null)
             {

@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using Microsoft.VisualStudio;
+using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+using TorriMex.iBolt.DataProviders;
 using TorriMex.iBolt.Repositories;
+using TorriMex.iBolt.Resources;
 using TorriMex.iBolt.Utility;
 using TorriMex.iBolt.Classes;
 
@@ -35,6 +41,33 @@ namespace TorriMex.iBolt.ToolBox
         }
 
         #endregion 
+
+        /// <summary>
+        /// The items added for the project loaded last; a project loaded next replaces them.
+        /// </summary>
+        private static readonly List<OleDataObject> componentItems = new List<OleDataObject>();
+
+        /// <summary>
+        /// Adds one toolbox item per component definition of the project (Component.ibr), carrying
+        /// it as the flow editor takes it on a drop. The toolbox does not keep them, so this runs
+        /// on every project load.
+        /// </summary>
+        public static void CreateComponentToolBox(IVsToolbox toolbox, iBProjectNode project)
+        {
+            foreach (OleDataObject item in componentItems)
+                toolbox.RemoveItem(item);
+            componentItems.Clear();
+            foreach (IFCDefinitionRepositoryItem component in new ComponentListDataProvider(new CommonDataProvider(project, null, null)).GetList())
+            {
+                OleDataObject outData = new OleDataObject();
+                outData.SetData(typeof(iBToolboxItemData), new iBToolboxItemData(component));
+                TBXITEMINFO[] TBXItemInfo = new TBXITEMINFO[1];
+                TBXItemInfo[0].bstrText = component.Name;
+                TBXItemInfo[0].dwFlags = (uint)__TBXITEMINFOFLAGS.TBXIF_DONTPERSIST;
+                ErrorHandler.ThrowOnFailure(toolbox.AddItem(outData, TBXItemInfo, iBResource.Components));
+                componentItems.Add(outData);
+            }
+        }
 
         #region ISerializable Members
         

@@ -67,7 +67,7 @@ namespace TorriMex.iBolt.Utility
 
         public static IVsToolbox getToolBox()
         {
-            IVsToolbox toolBox = (IVsToolbox)getGlobalService(typeof(IVsToolbox));
+            IVsToolbox toolBox = (IVsToolbox)getGlobalService(typeof(SVsToolbox));
             return toolBox;
         }
         
