@@ -72,5 +72,27 @@ namespace StudioUI.Tests
             Assert.All(toolbox.Items, item => Assert.True(item.Data.GetDataPresent("TorriMex.iBolt.ToolBox.iBToolboxItemData")));
             Assert.Equal(new[] { 5.0, 11.0 }, toolbox.Items.Select(item => ((iBToolboxItemData)item.Data.GetData(typeof(iBToolboxItemData))).Ifd.ID));
         }
+
+        [Fact]
+        public void EachSchemaKindOfTheMapperToolboxIsAddedWhenDropped()
+        {
+            Toolbox toolbox = new Toolbox();
+            MapperDefines.CreateMapperToolBOX((IVsToolbox)toolbox.GetTransparentProxy());
+            Assert.Equal(new[] { "FlatFile", "Xsd", "DataBase", "ODS", "Template", "CallFlow", "Variable", "UDS" }, toolbox.Items.Select(item => item.Text));
+
+            TorriMex.iBolt.MapperNS.Mapper mapper = new TorriMex.iBolt.MapperNS.Mapper("mapper_7.xml", new iBMapperData(new iBStepData(), new CommonDataProvider(), "Flow.flw", 1));
+            IMgMapperManager manager = new MapperDataContext(mapper).mapperManager;
+            foreach (var item in toolbox.Items)
+            {
+                // The mapper pane offers only items of this format. Dragging one hands its data over
+                // serialized, which puts its schema in MapperDefines.schemaDragged for the drop.
+                Assert.True(item.Data.GetDataPresent("TorriMex.iBolt.NodeTypes.Mapper.ToolBox.IBMapperToolBox"));
+                IBMapperToolBox tool = (IBMapperToolBox)item.Data.GetData(typeof(IBMapperToolBox));
+                new BinaryFormatter().Serialize(new MemoryStream(), tool);
+                Assert.Equal(MgMapperActionResultType.None, manager.CanAddSchema(MgMapperTreeLocation.traget, null).Result);
+                manager.AddSchema(MgMapperTreeLocation.traget, null, 0);
+                Assert.IsType(tool.Ifd.GetType(), mapper.DestinationSchemas.Last());
+            }
+        }
     }
 }

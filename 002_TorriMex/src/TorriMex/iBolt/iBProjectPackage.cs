@@ -183,6 +183,9 @@ namespace TorriMex.iBolt
 
 
             iBGlobalFactory.setProjService(projectFactory);
+            // The mapper editors' toolbox: one item per schema kind (not kept by the toolbox, so added
+            // each session).
+            MapperNS.MapperDefines.CreateMapperToolBOX(iBGlobalFactory.getToolBox());
             // Register the editor factories                                               
 
             editorFactories.Add(new iBFlowEditorFactory(this));

@@ -10,10 +10,11 @@ namespace TorriMex.iBolt.NodeTypes.Mapper
     /// <summary>
     /// The mapper editor of a mapper step: hosts iBMapperEditor on the step's mapper file
     /// (mapper_&lt;step id&gt;.xml in the flow's folder, as the mapper generation reads it) and
-    /// is the document data the shell saves and reloads.
+    /// is the document data the shell saves and reloads. The toolbox's schema kinds
+    /// (MapperDefines.CreateMapperToolBOX) are offered to it.
     /// </summary>
     [ComVisible(true)]
-    public sealed class iBMapperEditorPane : WindowPane, IVsPersistDocData
+    public sealed class iBMapperEditorPane : WindowPane, IVsPersistDocData, IVsToolboxUser
     {
         private readonly MapperNS.Mapper mapper;
 
@@ -31,6 +32,28 @@ namespace TorriMex.iBolt.NodeTypes.Mapper
             editor.onGetCurrentMapper += () => mapper;
             Content = editor;
         }
+
+        #region IVsToolboxUser
+
+        /// <summary>
+        /// S_OK only for the schema kinds of the mapper's toolbox; dragging one puts its schema in
+        /// MapperDefines.schemaDragged, which the mapper adds on the drop.
+        /// </summary>
+        public int IsSupported(Microsoft.VisualStudio.OLE.Interop.IDataObject pDO)
+        {
+            OleDataObject oleDO = new OleDataObject(pDO);
+            if (oleDO.GetDataPresent(typeof(ToolBox.IBMapperToolBox)))
+                return VSConstants.S_OK;
+            else
+                return VSConstants.S_FALSE;
+        }
+
+        public int ItemPicked(Microsoft.VisualStudio.OLE.Interop.IDataObject pDO)
+        {
+            return VSConstants.S_OK;
+        }
+
+        #endregion
 
         #region IVsPersistDocData
 
