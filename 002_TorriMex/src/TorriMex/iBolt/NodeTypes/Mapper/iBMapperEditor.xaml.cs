@@ -17,6 +17,8 @@ namespace TorriMex.iBolt.NodeTypes.Mapper
     {
         public delegate MapperNS.Mapper getCurrentMapper();
 		public event getCurrentMapper onGetCurrentMapper;
+        public delegate void ItemSelect(object obj);
+        public event ItemSelect itemSelected;
 
 		List<Line> arrayLineConnections = new List<Line>(); //only used here, but every open mapper editor has its own (global to the editor)
 		public iBMapperEditor(MapperNS.Mapper mapper)
@@ -33,6 +35,14 @@ namespace TorriMex.iBolt.NodeTypes.Mapper
 			// The tree control shares the view model's manager, so edits in the tree and in the
 			// data context act on the same mapper.
 			treeMapper.MapperManager = mdContext.mapperManager;
+			// The schema or field selected in either tree goes to the Properties window.
+			treeMapper.AddHandler(TreeView.SelectedItemChangedEvent, new RoutedPropertyChangedEventHandler<object>(treeMapper_SelectedItemChanged));
+		}
+
+		private void treeMapper_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+		{
+			if (itemSelected != null && e.NewValue != null)
+				itemSelected(e.NewValue);
 		}
 
         private bool canReplicateMe(Field complexToReplicate, bool ParentCheck)

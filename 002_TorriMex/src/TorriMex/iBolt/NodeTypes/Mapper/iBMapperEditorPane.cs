@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Runtime.InteropServices;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
@@ -11,12 +12,14 @@ namespace TorriMex.iBolt.NodeTypes.Mapper
     /// The mapper editor of a mapper step: hosts iBMapperEditor on the step's mapper file
     /// (mapper_&lt;step id&gt;.xml in the flow's folder, as the mapper generation reads it) and
     /// is the document data the shell saves and reloads. The toolbox's schema kinds
-    /// (MapperDefines.CreateMapperToolBOX) are offered to it.
+    /// (MapperDefines.CreateMapperToolBOX) are offered to it, and the selected schema or field is
+    /// shown in the Properties window.
     /// </summary>
     [ComVisible(true)]
     public sealed class iBMapperEditorPane : WindowPane, IVsPersistDocData, IVsToolboxUser
     {
         private readonly MapperNS.Mapper mapper;
+        private SelectionContainer selContainer;
 
         public iBMapperEditorPane(Package package, iBMapperData mapperData)
             : base(package)
@@ -30,7 +33,28 @@ namespace TorriMex.iBolt.NodeTypes.Mapper
         {
             iBMapperEditor editor = new iBMapperEditor(mapper);
             editor.onGetCurrentMapper += () => mapper;
+            editor.itemSelected += obj => SelectList(new ArrayList { obj });
             Content = editor;
+        }
+
+        /// <summary>
+        /// Puts the items into the selection container and tells the Properties window, as the
+        /// flow pane does.
+        /// </summary>
+        public void SelectList(ArrayList list)
+        {
+            if (selContainer == null)
+            {
+                selContainer = new SelectionContainer(true, false);
+            }
+
+            selContainer.SelectableObjects = list;
+            selContainer.SelectedObjects = list;
+            ITrackSelection track = (ITrackSelection)GetService(typeof(ITrackSelection));
+            if (track != null)
+            {
+                track.OnSelectChange(selContainer);
+            }
         }
 
         #region IVsToolboxUser
