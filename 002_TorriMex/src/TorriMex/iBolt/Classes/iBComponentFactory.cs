@@ -42,7 +42,9 @@ namespace TorriMex.iBolt.Classes
             {
                 throw new InvalidOperationException("No configuration screen " + typeName);
             }
-            IiBGeneric screen = (IiBGeneric)Activator.CreateInstance(screenType);
+            // A screen with an (iBStep, iBStepConfigInfo) constructor, such as DAMView, is created with them.
+            ConstructorInfo withStep = screenType.GetConstructor(new[] { typeof(iBStep), typeof(iBStepConfigInfo) });
+            IiBGeneric screen = (IiBGeneric)(withStep != null ? withStep.Invoke(new object[] { stepReference, configInfo }) : Activator.CreateInstance(screenType));
             iBComponent component = screen as iBComponent;
             SaveData save;
             if (component != null)
@@ -52,6 +54,8 @@ namespace TorriMex.iBolt.Classes
             }
             else
             {
+                // The HTTP trigger reads the step's cloned configuration on its first open.
+                stepReference.ClonedConfigXML = configInfo.ConfigXML;
                 screen.SetXMLData(configInfo.ConfigXML, stepReference);
                 save = Save;
             }
