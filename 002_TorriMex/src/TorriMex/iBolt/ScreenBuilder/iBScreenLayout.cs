@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using TorriMex.iBolt.Classes;
+using TorriMex.iBolt.Interfaces;
 
 namespace TorriMex.iBolt.ScreenBuilder
 {
@@ -76,7 +77,7 @@ namespace TorriMex.iBolt.ScreenBuilder
                 }
 
                 PropertyInfo prop = field.Propitem;
-                FrameworkElement control = CreateControl(field, configObj);
+                FrameworkElement control = CreateControl(field, configObj, presenter);
                 Label label = new Label() { Content = GetDisplayName(prop), Target = control };
 
                 int row = grid.RowDefinitions.Count;
@@ -98,14 +99,21 @@ namespace TorriMex.iBolt.ScreenBuilder
             presenter.Content = new ScrollViewer() { Content = form, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
         }
 
-        private static FrameworkElement CreateControl(DataList field, iBBaseData configObj)
+        private static FrameworkElement CreateControl(DataList field, iBBaseData configObj, iBGenericScreenPresenter presenter)
         {
             PropertyInfo prop = field.Propitem;
             bool isExpression = typeof(iBExpression).IsAssignableFrom(prop.PropertyType);
-            // An expression property shows and stores its text through ExpressionVal.
+            // A combo stores its value through ExpressionVal.
             string valuePath = isExpression ? prop.Name + ".ExpressionVal" : prop.Name;
+            iBScreenBuilderExpressionAttribute exp = (iBScreenBuilderExpressionAttribute)Attribute.GetCustomAttribute(prop, typeof(iBScreenBuilderExpressionAttribute));
+            iBScreenBuilderPickListAttribute pick = (iBScreenBuilderPickListAttribute)Attribute.GetCustomAttribute(prop, typeof(iBScreenBuilderPickListAttribute));
             if (isExpression && prop.GetValue(configObj, null) == null && prop.CanWrite)
-                prop.SetValue(configObj, new iBExpression() { ExpressionVal = string.Empty }, null);
+                prop.SetValue(configObj, new iBExpression() { ExpressionVal = string.Empty,
+                    ExpectedType = exp != null ? exp.ExpressionReturnType : pick != null ? pick.ReturnDataType : MagicType.None }, null);
+            // The expression's editors ("..." buttons, DisplayExpVal) reach the flow's data through the presenter.
+            iBExpression current = isExpression ? (iBExpression)prop.GetValue(configObj, null) : null;
+            if (current != null)
+                current.getDataProvider += presenter.GetDataProvider;
 
             switch (field.Attr.Controltype)
             {
@@ -128,14 +136,14 @@ namespace TorriMex.iBolt.ScreenBuilder
                 }
                 case ControlType.ExpressionAssistor:
                 {
-                    iBScreenBuilderExpressionAttribute exp = (iBScreenBuilderExpressionAttribute)Attribute.GetCustomAttribute(prop, typeof(iBScreenBuilderExpressionAttribute));
                     Controls.Expression expression = exp != null ? new Controls.Expression(exp.ExpressionReturnType, exp.ExpressionDirection) : new Controls.Expression();
                     expression.SetBinding(Controls.Expression.SelectedExpressionProperty, MakeBinding(prop.Name, configObj));
                     return expression;
                 }
                 case ControlType.PickList:
                 {
-                    iBScreenBuilderPickListAttribute pick = (iBScreenBuilderPickListAttribute)Attribute.GetCustomAttribute(prop, typeof(iBScreenBuilderPickListAttribute));
+                    if (pick != null && !isExpression && typeof(IiBGeneric).IsAssignableFrom(pick.PickListXAMLClass))
+                        return CreateScreenButton(prop, pick.PickListXAMLClass, configObj, presenter);
                     Controls.PickList pickList = new Controls.PickList();
                     if (pick != null)
                     {
@@ -151,10 +159,34 @@ namespace TorriMex.iBolt.ScreenBuilder
                 default:
                 {
                     TextBox textBox = new TextBox();
-                    textBox.SetBinding(TextBox.TextProperty, MakeBinding(valuePath, configObj));
+                    // An expression is typed in its display form and stored in its development form.
+                    textBox.SetBinding(TextBox.TextProperty, MakeBinding(isExpression ? prop.Name + ".DisplayExpVal" : valuePath, configObj));
                     return textBox;
                 }
             }
+        }
+
+        /// <summary>
+        /// A field whose pick list names its own screen (an IiBGeneric made on the field's value, as
+        /// iBInvokeFlowArguments) gets a button opening that screen. The screen edits the value in
+        /// place, so the form is marked dirty once it closes.
+        /// </summary>
+        private static FrameworkElement CreateScreenButton(PropertyInfo prop, Type screenType, iBBaseData configObj, iBGenericScreenPresenter presenter)
+        {
+            Button button = new Button() { Content = "...", HorizontalAlignment = HorizontalAlignment.Left, MinWidth = 30 };
+            button.Click += (s, e) =>
+            {
+                if (prop.GetValue(configObj, null) == null && prop.CanWrite)
+                    prop.SetValue(configObj, Activator.CreateInstance(prop.PropertyType), null);
+                IiBGeneric screen = (IiBGeneric)Activator.CreateInstance(screenType, prop.GetValue(configObj, null));
+                // The screen raises onCancel without a check when its dialog is cancelled.
+                EventInfo cancel = screenType.GetEvent("onCancel");
+                if (cancel != null)
+                    cancel.AddEventHandler(screen, new CancelData(() => { }));
+                screen.ShowConfiguration();
+                presenter.DataObject_PropertyChanged(configObj, new PropertyChangedEventArgs(prop.Name));
+            };
+            return button;
         }
 
         private static Binding MakeBinding(string path, object source)
