@@ -1037,13 +1037,22 @@ namespace TorriMex.iBolt.Classes
                         break;
                     }
 
-                case "GoTo":
+                case "Go To":
                     {
                         GoToSourceSave(step);
                         break;
                     }
+                case "Configuration":
+                    {
+                        // Opens the step's configuration as a double click does (a GoTo opens its target's).
+                        step.MoveTo(null);
+                        break;
+                    }
                 case "Properties":
                     {
+                        // Selects the step into the Properties window and brings the window up.
+                        EditorControl.ClickItem(step);
+                        FlowEditorPane.MoveTo(new NavigateArgs(NavigationLocation.FlowProperties));
                         break;
                     }
 

@@ -1363,9 +1363,7 @@ namespace TorriMex.iBolt.Classes
 
             bool firstCutFlag = false;
             bool firstCutBranchFlag = false;
-            // firstConfigFlag is never set to true, so the Configuration entry never appears in
-            // the context menu.
-            bool firstConfigFlag = false;
+            bool firstConfigFlag = true;
 
             foreach (iBMenuEntry item in lstMenu)
             {
