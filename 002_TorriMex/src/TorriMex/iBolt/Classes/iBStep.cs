@@ -2109,7 +2109,8 @@ namespace TorriMex.iBolt.Classes
                 iBCustomProperty reseditor = new iBCustomProperty("100", "Expression", null, false);
                 reseditor.PropertyChanged += new PropertyChangedEventHandlerExt(expressionProperty_PropertyChanged);
                 reseditor.CustomEditor = new UIExpressionEditor();
-                reseditor.DataContext = (context as iBStep).ProjectNode.ProjectRepository;                
+                // The expression assistor lists the variables of the flow's data provider.
+                reseditor.DataContext = step.flowRef.FlowEditorPane.DataProvider;
                 if (step.ResourceInfo.DynamicExp != null)
                 {
                     // The expression needs a data provider only while its display value is read;
