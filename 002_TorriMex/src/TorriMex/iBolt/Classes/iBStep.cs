@@ -1363,9 +1363,7 @@ namespace TorriMex.iBolt.Classes
 
             bool firstCutFlag = false;
             bool firstCutBranchFlag = false;
-            // firstConfigFlag is never set to true, so the Configuration entry never appears in
-            // the context menu.
-            bool firstConfigFlag = false;
+            bool firstConfigFlag = true;
 
             foreach (iBMenuEntry item in lstMenu)
             {
@@ -2111,7 +2109,8 @@ namespace TorriMex.iBolt.Classes
                 iBCustomProperty reseditor = new iBCustomProperty("100", "Expression", null, false);
                 reseditor.PropertyChanged += new PropertyChangedEventHandlerExt(expressionProperty_PropertyChanged);
                 reseditor.CustomEditor = new UIExpressionEditor();
-                reseditor.DataContext = (context as iBStep).ProjectNode.ProjectRepository;                
+                // The expression assistor lists the variables of the flow's data provider.
+                reseditor.DataContext = step.flowRef.FlowEditorPane.DataProvider;
                 if (step.ResourceInfo.DynamicExp != null)
                 {
                     // The expression needs a data provider only while its display value is read;
