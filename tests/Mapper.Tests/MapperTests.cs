@@ -135,10 +135,19 @@ namespace Mapper.Tests
         public void FlatFileToFlatFile_ExportReadsAndWritesTheLines()
         {
             string log;
-            string export = Generate(FlatFileSchema("Id", "Name"), FlatFileSchema("Code", "Title"), ConnectSons, out log);
+            FlatFile destination = FlatFileSchema("Code", "Title");
+            destination.DataDestination = DataDestination.File;
+            CommonDataProvider data = Project();
+            typeof(iBConstants).GetProperty("iBoltRootPath", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, AppDomain.CurrentDomain.BaseDirectory);
+            destination.FlatFileData.DataExp.getDataProvider += () => data;
+            destination.DataDestinationExp = "F.OrderID";
+            string export = Generate(FlatFileSchema("Id", "Name"), destination, ConnectSons, out log, data);
             Assert.Contains("S_1_Id", export);
             Assert.Contains("D_2_Title", export);
             Assert.Contains("1_2_7.Exp,OK", log);
+            // The written file's device: its path expression (the flow variable's full path) and the format.
+            Assert.Matches("I/O-FlatFile_Write\"/>\\s*<IOExpression val=\"5\"/>(\\s*<\\w+ val=\"\\w+\"/>)*\\s*<Format val=\"L\"/>", export);
+            Assert.Matches("<Expression val=\"5\">\\s*<ExpSyntax val=\"TranslateNR\\(getFullPath\\(GetParam \\('\\d{24}F.OrderID'\\)\\)\\)\"/>", export);
         }
         /// <summary>Connects the two roots and the named fields.</summary>
         private static Action<Field, Field> Connect(string sourceField, string destinationField)

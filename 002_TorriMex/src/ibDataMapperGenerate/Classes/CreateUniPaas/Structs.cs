@@ -4,7 +4,8 @@ namespace ibDataMapperGenerate.Classes.CreateUniPaas
 {
     // Parameter records that the *Logic builders copy into the export classes (see FldStruct).
 
-    public enum IoTypes { IO, XML, BLOB, FILE }
+    // FILE is the callers' name for a file device, which IoLogic builds as IO.
+    public enum IoTypes { IO, XML, BLOB, FILE = IO }
 
     public struct TaskStruct
     {
