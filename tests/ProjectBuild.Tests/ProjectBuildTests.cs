@@ -86,6 +86,9 @@ namespace ProjectBuild.Tests
             finally { Environment.CurrentDirectory = cwd; }
 
             Assert.Empty(engine.Errors);
+            // The example's mapper generates complete: no builder recorded an error.
+            string error = TorriMex.iBolt.Generate.MapperGenerate.Logic.General.lastError;
+            Assert.True(error == "", error);
             Assert.Contains("C.OrderCount", Read("bin", "Repositories", "ContextVariables.ibr"));
             Assert.Contains("F.OrderID", Read("bin", "BP_Sales", "FlowNewOrder", "Variables.flr"));
             FlowData converted = iBUtility.FromXml<FlowData>(Path.Combine(dir, "bin", flow), true);
