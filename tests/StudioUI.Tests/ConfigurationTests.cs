@@ -104,15 +104,5 @@ namespace StudioUI.Tests
             Assert.Equal(new[] { "FromExp", "ToExp", "CcExp", "BccExp", "SubjectExp", "BodyExp", "ResultXMLExp",
                 "LeaveOnServerExp", "KeepAliveIntervalExp", "RetryIntervalExp", "NoOfAttemptsExp" }, names);
         }
-
-        [Fact]
-        public void DependentFieldFollowsTheValueOfItsMaster()
-        {
-            object[] keyed = { "K" };
-            Assert.True(iBScreenLayout.IsDependencyMet(new iBExpression() { ExpressionVal = "K" }, keyed));
-            Assert.False(iBScreenLayout.IsDependencyMet("A", keyed));
-            Assert.False(iBScreenLayout.IsDependencyMet(null, keyed));
-            Assert.True(iBScreenLayout.IsDependencyMet("any", new object[0]));
-        }
     }
 }

@@ -5,7 +5,6 @@ using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections;
 using TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.UpdateDestinationVars;
 using TorriMex.iBolt.MapperNS;
-using TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections;
 
 namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.UpdateDestinationVars
 {
