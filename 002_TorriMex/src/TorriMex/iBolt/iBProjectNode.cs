@@ -246,7 +246,7 @@ namespace TorriMex.iBolt
         /// (RunTimeConvertionTask) selects BPs, flows and repositories. A new BP or flow (Insert
         /// Business Process, Insert Flow) takes the next free ID, the highest of the project's
         /// plus one as new repository items are numbered, and joins ProjectRepository and Flows
-        /// as Reload adds them.
+        /// as Reload adds them (a flow's .flr files load themselves, FlowRepositoryNode).
         /// </summary>
         protected override HierarchyNode AddNewFileNodeToHierarchy(HierarchyNode parentNode, string fileName)
         {
@@ -273,7 +273,6 @@ namespace TorriMex.iBolt
                 flow.FlowProperties.ID = id + 1;
                 flow.SaveFlowProperties_Objects();
                 flows.Add(new iBFlowBaseItem(id + 1, flow.FlowProperties.Name, iBUtility.FromXml<Classes.iBBP>(parentNode.Url, true).ID));
-                ProjectRepository.AddDataCollection(id + 1, RepositoryData.CreateRepositoryData(Path.Combine(folder, "Variables.flr"), iBUtility.GetRepositoryType(RepositoryType.FlowVariables).Type), RepositoryType.FlowVariables);
             }
             return node;
         }
