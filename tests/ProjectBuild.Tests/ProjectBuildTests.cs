@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -36,9 +37,11 @@ namespace ProjectBuild.Tests
         readonly string server;
         readonly Engine engine = new Engine();
 
+        static readonly string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../"));
+
         public ProjectBuildTests()
         {
-            string example = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples/EdpProject"));
+            string example = Path.Combine(root, "examples", "EdpProject");
             foreach (string f in Directory.GetFiles(example, "*", SearchOption.AllDirectories))
             {
                 string to = dir + f.Substring(example.Length);
@@ -55,6 +58,37 @@ namespace ProjectBuild.Tests
         public void Dispose() { Directory.Delete(dir, true); }
 
         string Read(params string[] path) => File.ReadAllText(Path.Combine(dir, Path.Combine(path)));
+
+        bool Exists(string path) => File.Exists(Path.Combine(dir, path)) || Directory.Exists(Path.Combine(dir, path));
+
+        // The targets of iBolt.targets run by xbuild on the copy.
+        int XBuild(string targets)
+        {
+            var psi = new ProcessStartInfo("xbuild", "/nologo /t:" + targets + " /p:Root=" + root + " Orders.edp")
+            { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(psi))
+            {
+                p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return p.ExitCode;
+            }
+        }
+
+        [Fact]
+        public void CleanRemovesWhatBuildWroteAndRebuildWritesItAgain()
+        {
+            Assert.Equal(0, XBuild("Server;Build"));
+            File.WriteAllText(Path.Combine(dir, "Orders.ibp"), "");
+            string[] written = { "bin", "mappergenerate", "Orders.ibp", "DBMS.ini", "Reload_MGRB.txt", "Start.lnk" };
+            Assert.All(written, f => Assert.True(Exists(f), f));
+
+            Assert.Equal(0, XBuild("Clean"));
+            Assert.All(written, f => Assert.False(Exists(f), f));
+            Assert.True(Exists("ifs.ini"));
+
+            Assert.Equal(0, XBuild("Rebuild"));
+            Assert.True(Exists("bin/BP_Sales/FlowNewOrder/Flow.flw") && Exists("DBMS.ini"));
+        }
 
         // Text of a .lnk: its StringData is UTF-16.
         static string Lnk(string path) => Encoding.Unicode.GetString(File.ReadAllBytes(path));
