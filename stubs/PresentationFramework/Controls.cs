@@ -1,6 +1,6 @@
 // Stand-in for the parts of WPF's PresentationFramework that the studio's data classes touch
 // outside a window, for tests under Mono only: the binding converter interface ExpConverter
-// implements, and the menu icon iBMenuEntry makes (an Image holding its size and source).
+// implements, the menu icon iBMenuEntry makes (an Image holding its size and source), and the absent Application.
 using System.Globalization;
 using System.Windows.Media;
 
@@ -15,6 +15,15 @@ namespace System.Windows.Data
 
 namespace System.Windows
 {
+    /// <summary>
+    /// No WPF application runs here: the VS SDK's ThreadHelper finds none (Current is null) and takes the UI
+    /// thread the shell set.
+    /// </summary>
+    public class Application : Threading.DispatcherObject
+    {
+        public static Application Current { get { return null; } }
+    }
+
     public class FrameworkElement
     {
         public double Width { get; set; } = double.NaN;

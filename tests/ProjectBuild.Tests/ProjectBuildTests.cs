@@ -79,7 +79,7 @@ namespace ProjectBuild.Tests
         {
             Assert.Equal(0, XBuild("Server;Build"));
             File.WriteAllText(Path.Combine(dir, "Orders.ibp"), "");
-            string[] written = { "bin", "mappergenerate", "Orders.ibp", "DBMS.ini", "Reload_MGRB.txt", "Start.lnk" };
+            string[] written = { "bin", "mappergenerate", "Recovery", "Orders.ibp", "DBMS.ini", "Reload_MGRB.txt", "Start.lnk" };
             Assert.All(written, f => Assert.True(Exists(f), f));
 
             Assert.Equal(0, XBuild("Clean"));

@@ -4,7 +4,9 @@ using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Microsoft.Build.Framework;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
 using TorriMex.iBolt;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.DataProviders;
@@ -63,22 +65,32 @@ namespace Studio.Tests
         }
 
         [Fact]
-        public void SettingsTreeDeletesOnlyItsResourcesAndTemplateSettingsLoad()
+        public void SettingsWindowDeleteRemovesOnlyTheSelectedResource()
         {
             ResourceNode root = new ResourceNode("Resources", null, CommonTypes.RcNodeType.Root);
             ResourceNode database = new ResourceNode("Database", root, CommonTypes.RcNodeType.Category);
-            ResourceNode orders = new ResourceNode("OrdersDB", database, CommonTypes.RcNodeType.Instance);
+            new ResourceNode("OrdersDB", database, CommonTypes.RcNodeType.Instance);
             VisualTreeManager manager = new VisualTreeManager(root, "resources.xml", null);
             string deleted = null;
             manager.OnNodeDelete += (sender, e) => deleted = e.GetType().GetProperty("ParentName").GetValue(e) + "/" + e.GetType().GetProperty("NodeName").GetValue(e);
+            // The Resources window's hierarchy (ResourceToolWindow.Init), as the shell reaches its nodes.
+            IVsUIHierarchy hierarchy = (IVsUIHierarchy)Activator.CreateInstance(typeof(VisualTreeManager).Assembly.GetType("TorriMex.iBolt.RcToolWindow.iBVsHierarchy"), null, root, manager);
+            object category, instance;
+            hierarchy.GetProperty(VSConstants.VSITEMID_ROOT, (int)__VSHPROPID.VSHPROPID_FirstChild, out category);
+            hierarchy.GetProperty((uint)(int)category, (int)__VSHPROPID.VSHPROPID_FirstChild, out instance);
+            Guid commands = iBGuids.guidiBoltPackageCmdSet;
 
-            // The settings windows' toolbar Delete (0x1062) on a category, then on a resource.
-            manager.ExcecCommand(cmdidDelRc, database);
+            // The toolbar Delete (0x1062) on a category, then on a resource.
+            Assert.Equal(VSConstants.S_OK, hierarchy.ExecCommand((uint)(int)category, ref commands, cmdidDelRc, 0, IntPtr.Zero, IntPtr.Zero));
             Assert.Null(deleted);
-            manager.ExcecCommand(cmdidDelRc, orders);
+            hierarchy.ExecCommand((uint)(int)instance, ref commands, cmdidDelRc, 0, IntPtr.Zero, IntPtr.Zero);
             Assert.Equal("Database/OrdersDB", deleted);
+        }
 
-            // A new project's settings files (project template), as the windows read them.
+        [Fact]
+        public void NewProjectSettingsFilesLoadEmpty()
+        {
+            // A new project's settings files (project template), as the Resources and Services windows read them.
             string template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../ProjectTemplates/Magic Projects/1033/Project.Zip");
             foreach (string file in new[] { "resources.xml", "services.xml" })
             {

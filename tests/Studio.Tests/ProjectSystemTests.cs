@@ -119,8 +119,13 @@ namespace Studio.Tests
             using (ProjectFolder folder = new ProjectFolder())
             {
                 iBProjectNode project = Load(folder);
+                // Insert Business Process is offered on the node whose file (112) is the .edp and adds through the node it answers (111).
+                object file, node;
+                ((IVsHierarchy)project).GetProperty(VSConstants.VSITEMID_ROOT, (int)iBPropID.iBPropID_FileName, out file);
+                ((IVsHierarchy)project).GetProperty(VSConstants.VSITEMID_ROOT, (int)iBPropID.iBPropID_NodeObject, out node);
+                Assert.Equal(Path.Combine(folder.Path, "Orders.edp"), file);
 
-                Insert(project, VSConstants.VSITEMID_ROOT, "BP.Zip/BP.vstemplate", "Business Process - ");
+                Insert((iBProjectNode)node, VSConstants.VSITEMID_ROOT, "BP.Zip/BP.vstemplate", "Business Process - ");
                 Insert(project, Bp(project, "Business_Process___.bp"), "Flow.Zip/Flow.vstemplate", "Flow-XX");
 
                 Dictionary<string, string> subTypes = XDocument.Load(project.FileName).Descendants().Where(e => e.Name.LocalName == "Content")
@@ -129,22 +134,6 @@ namespace Studio.Tests
                 Assert.Null(subTypes[@"BP_Business_Process___\BPVariables.bpr"]);
                 Assert.Equal("BP-Flow Node", subTypes[@"BP_Business_Process___\Flow-XX\Flow.flw"]);
                 Assert.Null(subTypes[@"BP_Business_Process___\Flow-XX\Variables.flr"]);
-            }
-        }
-
-        [Fact]
-        public void ProjectNodeAnswersItsFileAndItselfForInsertBusinessProcess()
-        {
-            using (ProjectFolder folder = new ProjectFolder())
-            {
-                iBProjectNode project = Load(folder);
-                object file, node;
-
-                ((IVsHierarchy)project).GetProperty(VSConstants.VSITEMID_ROOT, (int)iBPropID.iBPropID_FileName, out file);
-                ((IVsHierarchy)project).GetProperty(VSConstants.VSITEMID_ROOT, (int)iBPropID.iBPropID_NodeObject, out node);
-
-                Assert.Equal(Path.Combine(folder.Path, "Orders.edp"), file);
-                Assert.Same(project, node);
             }
         }
 

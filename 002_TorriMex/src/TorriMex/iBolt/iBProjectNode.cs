@@ -150,13 +150,12 @@ namespace TorriMex.iBolt
             }
             base.Reload();
             iBGlobalFactory.CurrentProjectInstance = this;
-            // The flow editors' toolbox: one item per component definition of this project.
-            if (Package != null)
-                ToolBox.iBToolboxItemData.CreateComponentToolBox(iBGlobalFactory.getToolBox(), this);
             iBProjectPackage package = Package as iBProjectPackage;
             if (package != null)
             {
                 package.CurrentProjct = this;
+                // The flow editors' toolbox: one item per component definition of this project.
+                ToolBox.iBToolboxItemData.CreateComponentToolBox(iBGlobalFactory.getToolBox(), this);
                 // The Services and Resources Settings windows show this project's settings files
                 // (View > Other Windows opens them again).
                 if (File.Exists(ServiceFilePath) && File.Exists(ResourceFilePath))

@@ -207,8 +207,9 @@ namespace TorriMex.iBolt.Classes
                     }
                 case 4194:
                     {
-                        // Delete (toolbar): the selected instance goes as the Delete key's does.
-                        if ((treeNodeData as ResourceNode).NodeType == RcNodeType.Instance)
+                        // Delete (toolbar): the selected instance goes as the Delete key's does; with
+                        // nothing selected there is nothing to delete.
+                        if ((treeNodeData as ResourceNode)?.NodeType == RcNodeType.Instance)
                             guiTree_NodeDeleted(treeNodeData);
                         break;
                     }
