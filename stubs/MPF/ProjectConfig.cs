@@ -23,19 +23,25 @@ namespace Microsoft.VisualStudio.Project
         private uint nextCookie = 1;
         private bool building;
 
-        public ProjectConfig(ProjectNode project, string configName)
+        public ProjectConfig(ProjectNode project, string configName, string platformName)
         {
             ProjectMgr = project;
             ConfigName = configName;
+            PlatformName = platformName;
         }
 
         public ProjectNode ProjectMgr { get; private set; }
 
         public string ConfigName { get; private set; }
 
+        public string PlatformName { get; private set; }
+
+        /// <summary>
+        /// The configuration and platform, e.g. "Debug|Any CPU"; also the canonical name.
+        /// </summary>
         public int get_DisplayName(out string pbstrDisplayName)
         {
-            pbstrDisplayName = ConfigName;
+            pbstrDisplayName = ConfigName + "|" + PlatformName;
             return VSConstants.S_OK;
         }
 
@@ -58,8 +64,7 @@ namespace Microsoft.VisualStudio.Project
 
         public int get_CanonicalName(out string pbstrCanonicalName)
         {
-            pbstrCanonicalName = ConfigName;
-            return VSConstants.S_OK;
+            return get_DisplayName(out pbstrCanonicalName);
         }
 
         public int get_BuildableProjectCfg(out IVsBuildableProjectCfg ppIVsBuildableProjectCfg)
@@ -86,7 +91,7 @@ namespace Microsoft.VisualStudio.Project
         public int OpenOutput(string szOutputCanonicalName, out IVsOutput ppIVsOutput) { ppIVsOutput = null; return VSConstants.E_NOTIMPL; }
         public int OpenOutputGroup(string szCanonicalName, out IVsOutputGroup ppIVsOutputGroup) { ppIVsOutputGroup = null; return VSConstants.E_NOTIMPL; }
         public int get_Platform(out Guid pguidPlatform) { pguidPlatform = Guid.Empty; return VSConstants.E_NOTIMPL; }
-        public int get_ProjectCfgProvider(out IVsProjectCfgProvider ppIVsProjectCfgProvider) { ppIVsProjectCfgProvider = null; return VSConstants.E_NOTIMPL; }
+        public int get_ProjectCfgProvider(out IVsProjectCfgProvider ppIVsProjectCfgProvider) { IVsCfgProvider provider; int hr = ProjectMgr.GetCfgProvider(out provider); ppIVsProjectCfgProvider = provider as IVsProjectCfgProvider; return hr; }
         public int get_RootURL(out string pbstrRootURL) { pbstrRootURL = null; return VSConstants.E_NOTIMPL; }
         public int get_TargetCodePage(out uint puiTargetCodePage) { puiTargetCodePage = 0; return VSConstants.E_NOTIMPL; }
         public int get_UpdateSequenceNumber(ULARGE_INTEGER[] puliUSN) { return VSConstants.E_NOTIMPL; }
@@ -205,11 +210,12 @@ namespace Microsoft.VisualStudio.Project
     }
 
     /// <summary>
-    /// The configurations of a project (ProjectNode.ConfigurationNames), one ProjectConfig per name.
+    /// The configurations of a project, one ProjectConfig per configuration name
+    /// (ProjectNode.ConfigurationNames) and platform name (ProjectNode.PlatformNames).
     /// </summary>
     [ComVisible(true)]
     [CLSCompliant(false)]
-    public class ConfigProvider : IVsCfgProvider
+    public class ConfigProvider : IVsCfgProvider2, IVsProjectCfgProvider
     {
         private readonly ProjectNode project;
         private readonly Dictionary<string, ProjectConfig> configs = new Dictionary<string, ProjectConfig>(StringComparer.OrdinalIgnoreCase);
@@ -225,7 +231,7 @@ namespace Microsoft.VisualStudio.Project
         /// </summary>
         public int GetCfgs(uint celt, IVsCfg[] a, uint[] pcActual, uint[] prgfFlags)
         {
-            IList<string> names = project.ConfigurationNames;
+            IList<string> names = project.ConfigurationNames.SelectMany(c => project.PlatformNames.Select(p => c + "|" + p)).ToList();
             if (prgfFlags != null && prgfFlags.Length > 0)
                 prgfFlags[0] = 0;
             if (celt == 0 || a == null)
@@ -236,15 +242,84 @@ namespace Microsoft.VisualStudio.Project
             }
             uint count = 0;
             for (int i = 0; i < names.Count && count < celt && count < a.Length; i++)
-            {
-                ProjectConfig config;
-                if (!configs.TryGetValue(names[i], out config))
-                    configs[names[i]] = config = new ProjectConfig(project, names[i]);
-                a[count++] = config;
-            }
+                a[count++] = Config(names[i]);
             if (pcActual != null && pcActual.Length > 0)
                 pcActual[0] = count;
             return VSConstants.S_OK;
         }
+
+        /// <summary>
+        /// The configuration of a "configuration|platform" name, made once.
+        /// </summary>
+        private ProjectConfig Config(string name)
+        {
+            ProjectConfig config;
+            string[] parts = name.Split('|');
+            if (!configs.TryGetValue(name, out config))
+                configs[name] = config = new ProjectConfig(project, parts[0], parts[1]);
+            return config;
+        }
+
+        public int GetCfgNames(uint celt, string[] rgbstr, uint[] pcActual)
+        {
+            return Names(project.ConfigurationNames, celt, rgbstr, pcActual);
+        }
+
+        public int GetPlatformNames(uint celt, string[] rgbstr, uint[] pcActual)
+        {
+            return Names(project.PlatformNames, celt, rgbstr, pcActual);
+        }
+
+        public int GetSupportedPlatformNames(uint celt, string[] rgbstr, uint[] pcActual)
+        {
+            return Names(project.PlatformNames, celt, rgbstr, pcActual);
+        }
+
+        /// <summary>
+        /// As GetCfgs: with celt 0 only the count, else up to celt names.
+        /// </summary>
+        private static int Names(IList<string> names, uint celt, string[] rgbstr, uint[] pcActual)
+        {
+            uint count = 0;
+            for (int i = 0; rgbstr != null && i < names.Count && count < celt && count < rgbstr.Length; i++)
+                rgbstr[count++] = names[i];
+            if (pcActual != null && pcActual.Length > 0)
+                pcActual[0] = celt == 0 || rgbstr == null ? (uint)names.Count : count;
+            return VSConstants.S_OK;
+        }
+
+        public int GetCfgOfName(string pszCfgName, string pszPlatformName, out IVsCfg ppCfg)
+        {
+            bool known = project.ConfigurationNames.Contains(pszCfgName, StringComparer.OrdinalIgnoreCase) && project.PlatformNames.Contains(pszPlatformName, StringComparer.OrdinalIgnoreCase);
+            ppCfg = known ? Config(pszCfgName + "|" + pszPlatformName) : null;
+            return known ? VSConstants.S_OK : VSConstants.E_INVALIDARG;
+        }
+
+        /// <summary>
+        /// The configuration of a canonical name, "configuration|platform" as ProjectConfig gives it.
+        /// </summary>
+        public int OpenProjectCfg(string szProjectCfgCanonicalName, out IVsProjectCfg ppIVsProjectCfg)
+        {
+            IVsCfg config;
+            string[] parts = szProjectCfgCanonicalName.Split('|');
+            int hr = GetCfgOfName(parts[0], parts.Length > 1 ? parts[1] : null, out config);
+            ppIVsProjectCfg = config as IVsProjectCfg;
+            return hr;
+        }
+
+        public int get_UsesIndependentConfigurations(out int pfUsesIndependentConfigurations) { pfUsesIndependentConfigurations = 1; return VSConstants.S_OK; }
+
+        /// <summary>
+        /// The configurations are those the project file names: they are not added, deleted or
+        /// renamed here, so there are no changes to report and no such abilities to answer.
+        /// </summary>
+        public int AddCfgsOfCfgName(string pszCfgName, string pszCloneCfgName, int fPrivate) { return VSConstants.E_NOTIMPL; }
+        public int DeleteCfgsOfCfgName(string pszCfgName) { return VSConstants.E_NOTIMPL; }
+        public int RenameCfgsOfCfgName(string pszOldName, string pszNewName) { return VSConstants.E_NOTIMPL; }
+        public int AddCfgsOfPlatformName(string pszPlatformName, string pszClonePlatformName) { return VSConstants.E_NOTIMPL; }
+        public int DeleteCfgsOfPlatformName(string pszPlatformName) { return VSConstants.E_NOTIMPL; }
+        public int GetCfgProviderProperty(int propid, out object pvar) { pvar = null; return VSConstants.E_NOTIMPL; }
+        public int AdviseCfgProviderEvents(IVsCfgProviderEvents pCPE, out uint pdwCookie) { pdwCookie = 0; return VSConstants.E_NOTIMPL; }
+        public int UnadviseCfgProviderEvents(uint dwCookie) { return VSConstants.E_NOTIMPL; }
     }
 }

@@ -26,7 +26,7 @@ namespace Microsoft.VisualStudio.Project
     public abstract partial class ProjectNode : HierarchyNode, IVsGetCfgProvider
     {
         private const string DependentUpon = "DependentUpon";
-        private static readonly Regex ConfigurationCondition = new Regex(@"'\$\(Configuration\)(\|\$\(Platform\))?'\s*==\s*'([^'|]+)", RegexOptions.IgnoreCase);
+        private static readonly Regex ConfigurationCondition = new Regex(@"'\$\(Configuration\)(\|\$\(Platform\))?'\s*==\s*'([^'|]+)(?:\|([^']+))?", RegexOptions.IgnoreCase);
 
         private readonly Dictionary<uint, HierarchyNode> itemIds = new Dictionary<uint, HierarchyNode>();
         private uint nextItemId = 1;
@@ -119,6 +119,24 @@ namespace Microsoft.VisualStudio.Project
                     .Concat(conditioned)
                     .Distinct(StringComparer.OrdinalIgnoreCase)
                     .ToList();
+            }
+        }
+
+        /// <summary>
+        /// Names of the platforms the project file's conditioned PropertyGroups name, as the shell
+        /// names them ("AnyCPU" is "Any CPU"); "Any CPU" when the file names none.
+        /// </summary>
+        public IList<string> PlatformNames
+        {
+            get
+            {
+                List<string> platforms = PropertyGroups()
+                    .Select(g => ConfigurationCondition.Match((string)g.Attribute("Condition") ?? string.Empty))
+                    .Where(m => m.Groups[3].Success)
+                    .Select(m => string.Equals(m.Groups[3].Value.Trim(), "AnyCPU", StringComparison.OrdinalIgnoreCase) ? "Any CPU" : m.Groups[3].Value.Trim())
+                    .Distinct(StringComparer.OrdinalIgnoreCase)
+                    .ToList();
+                return platforms.Count > 0 ? platforms : new List<string> { "Any CPU" };
             }
         }
 

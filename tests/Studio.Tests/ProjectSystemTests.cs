@@ -96,11 +96,18 @@ namespace Studio.Tests
         {
             BuildRecorder project = new BuildRecorder();
             IVsCfgProvider provider;
-            project.GetCfgProvider(out provider);
-            IVsCfg[] configs = new IVsCfg[1];
-            provider.GetCfgs(1, configs, new uint[1], null);
+            ((IVsGetCfgProvider)project).GetCfgProvider(out provider);
+            string[] configNames = new string[1], platformNames = new string[1];
+            ((IVsCfgProvider2)provider).GetCfgNames(1, configNames, null);
+            ((IVsCfgProvider2)provider).GetPlatformNames(1, platformNames, null);
+            IVsCfg config;
+            ((IVsCfgProvider2)provider).GetCfgOfName(configNames[0], platformNames[0], out config);
+            string displayName;
+            config.get_DisplayName(out displayName);
+            IVsProjectCfg opened;
+            ((IVsProjectCfgProvider)provider).OpenProjectCfg(displayName, out opened);
             IVsBuildableProjectCfg buildable;
-            ((IVsProjectCfg2)configs[0]).get_BuildableProjectCfg(out buildable);
+            ((IVsProjectCfg2)opened).get_BuildableProjectCfg(out buildable);
             BuildStatus status = new BuildStatus();
             uint cookie;
             buildable.AdviseBuildStatusCallback(status, out cookie);
@@ -109,6 +116,8 @@ namespace Studio.Tests
             buildable.StartBuild(null, VSConstants.VS_BUILDABLEPROJECTCFGOPTS_REBUILD);
             buildable.StartClean(null, 0);
 
+            Assert.Equal("Debug|Any CPU", displayName);
+            Assert.Same(config, opened);
             Assert.Equal(new[] { "Build", "Rebuild", "Clean" }, project.Targets);
             Assert.Equal(new[] { 1, 1, 0 }, status.Ends);
         }
