@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using TorriMex.iBolt;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.DataProviders;
@@ -19,6 +21,7 @@ namespace StudioUI.Tests
         {
             // The project node loads the repositories of the project folder (iBProjectNode.Reload); opening a
             // flow loads each step's component definition by its IFCDefinition (iBStep.LoadProp).
+            iBConstants.SetWorkingDirectory(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
             string project = Path.Combine(Root, "examples", "EdpProject");
             iBFlowBaseItem[] flows;
             iBProjectNode node = new iBProjectNode() { ProjectRepository = RepositoryManagerFactory.Create(project, out flows) };
@@ -32,10 +35,20 @@ namespace StudioUI.Tests
                 Assert.NotNull(item.NameSpace);
             }
 
-            // A new project gets the same definitions from the project template.
+            // A new project gets its definitions from the project template: the component factory finds the classes
+            // each names (iBComponentFactory.FindType). Mono has no WPF: a class found there whose base is a WPF
+            // control fails to load.
             RepositoryData template = RepositoryData.CreateRepositoryData(Path.Combine(Root, "002_TorriMex", "Root", "ProjectTemplates",
                 "Magic Projects", "1033", "Project.Zip", "Component.ibr"), iBUtility.GetRepositoryType(RepositoryType.Component).Type);
-            Assert.Contains(template.BaseRepositoryList, i => i.ID == iBStepData.MapperDefinition);
+            MethodInfo findType = typeof(iBComponentFactory).GetMethod("FindType", BindingFlags.NonPublic | BindingFlags.Static);
+            foreach (IFCDefinitionRepositoryItem definition in template.BaseRepositoryList)
+            {
+                foreach (string typeName in new[] { definition.NameSpace, definition.DataNameSpace, definition.TriggerDataNameSpace }.Where(name => name != null))
+                {
+                    Exception failure = Record.Exception(() => Assert.NotNull(findType.Invoke(null, new object[] { typeName })));
+                    Assert.True(failure == null || failure.InnerException is TypeLoadException && failure.InnerException.Message.Contains("PresentationFramework"), typeName + ": " + failure);
+                }
+            }
         }
     }
 }
