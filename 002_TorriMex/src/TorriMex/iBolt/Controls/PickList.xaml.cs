@@ -31,6 +31,13 @@ namespace TorriMex.iBolt.Controls
         private ButtonDirection _buttonafterText;
         #endregion
 
+        /// <summary>
+        /// Raised by the button in place of the picker when a screen handles it; data is the
+        /// current SelectedObject.
+        /// </summary>
+        public event PickListButtonClicked ButtonClicked;
+        public delegate void PickListButtonClicked(object sender, RoutedEventArgs e, object data);
+
         #region Dependancy properties
 
         public static readonly DependencyProperty FiltersProperty = DependencyProperty.Register("Filters", typeof(PickListFilter), typeof(PickList), new UIPropertyMetadata(null));
@@ -176,6 +183,13 @@ namespace TorriMex.iBolt.Controls
         /// <param name="e"></param>
         public void PickerButton_Click(object sender, RoutedEventArgs e)
 		{
+            // A screen that handles ButtonClicked runs its own picker instead of this one.
+            if (ButtonClicked != null)
+            {
+                ButtonClicked(this, e, SelectedObject);
+                return;
+            }
+
             IiBPickListProperties pickListWindow = null;
             // Both the data provider and any custom picklist window are created by full name from
             // this assembly, so those types must live here and have a parameterless constructor.

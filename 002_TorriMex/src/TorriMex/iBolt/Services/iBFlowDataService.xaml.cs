@@ -259,7 +259,6 @@ namespace TorriMex.iBolt.Services
 
             // Column 4 is taken by position, so reordering the grid columns breaks this cast.
             iBDataGridDropColumne combo3 = (iBDataGridDropColumne)cb.GridParent.Columns[4];
-            combo3.DataSource = ((iBFlowDataServiceData)dgr.Item).TargetTypeComboColumn;
 
 
 
