@@ -136,9 +136,6 @@ namespace TorriMex.iBolt.Controls
                 {
                     // Set expression value
                     this.SelectedExpression.DisplayExpVal=expressEditorDialog.Text;
-                    // The XAML gives the text box no binding, so its text is set directly
-                    // alongside DisplayExpVal.
-                    this.PART_TextBox.Text=expressEditorDialog.Text;
                 }
             }
         }

@@ -40,8 +40,8 @@ namespace TorriMex.iBolt.Controls
 
         #region Dependancy properties
 
-        public static readonly DependencyProperty FiltersProperty = DependencyProperty.Register("Filters", typeof(PickListFilter), typeof(PickList), new UIPropertyMetadata(null));
-        public static readonly DependencyProperty ExpectedReturnTypeProperty = DependencyProperty.Register("ExpectedReturnType", typeof(MagicType), typeof(PickList), new UIPropertyMetadata(null));
+        public static readonly DependencyProperty FiltersProperty = DependencyProperty.Register("Filters", typeof(PickListFilter), typeof(PickList), new UIPropertyMetadata(PickListFilter.ALLVariables));
+        public static readonly DependencyProperty ExpectedReturnTypeProperty = DependencyProperty.Register("ExpectedReturnType", typeof(MagicType), typeof(PickList), new UIPropertyMetadata(MagicType.None));
         public static readonly DependencyProperty PickListDataTypeProperty = DependencyProperty.Register("PickListDataType", typeof(System.Type), typeof(PickList), new UIPropertyMetadata(null));
         public static readonly DependencyProperty SelectedExpressionProperty = DependencyProperty.Register("SelectedExpression", typeof(TorriMex.iBolt.Classes.iBExpression), typeof(PickList));
                        
@@ -271,13 +271,11 @@ namespace TorriMex.iBolt.Controls
                     else
                     {
                         // Flow names are stored wrapped rather than bare, so a flow named "Main"
-                        // gives DisplayExpVal "W.?Main?" while the text box still shows "Main".
+                        // gives DisplayExpVal "W.?Main?", which the bound text box shows.
                         SelectedExpression.DisplayExpVal = "W.?" + selName + "?";
                     }
 
                     SelectedObject = pickListWindow.SelectedObject;
-                    PART_TextBlock.Text = selName;
-
                 }
             }
 		}

@@ -92,6 +92,8 @@ namespace TorriMex.iBolt.ScreenBuilder
                 if (presenter.FindName(prop.Name) != null)
                     presenter.UnregisterName(prop.Name);
                 presenter.RegisterName(prop.Name, control);
+                // A combo or check box on an expression writes ExpressionVal, which raises no PropertyChanged.
+                Binding.AddSourceUpdatedHandler(control, (s, e) => presenter.DataObject_PropertyChanged(configObj, new PropertyChangedEventArgs(prop.Name)));
 
                 SetDependency(prop, control, configObj);
             }
@@ -113,7 +115,11 @@ namespace TorriMex.iBolt.ScreenBuilder
             // The expression's editors ("..." buttons, DisplayExpVal) reach the flow's data through the presenter.
             iBExpression current = isExpression ? (iBExpression)prop.GetValue(configObj, null) : null;
             if (current != null)
+            {
                 current.getDataProvider += presenter.GetDataProvider;
+                // Edits through DisplayExpVal (typed, editor, picker) raise the expression's own PropertyChanged.
+                current.PropertyChanged += presenter.DataObject_PropertyChanged;
+            }
 
             switch (field.Attr.Controltype)
             {
@@ -123,14 +129,20 @@ namespace TorriMex.iBolt.ScreenBuilder
                     iBScreenBuilderCheckBoxAttribute chk = (iBScreenBuilderCheckBoxAttribute)Attribute.GetCustomAttribute(prop, typeof(iBScreenBuilderCheckBoxAttribute));
                     if (prop.PropertyType == typeof(bool) || prop.PropertyType == typeof(bool?))
                         checkBox.SetBinding(CheckBox.IsCheckedProperty, MakeBinding(prop.Name, configObj));
+                    else if (isExpression)
+                        checkBox.SetBinding(CheckBox.IsCheckedProperty, MakeBinding(valuePath, configObj, new NumericCheckConverter()));
                     else if (chk != null)
                         checkBox.IsChecked = chk.Cheched;
                     return checkBox;
                 }
                 case ControlType.ComboBox:
                 {
-                    ComboBox comboBox = new ComboBox() { DisplayMemberPath = "DisplayValue", SelectedValuePath = "SelectedValue" };
-                    comboBox.ItemsSource = GetComboItems(prop, configObj);
+                    System.Collections.IEnumerable items = GetComboItems(prop, configObj);
+                    // A list may fill SelectedValue_String (VariableRepositoryItemTypeComboList) rather than SelectedValue.
+                    Utility.iBCombo first = items == null ? null : items.OfType<Utility.iBCombo>().FirstOrDefault();
+                    ComboBox comboBox = new ComboBox() { DisplayMemberPath = "DisplayValue",
+                        SelectedValuePath = first != null && first.SelectedValue_String != null ? "SelectedValue_String" : "SelectedValue" };
+                    comboBox.ItemsSource = items;
                     comboBox.SetBinding(ComboBox.SelectedValueProperty, MakeBinding(valuePath, configObj));
                     return comboBox;
                 }
@@ -189,9 +201,27 @@ namespace TorriMex.iBolt.ScreenBuilder
             return button;
         }
 
-        private static Binding MakeBinding(string path, object source)
+        private static Binding MakeBinding(string path, object source, IValueConverter converter = null)
         {
-            return new Binding(path) { Source = source, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged };
+            return new Binding(path) { Source = source, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
+                NotifyOnSourceUpdated = true, Converter = converter };
+        }
+
+        /// <summary>
+        /// A check box on an expression: its data class reads a Numeric expression, 1 when checked
+        /// and 0 when not.
+        /// </summary>
+        private class NumericCheckConverter : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                return (value as string) == "1";
+            }
+
+            public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                return true.Equals(value) ? "1" : "0";
+            }
         }
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace TorriMex.iBolt.Triggers
        [XmlElement("AcknowlageMsg_Exp")]
 
        [iBLocCategory("ConfigDetails")]
-       [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Input, MagicType.BLOB, PickListFilter.ContextVariables)]
+       [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Input, MagicType.BLOB, PickListFilter.ContextVariables)]
        [iBScreenBuilderDependant(DependencyAction.Enable, "AcknowlageType", new object[] { "U" })]
        [iBScreenBuilder(3, ControlType.PickList, 1, "Request Details")]
        public iBExpression AcknowlageMsg_Exp
@@ -98,7 +98,7 @@ namespace TorriMex.iBolt.Triggers
        [iBScreenBuilder(4, ControlType.PickList, 1, "Request Details")]
        [XmlElement("IncomingMessage_Exp")]
 
-       [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Output, MagicType.BLOB, PickListFilter.ContextVariables)]
+       [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Output, MagicType.BLOB, PickListFilter.ContextVariables)]
        [iBLocCategory("ConfigDetails")]
        public iBExpression IncomingMessage_Exp
        {
@@ -118,7 +118,7 @@ namespace TorriMex.iBolt.Triggers
        /// </summary>
        [XmlElement("IncomingEvent_Exp")]
 
-       [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Output, MagicType.BLOB, PickListFilter.ContextVariables)]
+       [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Output, MagicType.BLOB, PickListFilter.ContextVariables)]
        [iBScreenBuilder(5, ControlType.PickList, 1, "Request Details")]
         [iBLocCategory("ConfigDetails")]
        public iBExpression IncomingEvent_Exp

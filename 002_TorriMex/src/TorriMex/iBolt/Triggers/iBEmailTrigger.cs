@@ -159,7 +159,7 @@ namespace TorriMex.iBolt.Triggers
         [XmlElement("ResultXMLExp")]
         [iBScreenBuilder(7, ControlType.PickList, 1, "Email Filters")]
 
-        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Output, MagicType.BLOB, PickListFilter.ALLVariables)]
+        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Output, MagicType.BLOB, PickListFilter.ALLVariables)]
         [iBLocCategory("ConfigDetails")]
         public iBExpression ResultXMLExp
         {

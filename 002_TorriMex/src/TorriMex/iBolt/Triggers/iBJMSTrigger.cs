@@ -145,7 +145,7 @@ namespace TorriMex.iBolt.Triggers
 
         [iBLocCategory("ConfigDetails")]
 
-        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Output, MagicType.Alpha, PickListFilter.ALLVariables)]
+        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Output, MagicType.Alpha, PickListFilter.ALLVariables)]
         [iBScreenBuilder(8, ControlType.PickList, 1, "Operation Details")]
         public iBExpression MessageTypeExp
         {
@@ -158,7 +158,7 @@ namespace TorriMex.iBolt.Triggers
         /// and MessageTypeExp above takes any Alpha variable.
         /// </summary>
         [XmlElement]
-        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Output, MagicType.BLOB, PickListFilter.ALLVariables)]
+        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Output, MagicType.BLOB, PickListFilter.ALLVariables)]
         [iBScreenBuilder(9, ControlType.PickList, 1, "Operation Details")]
         [iBLocCategory("ConfigDetails")]
 
@@ -173,7 +173,7 @@ namespace TorriMex.iBolt.Triggers
 
         [iBScreenBuilder(10, ControlType.PickList, 1, "Operation Details")]
 
-        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Output, MagicType.BLOB, PickListFilter.ALLVariables)]
+        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Output, MagicType.BLOB, PickListFilter.ALLVariables)]
         [XmlElement]
         public iBExpression XMLExpressionExp
         {

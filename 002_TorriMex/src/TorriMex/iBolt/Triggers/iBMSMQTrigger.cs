@@ -112,7 +112,7 @@ namespace TorriMex.iBolt.Triggers
         /// Get or set MessageTypeExp
         /// </summary>
         [XmlElement]
-        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Output, MagicType.BLOB,  PickListFilter.ContextVariables)]
+        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Output, MagicType.BLOB,  PickListFilter.ContextVariables)]
         [iBScreenBuilder(6, ControlType.PickList, 1, "Operation Details")]
         [iBLocCategory("ConfigDetails")]
         public iBExpression MessageTypeExp
@@ -124,7 +124,7 @@ namespace TorriMex.iBolt.Triggers
         /// Get or set MessageContentExp
         /// </summary>
         [XmlElement]
-        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Output, MagicType.BLOB, PickListFilter.ContextVariables)]
+        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Output, MagicType.BLOB, PickListFilter.ContextVariables)]
 
         [iBScreenBuilder(7, ControlType.PickList, 1, "Operation Details")]
         [iBLocCategory("ConfigDetails")]
@@ -137,7 +137,7 @@ namespace TorriMex.iBolt.Triggers
         /// Get or set ResultXMLExp
         /// </summary>
         [XmlElement]
-        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Output, MagicType.BLOB, PickListFilter.ContextVariables)]
+        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Output, MagicType.BLOB, PickListFilter.ContextVariables)]
         [iBScreenBuilder(8, ControlType.PickList, 1, "Operation Details")]
         [iBLocCategory("ConfigDetails")]
         public iBExpression ResultXMLExp

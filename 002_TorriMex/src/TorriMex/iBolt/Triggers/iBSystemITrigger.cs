@@ -179,7 +179,7 @@ namespace TorriMex.iBolt.Triggers
         /// </summary>
         [XmlElement]
         [iBScreenBuilder(7, ControlType.PickList, 1, "Operation Details")]
-        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
+        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
         [iBLocCategory("ConfigDetails")]
         public iBExpression MessageContentExp
         {
@@ -193,7 +193,7 @@ namespace TorriMex.iBolt.Triggers
 
         [XmlElement]
         [iBScreenBuilder(8, ControlType.PickList, 1, "Operation Details")]
-        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
+        [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
         [iBLocCategory("ConfigDetails")]
         public iBExpression ResultXMLExp
         {

@@ -24,7 +24,7 @@ namespace TorriMex.iBolt.Triggers
       iBExpression _RequestExp;
       [iBLocCategory("ConfigDetails")]
       [XmlElement("RequestExp")]
-      [iBScreenBuilderPickList(typeof(iBPicklistGeneric),typeof(VariableRepositoryItem), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
+      [iBScreenBuilderPickList(typeof(iBPicklistGeneric),typeof(DataProviders.VariableListDataProvider), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
       [iBScreenBuilder(1, ControlType.PickList, 1, "Operation Details")]
       public iBExpression RequestExp
       {
@@ -43,7 +43,7 @@ namespace TorriMex.iBolt.Triggers
       /// </summary>
       iBExpression _ReturnValueExp;
       [XmlElement("ReturnValueExp")]
-      [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(VariableRepositoryItem), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
+      [iBScreenBuilderPickList(typeof(iBPicklistGeneric), typeof(DataProviders.VariableListDataProvider), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
       [iBScreenBuilder(2, ControlType.PickList, 1, "Operation Details")]
       [iBLocCategory("ConfigDetails")]
       public iBExpression ReturnValueExp

@@ -273,7 +273,7 @@ namespace TorriMex.iBolt.Triggers
       [iBLocCategory("ConfigDetails")]
       [iBScreenBuilder(19, ControlType.PickList, 1, "Get Operation Parameters")]
       [XmlElement("ExpressionUBIDExp")]
-      [iBScreenBuilderPickList(typeof(iBPicklistGeneric),typeof(VariableRepositoryItem), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
+      [iBScreenBuilderPickList(typeof(iBPicklistGeneric),typeof(DataProviders.VariableListDataProvider), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
       public iBExpression ExpressionUBIDExp
       {
          get { return _expressionUBIDExp; }
@@ -289,7 +289,7 @@ namespace TorriMex.iBolt.Triggers
       /// </summary>
       iBExpression _expression;
       [iBLocCategory("ConfigDetails")]
-      [iBScreenBuilderPickList(typeof(iBPicklistGeneric),typeof(VariableRepositoryItem), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
+      [iBScreenBuilderPickList(typeof(iBPicklistGeneric),typeof(DataProviders.VariableListDataProvider), Direction.Input, MagicType.BLOB, PickListFilter.ALLVariables)]
       [iBScreenBuilder(20, ControlType.PickList, 1, "Get Operation Parameters")]
       [XmlElement("Expression")]
       public iBExpression ArguementXMLEXP
