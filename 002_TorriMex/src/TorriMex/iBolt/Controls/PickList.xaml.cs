@@ -71,6 +71,13 @@ namespace TorriMex.iBolt.Controls
             this.selectedObject = SelectedValue;
             this.pickListXAMLType = PickListXAMLType;
             this.parseString = ParseString;
+            this.PickListDataType = PickListDataType;
+            this.Filters = Filters;
+            this.ExpectedReturnType = ReturnDataType;
+            // The picker takes the flow's data from the expression, and the expression takes it
+            // from the step's flow.
+            this.SelectedExpression = new TorriMex.iBolt.Classes.iBExpression();
+            this.SelectedExpression.getDataProvider += new TorriMex.iBolt.Classes.iBExpression.getOBJDataProvider(stepReference.FlowRef.FlowEditorPane.GetDataProvider);
 
             this.PART_TextBlock.DataContext = this;
 

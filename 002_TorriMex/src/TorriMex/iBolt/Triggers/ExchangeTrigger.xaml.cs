@@ -177,19 +177,23 @@ namespace TorriMex.iBolt.Triggers
 			ExchangeConfigSource = (ObjectDataProvider)FindResource("ExchangeConfigSource");
 			FolderListVisibleView = (CollectionViewSource)FindResource("FolderListVisibleView");
 
-			// With no saved data an empty configuration is built and bound, so the grid starts
-			// with no rows.
+			// With no saved data an empty configuration is built, so the grid starts with no rows.
 			if (configData == null)
 			{
 				configData = new iBExchangeTrigger();
 				configData.ExConfig = new iBExchangeConfig();
 				configData.ExTable = new iBExchangeConfigDetailsTable();
 				configData.ExTable.ExConfigDetails = new List<iBExchangeConfigDetails>();
-				MasterViewSource.Source = configData.ExTable.ExConfigDetails;
-				MasterView = (ListCollectionView)MasterViewSource.View;
-				MasterView.CurrentChanged += new EventHandler(MasterView_CurrentChanged);
-				ExchangeConfigSource.ObjectInstance = configData.ExConfig;
 			}
+			MasterViewSource.Source = configData.ExTable.ExConfigDetails;
+			MasterView = (ListCollectionView)MasterViewSource.View;
+			MasterView.CurrentChanged += new EventHandler(MasterView_CurrentChanged);
+			ExchangeConfigSource.ObjectInstance = configData.ExConfig;
+			// The box shows and edits the saved text through the expression, and its "..."
+			// reaches the flow's data.
+			expKAInterval.SelectedExpression = new iBExpression() { ExpectedType = MagicType.Numeric };
+			expKAInterval.SelectedExpression.getDataProvider += new iBExpression.getOBJDataProvider(stepRef.FlowRef.FlowEditorPane.GetDataProvider);
+			expKAInterval.SelectedExpression.DisplayExpVal = configData.ExConfig.KeepAlive_Exp;
 
 			ExchangeTriggerData exchangeTriggerData = new ExchangeTriggerData();
 
@@ -218,7 +222,7 @@ namespace TorriMex.iBolt.Triggers
 			{
 				if (cb.SelectedItem.ToString() == "Mail")
 				{
-					 ctrlFolderText = dgDetails.GetCell(MasterView.CurrentPosition, 1);
+					 ctrlFolderText = dgDetails.GetCell(MasterView.CurrentPosition, 2);
 					 ctrlFolderText.Visibility = System.Windows.Visibility.Visible;
 					 // For Mail the folder cell is shown, and a folder name set earlier for
 					 // another entity is cleared so that a mail folder has to be picked.
@@ -266,12 +270,12 @@ namespace TorriMex.iBolt.Triggers
 					// configData and the pick list are updated only when something was picked. The
 					// XML result takes a BLOB variable, while the label and ID pickers take Alpha
 					// variables.
-					pkResTrg = new PickList(typeof(VariableRepositoryItem), null, configData.ExConfig.ResultTarget_Exp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.BLOB, stepRef, ButtonDirection.False, false);
+					pkResTrg = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, configData.ExConfig.ResultTarget_Exp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.BLOB, stepRef, ButtonDirection.False, false);
 					pkResTrg.PickerButton_Click(sender, e);
-					if (pkResTrg.SelectedObject != null)
+					if (pkResTrg.SelectedObject is RepositoryBaseItem)
 					{
-						configData.ExConfig.ResultTarget_Exp = pkResTrg.SelectedObject.ToString();
-						pkXmlResultVar.SelectedExpression.ExpressionVal = pkResTrg.SelectedObject.ToString();
+						configData.ExConfig.ResultTarget_Exp = ((RepositoryBaseItem)pkResTrg.SelectedObject).Name;
+						pkXmlResultVar.PART_TextBlock.Text = configData.ExConfig.ResultTarget_Exp;
 						_isDirty = true;
 					}
 				}
@@ -292,12 +296,12 @@ namespace TorriMex.iBolt.Triggers
 			{
 				if (PI.Name == "ResultLabel_Exp")
 				{
-					pkLabel = new PickList(typeof(VariableRepositoryItem), null, configData.ExConfig.ResultLabel_Exp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, stepRef, ButtonDirection.False, false);
+					pkLabel = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, configData.ExConfig.ResultLabel_Exp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, stepRef, ButtonDirection.False, false);
 					pkLabel.PickerButton_Click(sender, e);
-					if (pkLabel.SelectedObject != null)
+					if (pkLabel.SelectedObject is RepositoryBaseItem)
 					{
-						configData.ExConfig.ResultLabel_Exp = pkLabel.SelectedObject.ToString();
-						pkRowLabelVar.SelectedExpression.ExpressionVal = pkLabel.SelectedObject.ToString();
+						configData.ExConfig.ResultLabel_Exp = ((RepositoryBaseItem)pkLabel.SelectedObject).Name;
+						pkRowLabelVar.PART_TextBlock.Text = configData.ExConfig.ResultLabel_Exp;
 						_isDirty = true;
 					}
 				}
@@ -318,12 +322,12 @@ namespace TorriMex.iBolt.Triggers
 			{
 				if (PI.Name == "UniqIdentifier_Exp")
 				{
-					pkID = new PickList(typeof(VariableRepositoryItem), null, configData.ExConfig.UniqIdentifier_Exp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, stepRef, ButtonDirection.False, false);
+					pkID = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, configData.ExConfig.UniqIdentifier_Exp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, stepRef, ButtonDirection.False, false);
 					pkID.PickerButton_Click(sender, e);
-					if (pkID.SelectedObject != null)
+					if (pkID.SelectedObject is RepositoryBaseItem)
 					{
-						configData.ExConfig.UniqIdentifier_Exp = pkID.SelectedObject.ToString();
-						pkUniqueIDVar.SelectedExpression.ExpressionVal = pkID.SelectedObject.ToString();
+						configData.ExConfig.UniqIdentifier_Exp = ((RepositoryBaseItem)pkID.SelectedObject).Name;
+						pkUniqueIDVar.PART_TextBlock.Text = configData.ExConfig.UniqIdentifier_Exp;
 						_isDirty = true;
 					}
 				}
@@ -875,8 +879,8 @@ namespace TorriMex.iBolt.Triggers
 		}
 		#endregion
 		/// <summary>
-		/// Handles the Checked event of the chkIsSynchronous control.
-		/// If the control is checked marks the data as dirty.
+		/// Handles the Click event of the chkIsSynchronous control.
+		/// Ticking or unticking the box marks the data as dirty.
 		/// </summary>
 		/// <param name="sender">The source of the event.</param>
 		/// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>

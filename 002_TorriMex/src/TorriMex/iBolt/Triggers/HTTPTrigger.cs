@@ -51,11 +51,12 @@ namespace TorriMex.iBolt.Triggers
             {
                 return _operationsData;
             }
-            // Unlike the other setters, this one and the ArgumentData setter raise no change
-            // notification, so a bound screen is not refreshed when the object is replaced.
+            // Choosing an endpoint replaces the operation, and this notification marks the HTTP
+            // screen dirty. The ArgumentData setter raises none.
             set
             {
                 _operationsData = value;
+                OnPropertyChanged("Operation");
             }
         }
 

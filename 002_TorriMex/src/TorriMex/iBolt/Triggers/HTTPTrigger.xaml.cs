@@ -313,12 +313,13 @@ namespace TorriMex.iBolt.Triggers
                         tempserviceData.DataTypeFormat(httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex].DataType);
                     // Unlike argument mappings, the return-value picker always filters by the BLOB
                     // type.
-                    plc = new PickList(typeof(VariableRepositoryItem), null, httpTriggerData.ReturnValueExp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.BLOB, stepInfo, ButtonDirection.False, false);
+                    plc = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, httpTriggerData.ReturnValueExp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.BLOB, stepInfo, ButtonDirection.False, false);
                     plc.PickerButton_Click(sender, e);
-                    if (plc.SelectedObject != null)
+                    // SelectedObject is the picked variable only when Select was pressed.
+                    if (plc.SelectedObject is RepositoryBaseItem)
                     {
-                        httpTriggerData.ReturnValueExp = plc.SelectedObject.ToString();
-                        pkReturnValue.SelectedExpression.ExpressionVal = httpTriggerData.ReturnValueExp;
+                        httpTriggerData.ReturnValueExp = ((RepositoryBaseItem)plc.SelectedObject).Name;
+                        pkReturnValue.PART_TextBlock.Text = httpTriggerData.ReturnValueExp;
                     }
                 }
             }
@@ -346,14 +347,15 @@ namespace TorriMex.iBolt.Triggers
                 if (tempProperty.Name == "MappingVariable")
                 {
                     stringDataType = tempserviceData.DataTypeFormat(httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex].DataType);
-                    plc = new PickList(typeof(VariableRepositoryItem), null, httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex].MappingVariable, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, stringDataType, stepInfo, ButtonDirection.False, false);
+                    plc = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex].MappingVariable, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, stringDataType, stepInfo, ButtonDirection.False, false);
                     plc.PickerButton_Click(sender, e);
-                    if (plc.SelectedObject != null)
+                    // The row's text is bound to MappingVariable, so the pick shows there.
+                    if (plc.SelectedObject is RepositoryBaseItem)
                     {
-                        httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex].MappingVariable = plc.SelectedObject.ToString();
+                        httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex].MappingVariable = ((RepositoryBaseItem)plc.SelectedObject).Name;
                         // The pick is also written to the service argument, so reselecting this
                         // endpoint rebuilds the row with the same mapping variable.
-                        httpServiceData.Operation[selectedOperation].ArgumentData[mgArgumentGrid.SelectedIndex].MapVariable = plc.SelectedObject.ToString();
+                        httpServiceData.Operation[selectedOperation].ArgumentData[mgArgumentGrid.SelectedIndex].MapVariable = ((RepositoryBaseItem)plc.SelectedObject).Name;
                         
                     }
                 }
@@ -438,11 +440,13 @@ namespace TorriMex.iBolt.Triggers
                 // webServicesXML.
                 _userDataObj = iBUtility.FromXml(Data as XmlNode, false, customTypeNamespace) as iBBaseData;
 
-                httpTriggerData.PropertyChanged += new PropertyChangedEventHandler(httpTriggerData_PropertyChanged);
                 httpTriggerData = _userDataObj as iBHTTPTrigger;
-                _userDataObj.PropertyChanged += new PropertyChangedEventHandler(_userDataObj_PropertyChanged);
                 LoadData();
+                _userDataObj.PropertyChanged += new PropertyChangedEventHandler(_userDataObj_PropertyChanged);
             }
+            // Attached after LoadData, so only the user's edits (an endpoint chosen, a return value
+            // picked) mark the screen dirty.
+            httpTriggerData.PropertyChanged += new PropertyChangedEventHandler(httpTriggerData_PropertyChanged);
 
             IDialogContentProvider ibDialogCont = (IDialogContentProvider)this;
             WindowInteropHelper informationObj1 = new WindowInteropHelper(new System.Windows.Window());

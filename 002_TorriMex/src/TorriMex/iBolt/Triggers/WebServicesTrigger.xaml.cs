@@ -71,11 +71,13 @@ namespace TorriMex.iBolt.Triggers
             if (isDirty)
             {
                 userDataObj.FaultExp = configData.FaultExp;
+                userDataObj.PutArgumentXMLExp = configData.PutArgumentXMLExp;
                 userDataObj.Name = configData.Name;
                 userDataObj.ResourceID = configData.ResourceID;
                 // SelectedIndex points into configData.Operations.Operation, the same list the
-                // combo is bound to, so the index picks the operation the user sees.
-                userDataObj.Operations.Operation.Add(configData.Operations.Operation[cmbOperationName.SelectedIndex]);
+                // combo is bound to, so the index picks the operation the user sees. It replaces
+                // the saved operation.
+                userDataObj.Operations = new iBWSTOperationCollection() { Operation = new List<iBWSTOperation>() { configData.Operations.Operation[cmbOperationName.SelectedIndex] } };
                 SaveChanges(userDataObj);
             }
             if (lr != null)
@@ -85,8 +87,7 @@ namespace TorriMex.iBolt.Triggers
                 status = lr(dataObject, isDirty);
             }
 
-            // Reset so that a second OK without new picks does not append the chosen operation
-            // again.
+            // Reset so that a second OK without new picks leaves the node alone.
             isDirty = false;
             return status;
         }
@@ -345,7 +346,9 @@ namespace TorriMex.iBolt.Triggers
             // Takes the Resource_Properties entry whose ID child is 8. If there is no such entry,
             // configData.Operations stays null and the combo and grid stay empty.
             XmlNode node = doc.SelectSingleNode("/Resource_Settings/Resource_Element/Main_Resource_Defintion/Resource_Properties[ID=8]");
-            configData = new iBWebServicesTrigger(); 
+            // The saved name, resource ID and picks are kept; the operations come from the
+            // service file.
+            configData = new iBWebServicesTrigger() { Name = userDataObj.Name, ResourceID = userDataObj.ResourceID, PutArgumentXMLExp = userDataObj.PutArgumentXMLExp, FaultExp = userDataObj.FaultExp };
 
             if (node != null)
             {
@@ -371,14 +374,19 @@ namespace TorriMex.iBolt.Triggers
             // Set after the null checks, so the service name binding gets an object even when
             // there are no operations.
             WebServData.ObjectInstance = configData;
+            // The saved operation and picks are shown again; selecting the operation on load does
+            // not mark the screen dirty.
+            if (userDataObj.Operations != null)
+                cmbOperationName.SelectedValue = userDataObj.Operations.Operation[0].ID;
+            pkArgXmlLocation.PART_TextBlock.Text = configData.PutArgumentXMLExp;
+            pkResultFaultDesc.PART_TextBlock.Text = configData.FaultExp;
+            isDirty = false;
         }
 
         private void cmbOperationName_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             WebServConfigArgsData.Source = configData.Operations.Operation[cmbOperationName.SelectedIndex].Arguments;
-            // Replaces the object read in ShowConfiguration. A later Save writes only FaultExp,
-            // Name, ResourceID and the one chosen operation, and no earlier operations.
-            userDataObj = new iBWebServicesTrigger();
+            isDirty = true;
         }
 
         private void pkArgXmlLocation_ButtonClicked(object sender, RoutedEventArgs e, Object data)
@@ -391,16 +399,16 @@ namespace TorriMex.iBolt.Triggers
             {
                 if (prop.Name == "PutArgumentXMLExp")
                 {
-                    pk = new PickList(typeof(VariableRepositoryItem), null, configData.PutArgumentXMLExp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, this.stepRef, ButtonDirection.False, false);
+                    pk = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, configData.PutArgumentXMLExp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, this.stepRef, ButtonDirection.False, false);
                     pk.PickerButton_Click(sender, e);
-                    // A null selection means nothing was picked, so the stored expression and the
-                    // dirty flag are left as they were.
-                    if (pk.SelectedObject != null)
+                    // SelectedObject is the picked variable only when Select was pressed; otherwise
+                    // the stored expression and the dirty flag are left as they were.
+                    if (pk.SelectedObject is RepositoryBaseItem)
                     {
-                        configData.PutArgumentXMLExp = pk.SelectedObject.ToString();
+                        configData.PutArgumentXMLExp = ((RepositoryBaseItem)pk.SelectedObject).Name;
                         // The value is kept in configData for Save and also copied into the
                         // control so the new choice shows.
-                        pkArgXmlLocation.SelectedExpression.ExpressionVal = pk.SelectedObject.ToString();
+                        pkArgXmlLocation.PART_TextBlock.Text = configData.PutArgumentXMLExp;
                         isDirty = true;
                     }
                 }
@@ -415,14 +423,14 @@ namespace TorriMex.iBolt.Triggers
             {
                 if (prop.Name == "FaultExp")
                 {
-                    pk = new PickList(typeof(VariableRepositoryItem), null, configData.FaultExp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, this.stepRef, ButtonDirection.False, false);
+                    pk = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, configData.FaultExp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, this.stepRef, ButtonDirection.False, false);
                     pk.PickerButton_Click(sender, e);
                     // Same rule as the argument picker: with no selection, FaultExp and the dirty
                     // flag are left as they were.
-                    if (pk.SelectedObject != null)
+                    if (pk.SelectedObject is RepositoryBaseItem)
                     {
-                        configData.FaultExp = pk.SelectedObject.ToString();
-                        pkResultFaultDesc.SelectedExpression.ExpressionVal = pk.SelectedObject.ToString();
+                        configData.FaultExp = ((RepositoryBaseItem)pk.SelectedObject).Name;
+                        pkResultFaultDesc.PART_TextBlock.Text = configData.FaultExp;
                         isDirty = true;
                     }
                 }
