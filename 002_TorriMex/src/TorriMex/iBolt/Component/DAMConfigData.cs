@@ -118,6 +118,7 @@ namespace TorriMex.iBolt.Component
         {
             DAMMethodData newMethodData = CreateDefaultMethodData();
             newMethodData.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
+            newMethodData.MethodCondition.getDataProvider += new TorriMex.iBolt.Classes.iBExpression.getOBJDataProvider(GetDataProvider);
             newMethodData.MethodCodeChanged += new EventHandler(item_MethodCodeChanged);
             this.MethodsList.Add(newMethodData);
         }

@@ -41,14 +41,7 @@ namespace TorriMex.iBolt.Component
             this.damViewModel = new DAMViewModel(stepconfigdata, stepRef, DataProvider);
             this.damViewModel.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(damViewModel_PropertyChanged);
             this.DataContext = this.damViewModel;
-            // The combo list is given as the binding source itself, so the Name column gets its
-            // items without relying on a DataContext reaching the column.
-            BindingOperations.SetBinding(this.NameColumn, ItemsControl.ItemsSourceProperty,
-                            new Binding()
-                            {
-                                Source = this.damViewModel.MethodComboList,
-                                UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
-                            });
+            this.NameColumn.ItemsSource = this.damViewModel.MethodComboList;
 
             // The resource exists only after InitializeComponent has loaded the XAML.
             MethodViewSource = (CollectionViewSource)Resources["MethodViewSource"];
@@ -160,6 +153,7 @@ namespace TorriMex.iBolt.Component
                 iBMessageBoxResult result = iBMessageBox.ConfirmMessageOKCancel("Confirm delete Application.");
                 if (result == iBMessageBoxResult.OK)
                 {                                                                
+                    damViewModel.ConfigurationData.Remove((DAMMethodData)MethodViewSource.View.CurrentItem);
                     UpdateButttonsEnableState();
                 }
             }
@@ -228,6 +222,7 @@ namespace TorriMex.iBolt.Component
             {
                 int methodCode = this.damViewModel.SelectedMethod.MethodCode;
                 this.TxtMethodDesc.Text = this.damViewModel.ComponentDefinitionData.GetMethodDefByMethodCode(methodCode).Description;
+                this.dgparam.ItemsSource = this.damViewModel.SelectedMethod.ParametersList;
                 UpdateButttonsEnableState();
             }
         }
@@ -260,6 +255,8 @@ namespace TorriMex.iBolt.Component
                 DAMMethodData Method = this.damViewModel.SelectedMethod;
                 Method.MethodCode = methodCode;
                 Method.PublicName = ((DAMMethodMaster)e.AddedItems[0]).MethodName;
+                // A new method code gives the method a new parameter list.
+                this.dgparam.ItemsSource = Method.ParametersList;
                 dgmethod.CancelRowEdit();                
             }
         }

@@ -82,14 +82,14 @@ namespace TorriMex.iBolt.Services
             // Scope column
             DataGridTemplateColumn scopeColumn = new DataGridTemplateColumn();
             scopeColumn.CellEditingTemplateSelector = new BaseDataTemplateSelector(new ScopeResourceNameProvider(), dg, true);
-            scopeColumn.CellTemplateSelector = tableColumn.CellEditingTemplateSelector;
+            scopeColumn.CellTemplateSelector = scopeColumn.CellEditingTemplateSelector;
             scopeColumn.Header = "Scope";
             scopeColumn.Width = 75;
             dg.Columns.Add(scopeColumn);
             // File name column
             DataGridTemplateColumn fileNameColumn = new DataGridTemplateColumn();
             fileNameColumn.CellEditingTemplateSelector = new BaseDataTemplateSelector(new FileNameResourceNameProvider(), dg, true);
-            fileNameColumn.CellTemplateSelector = tableColumn.CellEditingTemplateSelector;
+            fileNameColumn.CellTemplateSelector = fileNameColumn.CellEditingTemplateSelector;
             fileNameColumn.Header = "File Name";
             fileNameColumn.IsReadOnly = false;
             fileNameColumn.Width = 400;

@@ -63,6 +63,7 @@ namespace TorriMex.iBolt.Services
                 MasterViewSource.Source = flowData.Rows;
                 MasterView = (ListCollectionView)MasterViewSource.View;
                 MasterView.CurrentChanged += new EventHandler(MasterView_CurrentChanged);
+                loopFlowDataRows();
             }
            
             FillCombos();

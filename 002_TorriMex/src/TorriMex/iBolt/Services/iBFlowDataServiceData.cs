@@ -63,11 +63,8 @@ namespace TorriMex.iBolt.Services{
                 return _targetdata;
             }
             set{
-                // The change is raised before the field is assigned, and the getter rebuilds the
-                // value from TargetInfo anyway, so the assigned value is not what later reads
-                // return.
+                TargetInfo.NameExp.ExpressionVal = value;
                 OnPropertyChanged("Targetdata");
-                _targetdata = value;
             }
         }
 
@@ -111,6 +108,9 @@ namespace TorriMex.iBolt.Services{
             get { return _isTargetDynamic; }
             set{
                 _isTargetDynamic = value;
+                // Setting the data type again gives a dynamic target its TargetInfo.Type.
+                if (_isTargetDynamic && _DataType != 0)
+                    DataType = _DataType;
                 OnPropertyChanged("IsTargetDynamic");
             }
         }
@@ -330,7 +330,8 @@ namespace TorriMex.iBolt.Services{
             }
             set{
                 if (value == null || value == ""){
-                    _IndexExpressionValue = null;
+                    _IndexExpressionValue = "";
+                    _IndexExpression.ExpressionVal = "";
                 }else{
                     // A new expression is created only while the cached string is null;
                     // IndexExpression's setter fills the cache, so deserialized rows keep their
@@ -363,9 +364,8 @@ namespace TorriMex.iBolt.Services{
             set
             {
                 if (value == null || value == ""){
-                    // An empty condition stores "Check" in the cache only; the getter still
-                    // returns the expression's current text.
-                    _ConditionExpressionValue = "Check";
+                    _ConditionExpressionValue = "";
+                    _ConditionExpression.ExpressionVal = "";
                 }else{
                     if (_ConditionExpressionValue == null){
                         _ConditionExpression = new iBExpression();
