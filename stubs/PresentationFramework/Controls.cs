@@ -1,6 +1,7 @@
 // Stand-in for the parts of WPF's PresentationFramework that the studio's data classes touch
 // outside a window, for tests under Mono only: the binding converter interface ExpConverter
-// implements, the menu icon iBMenuEntry makes (an Image holding its size and source), and the absent Application.
+// implements, the menu icon iBMenuEntry makes (an Image holding its size and source), the absent Application, and the
+// base of the grid columns that the Flow Data row holds (DataGridTemplateColumn, loaded only).
 using System.Globalization;
 using System.Windows.Media;
 
@@ -36,5 +37,9 @@ namespace System.Windows.Controls
     public class Image : FrameworkElement
     {
         public ImageSource Source { get; set; }
+    }
+
+    public class DataGridTemplateColumn
+    {
     }
 }

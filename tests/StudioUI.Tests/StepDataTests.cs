@@ -2,20 +2,66 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml;
 using TorriMex.iBolt;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.Component;
+using TorriMex.iBolt.Services;
 using TorriMex.iBolt.Utility;
 using Xunit;
 
 namespace StudioUI.Tests
 {
-    /// <summary>
-    /// The Flow Data row (iBFlowDataServiceData) holds fields of its WPF grid columns, which Mono can't load,
-    /// so its items are not tested here.
-    /// </summary>
     public class StepDataTests
     {
+        // A row as the Flow Data screen's Add makes it (iBFlowDataService.CreateDefaultFlowData).
+        static iBFlowDataServiceData NewFlowDataRow()
+        {
+            iBFlowDataServiceData row = new iBFlowDataServiceData() { Action = 1, TargetType = 1 };
+            row.TargetInfo = new iBTargetInfo() { NameExp = new iBExpression() { ExpressionVal = "" } };
+            row.IndexExpression = new iBExpression() { ExpressionVal = "" };
+            row.UpdateExpression = new iBExpression() { ExpressionVal = "" };
+            row.ConditionExpression = new iBExpression() { ExpressionVal = "" };
+            return row;
+        }
+
+        // OK saves the rows into the step's node (SaveChanges); opening the step reads them back (Loaded).
+        static iBFlowDataServiceData SaveAndReopen(iBFlowDataServiceData row)
+        {
+            XmlNode serviceData = new XmlDocument().CreateElement("ServiceData");
+            iBUtility.ToXml(new iBFlowData() { Rows = new List<iBFlowDataServiceData>() { row } }, serviceData);
+            return iBUtility.FromXml<iBFlowData>(serviceData, false).Rows.Single();
+        }
+
+        [Fact]
+        public void FlowDataRowKeepsItsTypedTargetAndDropsIndexAndConditionOnAChangeOfAction()
+        {
+            iBFlowDataServiceData row = NewFlowDataRow();
+            row.DataType = 2;
+            row.MixData = "F.Total";
+            row.IndexExpressionValue = "2";
+            row.ConditionExpressionValue = "F.Total>0";
+            // Action_Changed clears the expressions of the old action.
+            row.IndexExpressionValue = "";
+            row.ConditionExpressionValue = "";
+
+            iBFlowDataServiceData saved = SaveAndReopen(row);
+            Assert.Equal("F.Total", saved.TargetName);
+            Assert.True(string.IsNullOrEmpty(saved.IndexExpression.ExpressionVal));
+            Assert.True(string.IsNullOrEmpty(saved.ConditionExpression.ExpressionVal));
+        }
+
+        [Fact]
+        public void FlowDataDynamicRowReopens()
+        {
+            iBFlowDataServiceData row = NewFlowDataRow();
+            row.isTargetDynamic = true;
+
+            iBFlowDataServiceData saved = SaveAndReopen(row);
+            Assert.True(saved.isTargetDynamic);
+            Assert.Equal(MagicType.Alpha, saved.TargetInfo.Type.MagicType);
+        }
+
         [Fact]
         public void ComponentConditionTypedOnANewMethodIsSaved()
         {

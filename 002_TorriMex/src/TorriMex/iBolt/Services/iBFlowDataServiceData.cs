@@ -108,9 +108,9 @@ namespace TorriMex.iBolt.Services{
             get { return _isTargetDynamic; }
             set{
                 _isTargetDynamic = value;
-                // Setting the data type again gives a dynamic target its TargetInfo.Type.
-                if (_isTargetDynamic && _DataType != 0)
-                    DataType = _DataType;
+                // The DataType setter gives a dynamic target its TargetInfo.Type; no type yet gives Alpha.
+                if (_isTargetDynamic && _TargetInfo != null)
+                    DataType = getDataTypeInt(getDataTypeChar(_DataType));
                 OnPropertyChanged("IsTargetDynamic");
             }
         }
