@@ -272,9 +272,9 @@ namespace TorriMex.iBolt.Triggers
 					// variables.
 					pkResTrg = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, configData.ExConfig.ResultTarget_Exp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.BLOB, stepRef, ButtonDirection.False, false);
 					pkResTrg.PickerButton_Click(sender, e);
-					if (pkResTrg.SelectedObject is RepositoryBaseItem)
+					if (pkResTrg.SelectedObject is RepositoryBaseItem picked)
 					{
-						configData.ExConfig.ResultTarget_Exp = ((RepositoryBaseItem)pkResTrg.SelectedObject).Name;
+						configData.ExConfig.ResultTarget_Exp = picked.Name;
 						pkXmlResultVar.PART_TextBlock.Text = configData.ExConfig.ResultTarget_Exp;
 						_isDirty = true;
 					}
@@ -298,9 +298,9 @@ namespace TorriMex.iBolt.Triggers
 				{
 					pkLabel = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, configData.ExConfig.ResultLabel_Exp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, stepRef, ButtonDirection.False, false);
 					pkLabel.PickerButton_Click(sender, e);
-					if (pkLabel.SelectedObject is RepositoryBaseItem)
+					if (pkLabel.SelectedObject is RepositoryBaseItem picked)
 					{
-						configData.ExConfig.ResultLabel_Exp = ((RepositoryBaseItem)pkLabel.SelectedObject).Name;
+						configData.ExConfig.ResultLabel_Exp = picked.Name;
 						pkRowLabelVar.PART_TextBlock.Text = configData.ExConfig.ResultLabel_Exp;
 						_isDirty = true;
 					}
@@ -324,9 +324,9 @@ namespace TorriMex.iBolt.Triggers
 				{
 					pkID = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, configData.ExConfig.UniqIdentifier_Exp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha, stepRef, ButtonDirection.False, false);
 					pkID.PickerButton_Click(sender, e);
-					if (pkID.SelectedObject is RepositoryBaseItem)
+					if (pkID.SelectedObject is RepositoryBaseItem picked)
 					{
-						configData.ExConfig.UniqIdentifier_Exp = ((RepositoryBaseItem)pkID.SelectedObject).Name;
+						configData.ExConfig.UniqIdentifier_Exp = picked.Name;
 						pkUniqueIDVar.PART_TextBlock.Text = configData.ExConfig.UniqIdentifier_Exp;
 						_isDirty = true;
 					}

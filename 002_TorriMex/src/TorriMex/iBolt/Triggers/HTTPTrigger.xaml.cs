@@ -316,9 +316,9 @@ namespace TorriMex.iBolt.Triggers
                     plc = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, httpTriggerData.ReturnValueExp, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.BLOB, stepInfo, ButtonDirection.False, false);
                     plc.PickerButton_Click(sender, e);
                     // SelectedObject is the picked variable only when Select was pressed.
-                    if (plc.SelectedObject is RepositoryBaseItem)
+                    if (plc.SelectedObject is RepositoryBaseItem picked)
                     {
-                        httpTriggerData.ReturnValueExp = ((RepositoryBaseItem)plc.SelectedObject).Name;
+                        httpTriggerData.ReturnValueExp = picked.Name;
                         pkReturnValue.PART_TextBlock.Text = httpTriggerData.ReturnValueExp;
                     }
                 }
@@ -350,12 +350,12 @@ namespace TorriMex.iBolt.Triggers
                     plc = new PickList(typeof(TorriMex.iBolt.DataProviders.VariableListDataProvider), null, httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex].MappingVariable, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, stringDataType, stepInfo, ButtonDirection.False, false);
                     plc.PickerButton_Click(sender, e);
                     // The row's text is bound to MappingVariable, so the pick shows there.
-                    if (plc.SelectedObject is RepositoryBaseItem)
+                    if (plc.SelectedObject is RepositoryBaseItem picked)
                     {
-                        httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex].MappingVariable = ((RepositoryBaseItem)plc.SelectedObject).Name;
+                        httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex].MappingVariable = picked.Name;
                         // The pick is also written to the service argument, so reselecting this
                         // endpoint rebuilds the row with the same mapping variable.
-                        httpServiceData.Operation[selectedOperation].ArgumentData[mgArgumentGrid.SelectedIndex].MapVariable = ((RepositoryBaseItem)plc.SelectedObject).Name;
+                        httpServiceData.Operation[selectedOperation].ArgumentData[mgArgumentGrid.SelectedIndex].MapVariable = picked.Name;
                         
                     }
                 }

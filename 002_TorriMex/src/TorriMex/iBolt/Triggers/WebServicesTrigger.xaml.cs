@@ -403,9 +403,9 @@ namespace TorriMex.iBolt.Triggers
                     pk.PickerButton_Click(sender, e);
                     // SelectedObject is the picked variable only when Select was pressed; otherwise
                     // the stored expression and the dirty flag are left as they were.
-                    if (pk.SelectedObject is RepositoryBaseItem)
+                    if (pk.SelectedObject is RepositoryBaseItem picked)
                     {
-                        configData.PutArgumentXMLExp = ((RepositoryBaseItem)pk.SelectedObject).Name;
+                        configData.PutArgumentXMLExp = picked.Name;
                         // The value is kept in configData for Save and also copied into the
                         // control so the new choice shows.
                         pkArgXmlLocation.PART_TextBlock.Text = configData.PutArgumentXMLExp;
@@ -427,9 +427,9 @@ namespace TorriMex.iBolt.Triggers
                     pk.PickerButton_Click(sender, e);
                     // Same rule as the argument picker: with no selection, FaultExp and the dirty
                     // flag are left as they were.
-                    if (pk.SelectedObject is RepositoryBaseItem)
+                    if (pk.SelectedObject is RepositoryBaseItem picked)
                     {
-                        configData.FaultExp = ((RepositoryBaseItem)pk.SelectedObject).Name;
+                        configData.FaultExp = picked.Name;
                         pkResultFaultDesc.PART_TextBlock.Text = configData.FaultExp;
                         isDirty = true;
                     }
