@@ -79,5 +79,30 @@ namespace StudioUI.Tests
             DAMConfigData saved = iBUtility.FromXml<DAMConfigData>(config.ConfigXML, false);
             Assert.Equal("1=1", saved.MethodsList.Single().StepCondition.ExpressionVal);
         }
+
+        [Fact]
+        public void ComponentReopenedOffersItsComboItemsAndTakesABothParameter()
+        {
+            iBConstants.SetWorkingDirectory(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            iBComponentStepIDD definitions = new iBComponentStepIDD();
+            definitions.MethodCollection.Add(new DAMMethodDefinition() { Code = 1, PublicName = "Open", ParameterList = new List<DAMMethodParameterDefinition>()
+            {
+                new DAMMethodParameterDefinition() { ID = 1, Name = "Mode", Type = "A", InOut = "I", ValueSelectionType = "Combo", ItemList = "R,W", DisplayList = "Read,Write", LinkedParameterID = "0" },
+                new DAMMethodParameterDefinition() { ID = 2, Name = "Count", Type = "N", InOut = "B", ValueSelectionType = "EA" }
+            } });
+            iBStepConfigInfo config = new iBStepConfigInfo() { MethodDefinitions = definitions };
+            DAMViewModel added = new DAMViewModel(config, null, null);
+            added.AddNewMethod();
+            added.SelectedMethod.ParametersList[1].DisplayParamValue = "7";
+            added.SaveConfigDataData();
+
+            // Reopening the step reads the saved methods back, as DAMView does.
+            DAMViewModel reopened = new DAMViewModel(config, null, null);
+            DAMParameterData combo = reopened.SelectedMethod.ParametersList[0], both = reopened.SelectedMethod.ParametersList[1];
+            Assert.Equal(new[] { "Read", "Write" }, combo.ibDamCombo.Select(c => c.Display));
+            Assert.Equal("7", both.DisplayParamValue);
+            both.DisplayParamValue = "8";
+            Assert.Equal("8", both.Out_Expression.ExpressionVal);
+        }
     }
 }

@@ -73,6 +73,7 @@ namespace TorriMex.iBolt.Component
                         {
                             string_item.DisplayList = PrepareDisplayList(item.MethodCode, string_item.ParameterID);
                             string_item.ItemList = PrepareItemList(item.MethodCode, string_item.ParameterID);
+                            FillComboValue(string_item);
                         }
                         else if(string_item.ParameterValueSelectionType == "Picklist")
                         {
@@ -96,6 +97,7 @@ namespace TorriMex.iBolt.Component
                             string_item.ParameterExp.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
                             string_item.ParameterExp.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
                         }
+                        HookOutExpression(string_item);
                     }
                 }
             }
@@ -266,11 +268,26 @@ namespace TorriMex.iBolt.Component
                 MethodParameters.ParameterExp.getDataProvider += new TorriMex.iBolt.Classes.iBExpression.getOBJDataProvider(GetDataProvider);
                 MethodParameters.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
                 MethodParameters.ParameterExp.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
+                HookOutExpression(MethodParameters);
                 PublicMethodParameters.Add(MethodParameters);
                 row = row + 1;
             }
 
             return PublicMethodParameters;
+        }
+
+        /// <summary>
+        /// A "Both" parameter's output expression, new or read from XML, is another object than
+        /// ParameterExp (its In side), and DisplayParamValue shows it, so it needs the provider and
+        /// the change handler too.
+        /// </summary>
+        private void HookOutExpression(DAMParameterData parameter)
+        {
+            if (parameter.Out_Expression != null && parameter.Out_Expression != parameter.ParameterExp)
+            {
+                parameter.Out_Expression.getDataProvider += new iBExpression.getOBJDataProvider(GetDataProvider);
+                parameter.Out_Expression.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
+            }
         }
 
         /// <summary>

@@ -40,11 +40,11 @@ namespace TorriMex.iBolt.Component
 
             this.damViewModel = new DAMViewModel(stepconfigdata, stepRef, DataProvider);
             this.damViewModel.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(damViewModel_PropertyChanged);
+            // The resource exists only after InitializeComponent has loaded the XAML. It is taken
+            // before DataContext is set, whose binding can already raise SelectionChanged.
+            MethodViewSource = (CollectionViewSource)Resources["MethodViewSource"];
             this.DataContext = this.damViewModel;
             this.NameColumn.ItemsSource = this.damViewModel.MethodComboList;
-
-            // The resource exists only after InitializeComponent has loaded the XAML.
-            MethodViewSource = (CollectionViewSource)Resources["MethodViewSource"];
             AddDynamicColumnToParamDG();
         }
 

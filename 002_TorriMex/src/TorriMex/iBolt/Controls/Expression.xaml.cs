@@ -93,7 +93,10 @@ namespace TorriMex.iBolt.Controls
         #region Button Event Handle
 
         
-        private void ExpButton_Click(object sender, RoutedEventArgs e)
+        /// <summary>
+        /// Also run for a grid cell's "..." (iBFlowDataService), on an Expression made for the row.
+        /// </summary>
+        public void ExpButton_Click(object sender, RoutedEventArgs e)
         {
             // The editor takes the expected type as a single character: the enum's integer value
             // becomes that character code, so 65 gives "A". Values outside 0 to 65535 make

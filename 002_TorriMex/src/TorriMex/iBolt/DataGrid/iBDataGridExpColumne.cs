@@ -58,16 +58,6 @@ namespace TorriMex.iBolt.DataGrid
             
         }
 
-        void but_Click(object sender, RoutedEventArgs e)
-        {
-            MessageBox.Show("Click");
-            Button but = e.Source as Button;
-            Grid grid = (Grid)but.Parent;
-            TextBlock tb = (TextBlock)grid.Children[0];
-            tb.Text = "MY Test1";
-
-        }
-
         protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
         {
             Grid grid = null;
@@ -77,9 +67,7 @@ namespace TorriMex.iBolt.DataGrid
             TextBlock TBox = (TextBlock)grid.Children[0];
             TextBox TBEdit = (TextBox)grid.Children[1];
 
-            Button but = (Button)grid.Children[2];
-            but.Click += new RoutedEventHandler(but_Click);
-
+            // The "..." button's click goes up to the screen that owns the grid (iBFlowDataService).
             Type tb = dataItem.GetType();
             PropertyInfo pi = tb.GetProperty(_path);
             if (pi != null)
@@ -111,9 +99,6 @@ namespace TorriMex.iBolt.DataGrid
             TextBox TBEdit = (TextBox)grid1.Children[1];
             TBox.Visibility = Visibility.Visible;
             TBEdit.Visibility = Visibility.Hidden;
-
-            Button but = (Button)grid1.Children[2];
-            but.Click += new RoutedEventHandler(but_Click);
 
             Type tb = dataItem.GetType();
             PropertyInfo pi = tb.GetProperty(_path);

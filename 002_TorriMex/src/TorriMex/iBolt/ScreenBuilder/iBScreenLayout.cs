@@ -110,7 +110,7 @@ namespace TorriMex.iBolt.ScreenBuilder
             iBScreenBuilderExpressionAttribute exp = (iBScreenBuilderExpressionAttribute)Attribute.GetCustomAttribute(prop, typeof(iBScreenBuilderExpressionAttribute));
             iBScreenBuilderPickListAttribute pick = (iBScreenBuilderPickListAttribute)Attribute.GetCustomAttribute(prop, typeof(iBScreenBuilderPickListAttribute));
             if (isExpression && prop.GetValue(configObj, null) == null && prop.CanWrite)
-                prop.SetValue(configObj, new iBExpression() { ExpressionVal = string.Empty,
+                prop.SetValue(configObj, new iBExpression() {
                     ExpectedType = exp != null ? exp.ExpressionReturnType : pick != null ? pick.ReturnDataType : MagicType.None }, null);
             // The expression's editors ("..." buttons, DisplayExpVal) reach the flow's data through the presenter.
             iBExpression current = isExpression ? (iBExpression)prop.GetValue(configObj, null) : null;
@@ -171,8 +171,12 @@ namespace TorriMex.iBolt.ScreenBuilder
                 default:
                 {
                     TextBox textBox = new TextBox();
-                    // An expression is typed in its display form and stored in its development form.
-                    textBox.SetBinding(TextBox.TextProperty, MakeBinding(isExpression ? prop.Name + ".DisplayExpVal" : valuePath, configObj));
+                    // An expression is typed in its display form and stored in its development form,
+                    // converted once when the box loses focus rather than on each keystroke.
+                    Binding text = MakeBinding(isExpression ? prop.Name + ".DisplayExpVal" : valuePath, configObj);
+                    if (isExpression)
+                        text.UpdateSourceTrigger = UpdateSourceTrigger.LostFocus;
+                    textBox.SetBinding(TextBox.TextProperty, text);
                     return textBox;
                 }
             }

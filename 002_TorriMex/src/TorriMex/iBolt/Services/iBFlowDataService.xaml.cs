@@ -42,6 +42,8 @@ namespace TorriMex.iBolt.Services
         public iBFlowDataService()
         {
             InitializeComponent();            
+            // The cells' "..." buttons carry no handler of their own; their clicks reach the screen.
+            iBDataGrid.AddHandler(System.Windows.Controls.Primitives.ButtonBase.ClickEvent, new RoutedEventHandler(CellButton_Click));
         }
 
         private void FlowDataService_Loaded(object sender, RoutedEventArgs e)
@@ -561,6 +563,52 @@ namespace TorriMex.iBolt.Services
             }
             // The new row is committed at once, so it is never left in a pending add state.
             MasterView.CommitNew();
+        }
+
+        /// <summary>
+        /// A "..." in a row: a fixed target picks a variable and stores its name; an expression cell
+        /// (Index, Update, Condition or a dynamic target) opens the expression editor on the row's
+        /// text and stores what it returns. Both reach the flow's data through the step.
+        /// </summary>
+        private void CellButton_Click(object sender, RoutedEventArgs e)
+        {
+            Button button = e.OriginalSource as Button;
+            iBFlowDataServiceData row = button == null ? null : button.DataContext as iBFlowDataServiceData;
+            DependencyObject cell = button;
+            while (cell != null && !(cell is DataGridCell))
+                cell = System.Windows.Media.VisualTreeHelper.GetParent(cell);
+            if (row == null || cell == null)
+                return;
+            Grid cellGrid = (Grid)button.Parent;
+            TextBlock shownText = (TextBlock)cellGrid.Children[0];
+            DataGridColumn column = ((DataGridCell)cell).Column;
+            if (column is DataGridMIXColumne && !row.isTargetDynamic)
+            {
+                Controls.PickList pickList = new Controls.PickList(typeof(DataProviders.VariableListDataProvider), null, row.MixData, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, iBFlowDataServiceData.getDataTypeChar(row.DataType), StepReference, Interfaces.ButtonDirection.False, false);
+                pickList.PickerButton_Click(sender, e);
+                if (pickList.SelectedObject is Repositories.RepositoryBaseItem picked)
+                {
+                    row.MixData = picked.Name;
+                    shownText.Text = picked.Name;
+                    IsDirty = true;
+                }
+                return;
+            }
+            // The types are those the row's setters give: Index and Condition Numeric, Update Alpha.
+            string path = column is iBDataGridExpColumne expColumn ? expColumn.Path : "MixData";
+            iBExpression edited = new iBExpression() { ExpressionVal = (string)iBDataGrid.getValue(row, path),
+                ExpectedType = path == "MixData" ? iBFlowDataServiceData.getDataTypeChar(row.DataType) : path == "UpdateExpressionValue" ? MagicType.Alpha : MagicType.Numeric };
+            edited.getDataProvider += new iBExpression.getOBJDataProvider(StepReference.FlowRef.FlowEditorPane.GetDataProvider);
+            new Controls.Expression() { SelectedExpression = edited }.ExpButton_Click(sender, e);
+            if (edited.ExpressionVal != (string)iBDataGrid.getValue(row, path))
+            {
+                iBDataGrid.setValue(row, path, edited.ExpressionVal);
+                shownText.Text = edited.ExpressionVal;
+                // A cell being edited commits its box's text, so the box gets the new text too.
+                if (cellGrid.Children[1] is TextBox editBox)
+                    editBox.Text = edited.ExpressionVal;
+                IsDirty = true;
+            }
         }
 
          /// <summary>

@@ -19,7 +19,7 @@ namespace TorriMex.iBolt.Services
         iBinvokeFlowArgsData flowArgs;
 
         [iBScreenBuilder(1, ControlType.ComboBox)]
-        [iBScreenBuilderCombo(typeof(iBComboListYesNoInt))]
+        [iBScreenBuilderCombo(typeof(iBComboListYesNoBoolean))]
         public bool isByExp
         {
             get

@@ -114,6 +114,11 @@ namespace TorriMex.iBolt.Triggers
 			_isDirty = true;
 		}
 
+		private void Row_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			_isDirty = true;
+		}
+
 		public ExchangeTrigger(iBStep stepInfo)
 		{
 			InitializeComponent();
@@ -137,7 +142,7 @@ namespace TorriMex.iBolt.Triggers
 			EnList.Add("Contact");
 			EnList.Add("Task");
 			Opr = new List<ExchangeTriggerData>();
-			// The Operation column displays Name and writes the item's Mode into the row. btnNew
+			// The Operation column displays OprName and writes the item's OprValue into the row. btnNew
 			// stores "A" directly as its default.
 			Opr.Add(new ExchangeTriggerData("Add", "A"));
 			Opr.Add(new ExchangeTriggerData("Update", "U"));
@@ -189,6 +194,12 @@ namespace TorriMex.iBolt.Triggers
 			MasterView = (ListCollectionView)MasterViewSource.View;
 			MasterView.CurrentChanged += new EventHandler(MasterView_CurrentChanged);
 			ExchangeConfigSource.ObjectInstance = configData.ExConfig;
+			// An edit of a row's cells marks the data dirty too.
+			foreach (iBExchangeConfigDetails row in configData.ExTable.ExConfigDetails)
+				row.PropertyChanged += Row_PropertyChanged;
+			pkXmlResultVar.PART_TextBlock.Text = configData.ExConfig.ResultTarget_Exp;
+			pkRowLabelVar.PART_TextBlock.Text = configData.ExConfig.ResultLabel_Exp;
+			pkUniqueIDVar.PART_TextBlock.Text = configData.ExConfig.UniqIdentifier_Exp;
 			// The box shows and edits the saved text through the expression, and its "..."
 			// reaches the flow's data.
 			expKAInterval.SelectedExpression = new iBExpression() { ExpectedType = MagicType.Numeric };
@@ -667,7 +678,10 @@ namespace TorriMex.iBolt.Triggers
                     exConfigObj.Operation = "A";
                     exConfigObj.FolderList = string.Empty;
                     exConfigObj.RowLabel = string.Empty;
+                    exConfigObj.PropertyChanged += Row_PropertyChanged;
                     MasterView.AddNewItem(exConfigObj);
+                    // Ends the add transaction, which Delete's RemoveAt is not allowed during.
+                    MasterView.CommitNew();
                 }
                 else
                 {
