@@ -596,11 +596,12 @@ namespace TorriMex.iBolt.Services
             }
             // The types are those the row's setters give: Index and Condition Numeric, Update Alpha.
             string path = column is iBDataGridExpColumne expColumn ? expColumn.Path : "MixData";
-            iBExpression edited = new iBExpression() { ExpressionVal = (string)iBDataGrid.getValue(row, path),
+            string before = (string)iBDataGrid.getValue(row, path);
+            iBExpression edited = new iBExpression() { ExpressionVal = before,
                 ExpectedType = path == "MixData" ? iBFlowDataServiceData.getDataTypeChar(row.DataType) : path == "UpdateExpressionValue" ? MagicType.Alpha : MagicType.Numeric };
             edited.getDataProvider += new iBExpression.getOBJDataProvider(StepReference.FlowRef.FlowEditorPane.GetDataProvider);
             new Controls.Expression() { SelectedExpression = edited }.ExpButton_Click(sender, e);
-            if (edited.ExpressionVal != (string)iBDataGrid.getValue(row, path))
+            if (edited.ExpressionVal != before)
             {
                 iBDataGrid.setValue(row, path, edited.ExpressionVal);
                 shownText.Text = edited.ExpressionVal;
