@@ -24,7 +24,7 @@ namespace iBOLTInvoker
         private static bool mIsTrigger;
         private static int mFlowID;
 
-        private string mActiveString;
+        private string mActiveString = "";
         private byte[] mActiveBLOB;
         private string[] mEnvironment;
         private int mVersion;
@@ -195,8 +195,8 @@ namespace iBOLTInvoker
             }
 
             // Values are read back only after a successful call; on any failure the stored active
-            // string and BLOB stay as they were. A null ActiveString here throws outside the try
-            // block.
+            // string and BLOB stay as they were. ActiveString starts as "", so a Config that
+            // leaves it unset reads back "".
             mActiveString = IBCCType.GetProperty("ActiveString").GetValue(oConfigObj, null).ToString();
             mActiveBLOB = (byte[])IBCCType.GetProperty("ActiveBLOB").GetValue(oConfigObj, null);
 

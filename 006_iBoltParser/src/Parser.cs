@@ -31,6 +31,8 @@ namespace iBoltParser
         Tokenizer tokenizer;
         int _lastID;
         bool _errorFound;
+        // How far earlier rewrites in this parse have moved the buffer from the parsed text.
+        int _offset;
         
         string FuncDescFilePath;
 
@@ -95,6 +97,7 @@ namespace iBoltParser
             // IDs start at 1 because 0 is the parent ID of the top level.
             _lastID = 1;
             _errorFound = false;
+            _offset = 0;
 
             tokenizer.NextToken();
 
@@ -139,6 +142,8 @@ namespace iBoltParser
         /// </summary>
         private void EditTextInBuffer(Span span, string text, bool deleteFirst)
         {
+            span = new Span(span.Start + _offset, span.Length);
+            _offset += text.Length - span.Length;
             string currText = _buffer.CurrentSnapshot.GetText(span);
             if (!currText.Equals(text))
             {
@@ -153,7 +158,9 @@ namespace iBoltParser
                     Globals.SetPropertyValue("EditReplace", true, _buffer);
                     _buffer.Delete(span);
                     // Deleting and then inserting is used where the replacement length differs
-                    // from the span, as for TRUE becoming 'TRUE'LOG.
+                    // from the span, as for TRUE becoming 'TRUE'LOG; spans are positions in the
+                    // parsed text, so each is moved by _offset, the length the earlier rewrites
+                    // of this parse added.
                     _buffer.Insert(span.Start, text);
                     _buffer.Properties.RemoveProperty("EditReplace");
                 }
@@ -358,19 +365,12 @@ namespace iBoltParser
                         Span sp1 = GetSpanOfSubstring(tokenizer.startpos - 1, tokenizer.startpos - 1 + tokenizer.value.Length);
                         this.tokensToColor.Add(new MagicTokenSpan(sp1, MagicLanguageTokens.Function, _buffer.CurrentSnapshot));
 
-                        if (tokenizer.type == Globals.eTokenType.value_true)
-                        {
-                            // The buffer text is rewritten to the quoted logical literal form; the
-                            // cell keeps the original token text.
-                            EditTextInBuffer(sp1, "\'TRUE\'LOG", true);
-                        }
-                        else
-                        {
-                            EditTextInBuffer(sp1, "\'FALSE\'LOG", true);
-                        }
-
                         if (!isFunction)
                         {
+                            // The buffer text is rewritten to the quoted logical literal form; the
+                            // cell keeps the original token text. A function's argument is
+                            // rewritten once, by the nested call below that reads it.
+                            EditTextInBuffer(sp1, tokenizer.type == Globals.eTokenType.value_true ? "\'TRUE\'LOG" : "\'FALSE\'LOG", true);
                             subCell = new ExpressionCell(parentID, _lastID++, tokenizer.value.ToString(), tokenizer.type, false, sp);
                             exp.Add(subCell);
                         }

@@ -30,6 +30,12 @@ namespace iBOLTInvoker.Tests
     /// <summary>Derives from a component, not from IBFlowComponent itself, so it is not listed.</summary>
     public class SubDoubler : Doubler { }
 
+    /// <summary>A component whose Config leaves ActiveString unset.</summary>
+    public class Silent : Doubler
+    {
+        public override void Config(IBComponentConfig Config) { }
+    }
+
     public class InvokerTests
     {
         static readonly string Fw = typeof(IBFlowComponent).Assembly.Location;
@@ -65,6 +71,16 @@ namespace iBOLTInvoker.Tests
             Assert.Equal("", config.AddVar(true, "G", "Numeric"));
             Assert.Equal("", config.Call_Cofig(Ifc, Type));
             Assert.Equal("/prj:Numeric:5", config.ActiveString);
+        }
+
+        [Fact]
+        public void ConfigReturnsEmptyActiveStringWhenComponentLeavesItUnset()
+        {
+            IFCConfig config = new IFCConfig();
+            config.iBOLTFrameworkFilePath = Fw;
+            config.SetEnvironment(Env);
+            Assert.Equal("", config.Call_Cofig(Ifc, typeof(Silent).FullName));
+            Assert.Equal("", config.ActiveString);
         }
 
         [Fact]

@@ -25,6 +25,7 @@ public class ParserTests
     [InlineData("case(1,1,'a','b')", "A", "CASE(1,1,'a','b')")]
     [InlineData("odsget('Orders',1,'A',1)", "A", "ODSGET('Orders',1,'A',1)")]
     [InlineData("true", "L", "'TRUE'LOG")]
+    [InlineData("IF(F.Total>1,TRUE,FALSE)", "L", "IF(F.Total>1,'TRUE'LOG,'FALSE'LOG)")]
     [InlineData("'01/02/2020'DATE", "D", "'01/02/2020'DATE")]
     [InlineData("F.Total*2", "N", "F.Total*2")]
     [InlineData("C.Customer", "A", "C.Customer")]
