@@ -1,5 +1,6 @@
 // Stand-in for the image types of WPF's PresentationCore (absent under Mono), for tests only:
-// a BitmapImage records the URI it is initialised with; it decodes nothing.
+// a BitmapImage records the URI it is initialised with; it decodes nothing. The routed event types are
+// loaded only (the type of a step's context menu event).
 [assembly: System.Reflection.AssemblyVersion("4.0.0.0")]
 
 namespace System.Windows.Media
@@ -42,4 +43,13 @@ namespace System.Windows.Media.Imaging
             initializing = false;
         }
     }
+}
+
+namespace System.Windows
+{
+    public class RoutedEventArgs : EventArgs
+    {
+    }
+
+    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 }

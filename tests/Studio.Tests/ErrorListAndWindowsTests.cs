@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Microsoft.Build.Framework;
@@ -98,6 +100,25 @@ namespace Studio.Tests
                 settings.init();
                 Assert.Empty(settings.ResourceElements);
             }
+        }
+
+        [Fact]
+        public void MergedResourcesTakeIdsNotYetInUse()
+        {
+            // Load > Merge (LoadResources.MergeResources): a definition added to a resource the project has,
+            // then a resource the project lacks, copied whole with its definitions renumbered.
+            ResourceElement existing = new ResourceElement { ResourceDefinitionList = new ObservableCollection<iBResourceMainDef> { new iBResourceMainDef { Resource_Type_ID = "3" }, new iBResourceMainDef { Resource_Type_ID = "1" } } };
+            iBResourceMainDef added = new iBResourceMainDef { Resource_Type_ID = "1" };
+            added.Resource_Type_ID = existing.GetLastID().ToString();
+            existing.ResourceDefinitionList.Add(added);
+            ResourceElement copied = new ResourceElement { ResourceDefinitionList = new ObservableCollection<iBResourceMainDef> { new iBResourceMainDef { Resource_Type_ID = "1" }, new iBResourceMainDef { Resource_Type_ID = "2" } } };
+            foreach (iBResourceMainDef mainDef in copied.ResourceDefinitionList)
+            {
+                mainDef.Resource_Type_ID = copied.GetLastID().ToString();
+            }
+
+            Assert.Equal(new[] { "3", "1", "4" }, existing.ResourceDefinitionList.Select(d => d.Resource_Type_ID));
+            Assert.Equal(2, copied.ResourceDefinitionList.Select(d => d.Resource_Type_ID).Distinct().Count());
         }
 
         private const int cmdidDelRc = 0x1062;

@@ -89,6 +89,24 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void NewComponentIsOneTheComponentEditorLists()
+        {
+            using (ProjectFolder project = new ProjectFolder())
+            {
+                project.Write("Repositories/Component.ibr", "<IFCDefinitionRepository xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">"
+                    + "<IFCDefinition xsi:type=\"IFCDefinitionRepositoryItem\"><ID>11</ID><Order>1</Order><Name>Data Mapper</Name></IFCDefinition></IFCDefinitionRepository>");
+                iBFlowBaseItem[] flows;
+                RepositoryData components = RepositoryManagerFactory.Create(project.Path, out flows)[RepositoryType.Component];
+
+                // The Component editor's Add (iBComponentEditor.AddBtn_Click); the editor lists IDs above 100 only.
+                RepositoryBaseItem added = components.CreateNewItem();
+
+                Assert.IsType<IFCDefinitionRepositoryItem>(added);
+                Assert.True(added.ID > 100, added.ID.ToString());
+            }
+        }
+
+        [Fact]
         public void ProjectWithoutItsBPFileIsRejected()
         {
             using (ProjectFolder project = new ProjectFolder())

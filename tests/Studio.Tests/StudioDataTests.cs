@@ -1,6 +1,9 @@
+using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Xml;
 using TorriMex.iBolt;
 using TorriMex.iBolt.Classes;
@@ -84,6 +87,32 @@ namespace Studio.Tests
             Assert.Equal(new[] { "SPR", iBResource.Paste, "SPR", iBResource.Delete }, pasteMenu.Skip(4).Take(4));
             Assert.Equal(new[] { iBResource.Paste2Root, "SPR", iBResource.Import }, flowMenu);
             Assert.Empty(iBConstants.SetContextStrip("Repository"));
+        }
+
+        [Fact]
+        public void StepPropertiesOfferTheLoggingScopesAndOptions()
+        {
+            // The Properties window lists a step through its own descriptors (iBStep.GetProperties) and
+            // fills each drop-down from the descriptor's converter, passing the descriptor in the context.
+            // The step's constructor draws its control (WPF), so the step is made without it.
+            iBStep step = (iBStep)FormatterServices.GetUninitializedObject(typeof(iBStep));
+            typeof(iBStep).GetField("stepData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(step, new iBStepData());
+            PropertyDescriptorCollection properties = step.GetProperties();
+            Func<string, object[]> values = name => properties[name].Converter.GetStandardValues(new GridContext(properties[name], step)).Cast<object>().ToArray();
+
+            Assert.Equal(new[] { "No", "Step", "Method", "Full" }, values("DisplayLoggingScope"));
+            Assert.Equal(new[] { "Before", "After", "Full" }, values("DisplayLoggingOptions"));
+        }
+
+        private class GridContext : ITypeDescriptorContext
+        {
+            public GridContext(PropertyDescriptor property, object instance) { PropertyDescriptor = property; Instance = instance; }
+            public PropertyDescriptor PropertyDescriptor { get; private set; }
+            public object Instance { get; private set; }
+            public IContainer Container { get { return null; } }
+            public object GetService(Type serviceType) { return null; }
+            public bool OnComponentChanging() { return true; }
+            public void OnComponentChanged() { }
         }
     }
 }

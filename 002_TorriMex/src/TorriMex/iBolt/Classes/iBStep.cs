@@ -1893,10 +1893,7 @@ namespace TorriMex.iBolt.Classes
 
             public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
             {
-                // The cases must match PropertyDescriptor.Name, which is the C# property name. The
-                // "Logging Scope" and "Step Logging Options" cases do not match
-                // DisplayLoggingScope or DisplayLoggingOptions, so those fall through to the
-                // default.
+                // The cases must match PropertyDescriptor.Name, which is the C# property name.
                 switch (context.PropertyDescriptor.Name)
                 {
                     case "DisplayInterface":
@@ -1908,10 +1905,10 @@ namespace TorriMex.iBolt.Classes
                     case "ProccesMode":
                         comboboxValue = _ProcessingMode;
                         break;
-                    case "Logging Scope":
+                    case "DisplayLoggingScope":
                         comboboxValue = _ListOfLoggingScope;
                         break;
-                    case "Step Logging Options":
+                    case "DisplayLoggingOptions":
                         comboboxValue = _ListOfLoggingOptions;
                         break;
                     default:

@@ -335,10 +335,9 @@ namespace TorriMex.iBolt.RcToolWindow
         {
             if (m_resourceDef.Count > 0)
             {
-                // Parses the ID of the last entry in list order, not the largest ID. A non-numeric
+                // One above the largest ID, so the next entry's ID is not in use. A non-numeric
                 // ID throws FormatException, and an empty list gives 1.
-                int rSID = Int32.Parse(m_resourceDef.Last().Resource_Type_ID);
-                return rSID++;
+                return m_resourceDef.Max(q => Int32.Parse(q.Resource_Type_ID)) + 1;
             }
             return 1;
         }

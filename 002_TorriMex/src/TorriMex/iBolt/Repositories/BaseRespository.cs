@@ -623,9 +623,21 @@ namespace TorriMex.iBolt.Repositories
             set { this.BaseRepositoryList = value; }
         }
 
+        [XmlIgnore]
+        public override string DefaultItemName
+        {
+            get { return Resources.iBResource.Component; }
+        }
+
+        /// <summary>
+        /// The component editor lists only IDs above 100, so a new component gets at least 101.
+        /// </summary>
         public override RepositoryBaseItem CreateNewItem()
         {
-            throw new NotImplementedException();
+            IFCDefinitionRepositoryItem item = new IFCDefinitionRepositoryItem();
+            item = (IFCDefinitionRepositoryItem)UpdateDefaultProperties(item);
+            item.ID = Math.Max(item.ID, 101);
+            return item;
         }
 
     }

@@ -199,8 +199,7 @@ namespace TorriMex.iBolt.NodeTypes.Flow
             {
                 // The setter matches literal strings, while the getter and the combo box use
                 // iBResource values. A picked value is stored only when its text equals one of
-                // these literals. Unmatched values, including the localized None, leave the stored
-                // code unchanged.
+                // these literals. Unmatched values leave the stored code unchanged.
                 switch (value)
                 {
                     case "Abort":
@@ -212,7 +211,7 @@ namespace TorriMex.iBolt.NodeTypes.Flow
                     case "Save Point":
                         FlowNode.FlowProperties.RecoveryPolicy = 5;
 						break;
-                    case "TimeoutValue":
+                    case "None":
                         FlowNode.FlowProperties.RecoveryPolicy = 6;
 						break;
                 }
@@ -264,7 +263,7 @@ namespace TorriMex.iBolt.NodeTypes.Flow
 						SetTimeoutEdit(true);
 						break;
                     
-                    case "TimeoutValue":
+                    case "None":
                         FlowNode.FlowProperties.TimeoutPolicy = 6;
                         SetTimeoutEdit(true);
 						break;

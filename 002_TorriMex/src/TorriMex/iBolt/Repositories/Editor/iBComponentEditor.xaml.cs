@@ -196,12 +196,27 @@ namespace TorriMex.iBolt.Repositories.Editor
         }
         private void AddBtn_Click(object sender, RoutedEventArgs e)
         {
-            System.Windows.MessageBox.Show("Add Clicked");
+            IFCDefinitionRepositoryItem item = (IFCDefinitionRepositoryItem)repositoryData.CreateNewItem();
+            addPropertyChangeEvent(item);
+            listView.AddNewItem(item);
+            listView.CommitNew();
+            OnDataChanged(sender, e);
+            OnUpdateChangesList(item);
         }
 
         private void DeleteBtn_Click(object sender, RoutedEventArgs e)
         {
-            System.Windows.MessageBox.Show("Delete Clicked");
+            if (listView.CurrentPosition > -1)
+            {
+                iBMessageBoxResult confirmResult = iBMessageBox.ConfirmMessageOKCancel(iBResource.ConfirmDeleteOperation);
+                if (confirmResult == iBMessageBoxResult.OK)
+                {
+                    IFCDefinitionRepositoryItem item = (IFCDefinitionRepositoryItem)listView.GetItemAt(listView.CurrentPosition);
+                    listView.RemoveAt(listView.CurrentPosition);
+                    OnDataChanged(sender, e);
+                    OnUpdateChangesList(item);
+                }
+            }
         }
 
         private void iBCompDG_SelectionChanged(object sender, SelectionChangedEventArgs e)
