@@ -257,13 +257,64 @@ namespace Mapper.Tests
                 + string.Concat(new[] { "20", "", "", "mapper", "", "", "mapper", "mapper" }.Select(v => string.Format(property, v))) + "</Main_Resource_Defintion></Resource_Element></Resource_Settings>");
             DataBase source = new DataBase();
             source.DBResource = "Sales";
-            source.Statement = "SELECT id, customer FROM orders";
+            source.Statement = "SELECT id, customer FROM orders WHERE id > 5";
+            source.Disconnect = true;
             string log;
             string export = Generate(source, FlatFileSchema("Code"), Connect("customer", "Code"), out log, data);
             Assert.Contains("name=\"S_1_customer\"", export);
             // Both columns are read into the task, the statement split at its fields.
             Assert.Contains("<Argument Variable=\"C\"/>", export);
             Assert.Contains("Translatenr(' customer FROM orders')", export);
+            // Disconnect adds the source's database entry to IB_DBDSCNCT after the call.
+            Assert.Contains("IB_DBDSCNCT')&amp;'@'&amp;'SourceDB_1_2_7_1 ')", export);
+        }
+
+        /// <summary>
+        /// Saved and loaded again, an XSD destination keeps IsAppend and the link from an ODS
+        /// source's Numeric field stays on Numeric rather than on Index (also numeric).
+        /// </summary>
+        [Fact]
+        public void SaveAndLoad_KeepXsdAppendAndOdsLinks()
+        {
+            string file = Path.Combine(dir, "m.xml");
+            iBMapperData data = new iBMapperData(new iBStepData(), Project(), Path.Combine(dir, "f.flw"), 1);
+            TorriMex.iBolt.MapperNS.Mapper mapper = new TorriMex.iBolt.MapperNS.Mapper(file, data);
+            ODS ods = new ODS();
+            ods.odsData.OdsGUID = OdsGuid;
+            FlatFile flatFile = FlatFileSchema("Code");
+            XSD xsd = new XSD();
+            flatFile.SchemaLocation = xsd.SchemaLocation = SchemaLocation.Destination;
+            foreach (Schema schema in new Schema[] { ods, flatFile, xsd })
+            {
+                mapper.AddSchema(schema);
+                schema.BuildFields();
+            }
+            Connect("Numeric", "Code")(ods.RootField, flatFile.RootField);
+            mapper.Save();
+            xsd.IsAppend = true;
+            Assert.True(mapper.isDirty);
+            mapper.Save();
+
+            TorriMex.iBolt.MapperNS.Mapper loaded = new TorriMex.iBolt.MapperNS.Mapper(file, data);
+            loaded.Load();
+            Assert.True(((XSD)loaded.DestinationSchemas[1]).IsAppend);
+            Field numeric = ((Schema)loaded.SourceSchemas[0]).RootField.arrayFieldsSons.First(f => f.FieldName == "Numeric");
+            Assert.Same(numeric, loaded.GetConnections(numeric).Single().SourceField);
+        }
+
+        /// <summary>The model chosen by name from the project's UDS repository, then its index field.</summary>
+        [Fact]
+        public void UDS_TakesItsModelByNameThenItsIndex()
+        {
+            TorriMex.iBolt.MapperNS.Mapper mapper = new TorriMex.iBolt.MapperNS.Mapper(Path.Combine(dir, "m.xml"), new iBMapperData(new iBStepData(), Project(), Path.Combine(dir, "f.flw"), 1));
+            UDS uds = new UDS { SchemaLocation = SchemaLocation.Destination };
+            mapper.AddSchema(uds);
+            uds.BuildFields();
+            uds.UdsModelGUID = "U.Orders";
+            Assert.Equal(UdsGuid, uds.udsData.UdsModelGUID);
+            Assert.Equal("Code", uds.RootField.arrayFieldsSons.Single().FieldName);
+            uds.IndexFieldGUID = "Code";
+            Assert.Equal(UdsGuid.Replace('5', '6'), uds.udsData.IndexfieldGUID);
         }
 
         [Fact]

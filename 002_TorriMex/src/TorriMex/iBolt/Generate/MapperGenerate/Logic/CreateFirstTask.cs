@@ -29,9 +29,6 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
             {
                 // clear Last fld first task
                 CreateProg.LastFldTask = 0;
-                // This stays empty and is passed unchanged to both the before-call and after-call
-                // builders for every schema.
-                var extraDecensionString = "";
                 FirstTaskPropertyes(mapper.MapperData);
                 CreateProg.InitGeneralTask(CreateProg.FirstTask);
                 // set err mess with log
@@ -44,9 +41,9 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
                 {
                     CreateProg.taskId++;
                     CreateFirstTask_Variabls.CreateFirstTaskVariabls(taskSchema);
-                    CreateFirstTask_BeforeCallTask.CreateLinesBeforeCallTask(taskSchema, mapper, extraDecensionString);
+                    CreateFirstTask_BeforeCallTask.CreateLinesBeforeCallTask(taskSchema, mapper);
                     CreateFirstTask_CallTask.CreateLinesCallTask(taskSchema, mapper);
-                    CreateFirstTask_AterCallTask.CreateLinesAfterCallTask(taskSchema, mapper,extraDecensionString);
+                    CreateFirstTask_AterCallTask.CreateLinesAfterCallTask(taskSchema, mapper);
                 }
                 // This line must follow the loop so that it tests xmlErr after every subtask call
                 // has had the chance to set it.

@@ -16,7 +16,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
         /// checks, variable setting, then destination and source database disconnects, followed by
         /// closing remarks.
         /// </summary>
-        public static void CreateLinesAfterCallTask(TaskSchema tempSourceSubSchema, Mapper mapper, string SourceDbDisconnect)
+        public static void CreateLinesAfterCallTask(TaskSchema tempSourceSubSchema, Mapper mapper)
         {
             try
             {
@@ -42,10 +42,10 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
                 AfterCallTaskDestinationDbDisconect(tempSourceSubSchema, mapper);
 
                 //source db disconnect
-                CreateFirstTask_DataBase.SourceDbDisconnectLoop(SourceDbDisconnect);
-                // This only clears the local copy of the parameter. The caller's string is not
-                // changed.
-                SourceDbDisconnect = "";
+                if (tempSourceSubSchema.SourceSchema._schemaType == SchemaTypes.Database)
+                {
+                    CreateFirstTask_DataBase.DbDisconnectEval(tempSourceSubSchema.SourceSchema, mapper);
+                }
 
                 CreateProg.LogicLineRemarkStructSet = new LogicLineRemarkStruct();
                 CreateProg.LogicLineRemarkStructSet.TextVal = "------------------------------";

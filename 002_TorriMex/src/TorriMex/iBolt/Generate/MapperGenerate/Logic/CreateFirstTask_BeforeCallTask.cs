@@ -20,7 +20,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
         /// Errors are not rethrown; any exception is recorded in General.lastError and generation
         /// continues with whatever lines were already added.
         /// </summary>
-        public static void CreateLinesBeforeCallTask(TaskSchema tempSourceSubSchema, MapperNS.Mapper mapper, string sourceDbDisconnect)
+        public static void CreateLinesBeforeCallTask(TaskSchema tempSourceSubSchema, MapperNS.Mapper mapper)
         {
             try
             {
@@ -46,7 +46,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
                 // and erorrCnd are complete before CreateFirstTask_CallTask reads them.
                 CreateFirstTask_BeforeCallTask.BeforeCallTaskSetVarOfVariable(tempSourceSubSchema, mapperData);
                 CreateFirstTask_BeforeCallTask.BeforeCallTaskInitRecordDelimterBlob(tempSourceSubSchema, mapperData);
-                CreateFirstTask_BeforeCallTask.BeforeCallTaskDB(tempSourceSubSchema, mapper, sourceDbDisconnect);
+                CreateFirstTask_BeforeCallTask.BeforeCallTaskDB(tempSourceSubSchema, mapper);
                 CreateFirstTask_BeforeCallTask.BeforeCallTaskXSDSourceValidation(tempSourceSubSchema, mapperData);
                 CreateFirstTask_BeforeCallTask.BeforeCallTaskXSDDestinationFileDelete(tempSourceSubSchema, mapperData);
                 CreateFirstTask_BeforeCallTask.BeforeCallTaskUDSUpdateName(tempSourceSubSchema, mapperData);
@@ -165,24 +165,20 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
         }
 
         /// <summary>
-        /// For a database source this emits the input, debug connect, SQL statement and disconnect
-        /// setup. Database destinations only get the input and debug connect steps.
+        /// For a database source this emits the input, debug connect and SQL statement setup.
+        /// Database destinations only get the input and debug connect steps.
         /// </summary>
-        private static void BeforeCallTaskDB(TaskSchema tempSourceSubSchema, MapperNS.Mapper mapper, string dbDisconnect)
+        private static void BeforeCallTaskDB(TaskSchema tempSourceSubSchema, MapperNS.Mapper mapper)
         {
             try
             {
-                // An empty commit path is passed to every DataBaseIniput and SetDbDisconnect call
-                // here.
+                // An empty commit path is passed to every DataBaseIniput call here.
                 string commitPath = "";
                 if (tempSourceSubSchema.SourceSchema._schemaType == MapperNS.SchemaTypes.DataBase)
                 {
                     CreateFirstTask_DataBase.DataBaseIniput(tempSourceSubSchema.SourceSchema, mapper, commitPath);
                     CreateFirstTask_DataBase.DataBaseDebugConnect(tempSourceSubSchema.SourceSchema, mapper);
                     TorriMex.iBolt.Generate.MapperGenerate.Logic.Services.DataBase.DataBaseServices.GetSqlStmt(tempSourceSubSchema.SourceSchema, true);
-                    // dbDisconnect is passed by ref, but it is a copy of this method's parameter,
-                    // so the caller's string is unchanged.
-                    CreateFirstTask_DataBase.SetDbDisconnect(tempSourceSubSchema.SourceSchema, ref dbDisconnect, commitPath);
                 }
                 foreach (MapperNS.Schemas.Schema destTaskSchema in tempSourceSubSchema.DestinationsSchemasListCollection)
                 {

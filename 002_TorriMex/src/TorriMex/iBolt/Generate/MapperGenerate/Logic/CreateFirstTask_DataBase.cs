@@ -133,32 +133,8 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
         }
 
         /// <summary>
-        /// When Disconnect is set, appends the entry key (the text between ']' and '=') plus ';'.
-        /// For "...[MAGIC_DATABASES]SourceDB_S_3 =* DBMS,..." it appends "SourceDB_S_3 ;", keeping
-        /// the space before '='.
-        /// </summary>
-        public static void SetDbDisconnect(Schema schema, ref string sourceDbDisconnect, string iniput)
-        {
-            try
-            {
-                var dbSchema = (DataBase)schema;
-                if (dbSchema.databaseData.Disconnect)
-                {
-                    // If iniput has no ']', for example "" after a failed GetIniput, the index
-                    // throws and only lastError is set.
-                    string tempStr = (iniput.Split(']')[1]);//=DBMS, SQLServer, .
-                    tempStr = tempStr.Split('=')[0];
-                    sourceDbDisconnect += tempStr + ";";
-                }
-            }
-            catch (Exception e)
-            {
-                General.lastError = "Error in CreateFirstTask:SetDbDisconnect: " + e.Message;
-            }
-        }
-
-        /// <summary>
-        /// Uses the same key extraction as SetDbDisconnect but emits the setparam line immediately.
+        /// When Disconnect is set, takes the entry key (the text between ']' and '=') and emits a
+        /// setparam line that appends it to IB_DBDSCNCT.
         /// </summary>
         public static void DbDisconnectEval(Schema schema, Mapper mapper)
         {
@@ -187,37 +163,6 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
                     CreateProg.LogicLineEvalStructSet.CndisYes = true;
                     CreateProg.LogicLineEval = new LogicLineEvalLogic(CreateProg.LogicLineEvalStructSet);
                     CreateProg.LogicUnitRS.AddLogicLinesLogicLine(CreateProg.LogicLineEval);
-                }
-
-            }
-            catch (Exception e)
-            {
-                General.lastError = "Error in CreateFirstTask:DbDisconnectEval: " + e.Message;
-            }
-        }
-
-        public static void SourceDbDisconnectLoop(string sourceDbDisconnect)
-        {
-            try
-            {
-                // An empty list emits nothing.
-                if (sourceDbDisconnect != "")
-                {
-                    // A list built by SetDbDisconnect ends with ';', so the last element is empty
-                    // and also yields a setparam that appends only '@'.
-                    string[] tempStrSplit = sourceDbDisconnect.Split(';');
-                    for (int i = 0; i < tempStrSplit.Length; i++)
-                    {
-                        String val = ("setparam('IB_DBDSCNCT',getparam('IB_DBDSCNCT') &'@' &'" + tempStrSplit[i] + "')");
-                        AddExp.InsertExp(val, "L", true);
-
-                        CreateProg.LogicLineEvalStructSet = new LogicLineEvalStruct();
-                        CreateProg.LogicLineEvalStructSet.ConditionVal = "Y";
-                        CreateProg.LogicLineEvalStructSet.ExpressionVal = (CreateProg.LastExp);
-                        CreateProg.LogicLineEvalStructSet.CndisYes = true;
-                        CreateProg.LogicLineEval = new LogicLineEvalLogic(CreateProg.LogicLineEvalStructSet);
-                        CreateProg.LogicUnitRS.AddLogicLinesLogicLine(CreateProg.LogicLineEval);
-                    }
                 }
 
             }

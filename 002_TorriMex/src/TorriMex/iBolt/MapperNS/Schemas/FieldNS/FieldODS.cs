@@ -9,7 +9,7 @@ using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
 {
     /// <summary>
-    /// Simple field whose identifier is the type name itself.
+    /// Simple field of one value type, whose identifier is its name.
     /// </summary>
     public class FieldODS : SimpleField
     {
@@ -26,8 +26,8 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
             this.MagicPicture = GetDefaultPirture(fieldType);
             this.Unicode = false;
             this.nodeType = NodeType.Simple;
-            // Identifier is always the type name, so two fields of one type in a schema share it.
-            this.Identifier = fieldType.ToString();
+            // Identifier is the name, so Index and Numeric, both of type Numeric, stay apart.
+            this.Identifier = FieldName;
             this.FieldName = FieldName;
             this.SchemaParent = schema;
         }

@@ -102,12 +102,13 @@ namespace TorriMex.iBolt.MapperNS.Schemas.XsdNS
             get { return xsdData.DataExp; }
         }
 
-        /// <summary>
-        /// Kept only in memory; it is not copied into xsdData, so it is not saved.
-        /// </summary>
         [XmlIgnore]
         [Category("Schema Definition")]
-        public bool IsAppend { get; set; }
+        public bool IsAppend
+        {
+            get { return xsdData.isAppend; }
+            set { isDirty = true; xsdData.isAppend = value; }
+        }
 
 
         [XmlIgnore]

@@ -74,12 +74,15 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
 
 
         /// <summary>
-        /// This property is excluded from XML and is separate from udsData.NameExp, so its value is
-        /// not kept with the saved schema.
+        /// The text is kept in udsData.NameExp, so it is saved with the schema.
         /// </summary>
         [DisplayName("Dynamic UDS")]
         [XmlIgnore]
-        public string NameExp { get; set; }
+        public string NameExp
+        {
+            get { return udsData.NameExp.ExpressionVal; }
+            set { udsData.NameExp.ExpressionVal = value; }
+        }
 
 
         /// <summary>
@@ -190,11 +193,8 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
 
         private string GetUDSGUID(string udsToFind)
         {
-            List<UDSRepositoryItem> uls = new List<UDSRepositoryItem>();
-            UDSRepositoryItem udsrepositoryitem = uls.Find(delegate(UDSRepositoryItem uds)
-            {
-                return uds.Name == udsToFind;
-            });
+            UDSListDataProvider udsp = new UDSListDataProvider(MapperParent.CommonData);
+            UDSRepositoryItem udsrepositoryitem = (UDSRepositoryItem)udsp.GetItem(udsToFind);
             return udsrepositoryitem.GUID;
         }
 
@@ -202,7 +202,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
         private string GetUdsIndexGUID(string udsindexName)
         {
             UDSListDataProvider udsp = new UDSListDataProvider(MapperParent.CommonData);
-            UDSRepositoryItem udsrepositoryitem = (UDSRepositoryItem)udsp.GetItem(udsindexName);
+            UDSRepositoryItem udsrepositoryitem = (UDSRepositoryItem)udsp.GetItem(udsData.UdsModelGUID);
 
             string fieldGUID;
             if (udsrepositoryitem != null)
@@ -308,7 +308,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
 
                 iBProjectNode project = s.MapperParent.MapperData.CommonData.ProjectNode;
 
-                List<UDSRepositoryItem> udsl = new List<UDSRepositoryItem>();
+                List<RepositoryBaseItem> udsl = new UDSListDataProvider(s.MapperParent.CommonData).GetList();
 
                 if (udsl == null)
                     return null;

@@ -28,7 +28,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
             set { datDestination = value; }
         }
 
-        private iBExpression nameExp;
+        private iBExpression nameExp = new iBExpression();
 
         public iBExpression NameExp
         {

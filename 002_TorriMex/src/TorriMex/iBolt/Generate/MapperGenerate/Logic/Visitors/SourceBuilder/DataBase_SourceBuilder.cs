@@ -57,10 +57,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
                     sqlStatement = sqlStatement.Replace(sqlStatement.Substring(sqlStatement.ToUpper().IndexOf(" WHERE "), 7),
                         " WHERE ");
                     @where = sqlStatement.Substring(sqlStatement.IndexOf(" WHERE "));
-                    // The extra -1 also drops the character just before the space, so "a,b WHERE
-                    // x" keeps "a," and loses "b". Only a match after position 0 counts, because
-                    // the check above requires > 0.
-                    sqlStatement = sqlStatement.Substring(0, sqlStatement.IndexOf(" WHERE ") - 1);
+                    sqlStatement = sqlStatement.Substring(0, sqlStatement.IndexOf(" WHERE "));
                 }
                 else
                 {
