@@ -1,7 +1,8 @@
 // Stand-in for the parts of WPF's PresentationFramework that the studio's data classes touch
 // outside a window, for tests under Mono only: the binding converter interface ExpConverter
 // implements, the menu icon iBMenuEntry makes (an Image holding its size and source), the absent Application, and the
-// base of the grid columns that the Flow Data row holds (DataGridTemplateColumn, loaded only).
+// base of the grid columns that the Flow Data row holds (DataGridTemplateColumn, loaded only) and of the pick list
+// a data class's attribute names (UserControl, loaded only).
 using System.Globalization;
 using System.Windows.Media;
 
@@ -40,6 +41,10 @@ namespace System.Windows.Controls
     }
 
     public class DataGridTemplateColumn
+    {
+    }
+
+    public class UserControl
     {
     }
 }

@@ -69,6 +69,23 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void InvokeFlowArgumentRowRoundTripsThroughTheStep()
+        {
+            iBStepData step = new iBStepData() { StepType = StepType.Service, DataClassName = typeof(iBInvokeFlowService).FullName };
+            iBInvokeFlowService service = (iBInvokeFlowService)step.GetConfigurationObject(null, false);
+            // A row of the arguments grid, which edits the service's rows in place.
+            iBInvokeFlowArg row = new iBInvokeFlowArg() { Direction = "In", DestinationExpression = "F.Total", SourceExpression = "F.Count+1" };
+            service.Arguments = new iBinvokeFlowArgsData() { Rows = new System.Collections.Generic.List<iBInvokeFlowArg>() { row } };
+            step.SetConfigurationObject(service);
+
+            iBInvokeFlowArg loaded = ((iBInvokeFlowService)ThroughFlowFile(step).GetConfigurationObject(null, false)).Arguments.Rows.Single();
+
+            Assert.Equal("F.Total", loaded.DestinationExp.ExpressionVal);
+            Assert.Equal("O", loaded.DestinationExp.Direction);
+            Assert.Equal("F.Count+1", loaded.SourceExp.ExpressionVal);
+        }
+
+        [Fact]
         public void ServiceBuildWritesTheRuntimeExpressionOfItsVariable()
         {
             // The project build: server root for the parser, a project node holding the repositories.

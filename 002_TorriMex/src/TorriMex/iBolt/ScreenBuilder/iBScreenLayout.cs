@@ -185,7 +185,8 @@ namespace TorriMex.iBolt.ScreenBuilder
         /// <summary>
         /// A field whose pick list names its own screen (an IiBGeneric made on the field's value, as
         /// iBInvokeFlowArguments) gets a button opening that screen. The screen edits the value in
-        /// place, so the form is marked dirty once it closes.
+        /// place, so the form is marked dirty once it closes; one with a getDataProvider event takes
+        /// the flow's data through it.
         /// </summary>
         private static FrameworkElement CreateScreenButton(PropertyInfo prop, Type screenType, iBBaseData configObj, iBGenericScreenPresenter presenter)
         {
@@ -199,6 +200,9 @@ namespace TorriMex.iBolt.ScreenBuilder
                 EventInfo cancel = screenType.GetEvent("onCancel");
                 if (cancel != null)
                     cancel.AddEventHandler(screen, new CancelData(() => { }));
+                EventInfo provider = screenType.GetEvent("getDataProvider");
+                if (provider != null)
+                    provider.AddEventHandler(screen, new iBExpression.getOBJDataProvider(presenter.GetDataProvider));
                 screen.ShowConfiguration();
                 presenter.DataObject_PropertyChanged(configObj, new PropertyChangedEventArgs(prop.Name));
             };

@@ -147,6 +147,7 @@ namespace TorriMex.iBolt.Services
             set
             {
                 destinationExp = value;
+                OnPropertyChanged("DestinationExpression");
             }
         }
 
@@ -160,6 +161,7 @@ namespace TorriMex.iBolt.Services
             set
             {
                 direction = value;
+                OnPropertyChanged("Direction");
             }
         }
 
@@ -173,6 +175,7 @@ namespace TorriMex.iBolt.Services
             set
             {
                 sourceExp = value;
+                OnPropertyChanged("SourceExpression");
             }
         }
 
@@ -187,8 +190,8 @@ namespace TorriMex.iBolt.Services
                 }
                 return null;
             }
-            // A null or empty string clears the expression; any other value only fixes the type
-            // and direction of the existing or new expression, and the text itself is not stored.
+            // A null or empty string clears the expression; any other value is stored as the text
+            // of the existing or new expression, typed Alpha with direction O.
             set
             {
                 if (value == null || value == "")
@@ -201,6 +204,7 @@ namespace TorriMex.iBolt.Services
                     {
                         destinationExp = new iBExpression();                        
                     }                    
+                    destinationExp.ExpressionVal = value;
                     destinationExp.ExpectedType = MagicType.Alpha;
                     destinationExp.Direction = "O";
 
@@ -219,8 +223,8 @@ namespace TorriMex.iBolt.Services
                 }
                 return null;
             }
-            // A null or empty string clears the expression; any other value only marks it as an
-            // alphanumeric input and does not store the text.
+            // A null or empty string clears the expression; any other value is stored as the text
+            // of an alphanumeric input.
             set
             {
                 if (value == null || value == "")
@@ -233,6 +237,7 @@ namespace TorriMex.iBolt.Services
                     {
                         sourceExp = new iBExpression();
                     }
+                    sourceExp.ExpressionVal = value;
                     sourceExp.ExpectedType = MagicType.Alpha;
                     sourceExp.Direction = "I";
                 }

@@ -41,6 +41,10 @@ namespace TorriMex.iBolt.Services
         }
         public event SaveData onSave;
         public event CancelData onCancel;
+        /// <summary>
+        /// The flow's data, from the screen that opens the grid; the rows' expressions take it from here.
+        /// </summary>
+        public event iBExpression.getOBJDataProvider getDataProvider;
         public iBInvokeFlowArguments(iBinvokeFlowArgsData data)
         {
             refArgData = data;
@@ -63,12 +67,41 @@ namespace TorriMex.iBolt.Services
 
         private void OpenExpressionEditor_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MessageBox.Show("EA TBD");
+            EditRowExpression(sender, e, false);
         }
 
         private void OpenPickListEditor_Executed(object sender, ExecutedRoutedEventArgs e)
         {
-            MessageBox.Show("PickList TBD");
+            EditRowExpression(sender, e, true);
+        }
+
+        /// <summary>
+        /// A cell's "..." picks a variable, its fx opens the expression editor, on the row's
+        /// destination (the button's parameter "Destination") or its source. A changed result
+        /// replaces the row's expression, which refreshes its column and marks the grid dirty.
+        /// </summary>
+        private void EditRowExpression(object sender, ExecutedRoutedEventArgs e, bool pick)
+        {
+            iBInvokeFlowArg row = ((FrameworkElement)e.OriginalSource).DataContext as iBInvokeFlowArg;
+            if (row == null)
+                return;
+            bool destination = "Destination".Equals(e.Parameter);
+            iBExpression current = destination ? row.DestinationExp : row.SourceExp;
+            string before = current == null ? null : current.ExpressionVal;
+            // Typed and directed as the row's DestinationExpression and SourceExpression setters do.
+            iBExpression edited = new iBExpression() { ExpressionVal = before, ExpectedType = MagicType.Alpha, Direction = destination ? "O" : "I" };
+            edited.getDataProvider += getDataProvider;
+            if (pick)
+                new Controls.PickList(typeof(DataProviders.VariableListDataProvider), null, null, PickListFilter.ALLVariables | PickListFilter.ExcludeSystemVariables, MagicType.Alpha,
+                    edited.DataProvider.StepReference, ButtonDirection.False, false) { SelectedExpression = edited }.PickerButton_Click(sender, e);
+            else
+                new Controls.Expression() { SelectedExpression = edited }.ExpButton_Click(sender, e);
+            if (edited.ExpressionVal == before)
+                return;
+            if (destination)
+                row.DestinationExp = edited;
+            else
+                row.SourceExp = edited;
         }
 
         private void MasterView_CurrentChanged(object sender, EventArgs e)
@@ -83,13 +116,10 @@ namespace TorriMex.iBolt.Services
             MasterViewSource = (System.Windows.Data.CollectionViewSource)this.FindResource("MasterViewSource");
 
             DataGridTemplateColumn col = new DataGridTemplateColumn();
-            // The editing and display templates share one selector, so a cell shows the same
-            // button whether or not it is in edit mode.
-            col.CellEditingTemplateSelector =
-                new BaseDataTemplateSelector(new ResourceNameProvider3()
-                                , dg
-                                , true);
-            col.CellTemplateSelector = col.CellEditingTemplateSelector;
+            // The editing and display templates are one, so a cell shows the same button (and
+            // here the destination's text) whether or not it is in edit mode.
+            col.CellEditingTemplate = (DataTemplate)this.FindResource("DestinationPL");
+            col.CellTemplate = col.CellEditingTemplate;
             col.Header = "Destination Variable";
             dg.Columns.Add(col);
 
@@ -157,6 +187,10 @@ namespace TorriMex.iBolt.Services
                 foreach (var item in refArgData.Rows)
                 {
                     item.PropertyChanged += new PropertyChangedEventHandler(refConvData_PropertyChanged);
+                    // Rows read back reach the flow's data as the grid's new expressions do.
+                    foreach (iBExpression exp in new[] { item.DestinationExp, item.SourceExp })
+                        if (exp != null)
+                            exp.getDataProvider += getDataProvider;
                 }
             }
         }

@@ -164,8 +164,8 @@ namespace TorriMex.iBolt.Repositories.Editor
             if (result == true)
             {
                 String filename = dlg.FileName;
-                // The full chosen path is shown; it is not shortened to a file name.
-                FilePathTextBox.Text = filename;
+                // The full chosen path is stored; it is not shortened to a file name.
+                ((ConverterRepositoryItem)listView.CurrentItem).FilePath = filename;
                 
             }
         }

@@ -315,8 +315,8 @@ namespace TorriMex.iBolt.Repositories.Editor
                     // changes list.
                     UDSRepositoryItem previousItem = (UDSRepositoryItem)UDSView.GetItemAt(UDSView.CurrentPosition);
 
-                    UDSView.RemoveAt(UDSView.CurrentPosition);
-
+                    // The fields are cleared while they are still the deleted UDS's: RemoveAt
+                    // makes another UDS current and points UDSFieldsView at its fields.
                     if (UDSFieldsView != null)
                     {
                         // Runs from the last index down so each RemoveAt leaves the lower indices
@@ -326,6 +326,8 @@ namespace TorriMex.iBolt.Repositories.Editor
                             UDSFieldsView.RemoveAt(i - 1);
                         }
                     }
+
+                    UDSView.RemoveAt(UDSView.CurrentPosition);
                     if (UDSView == null)
                         BtnUDSFldAdd.IsEnabled = false;
 
