@@ -2,7 +2,7 @@
 // outside a window, for tests under Mono only: the binding converter interface ExpConverter
 // implements, the menu icon iBMenuEntry makes (an Image holding its size and source), the absent Application, and the
 // base of the grid columns that the Flow Data row holds (DataGridTemplateColumn, loaded only), and the base of the
-// step's drawn control (UserControl, loaded only, so that a step's properties can be listed).
+// step's drawn control and of the pick list a data class's attribute names (UserControl, loaded only).
 using System.Globalization;
 using System.Windows.Media;
 
