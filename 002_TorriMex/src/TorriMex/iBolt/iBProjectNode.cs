@@ -160,12 +160,8 @@ namespace TorriMex.iBolt
                 // (View > Other Windows opens them again).
                 if (File.Exists(ServiceFilePath) && File.Exists(ResourceFilePath))
                 {
-                    ServToolWindow.ServicesToolWindow services = (ServToolWindow.ServicesToolWindow)package.FindToolWindow(typeof(ServToolWindow.ServicesToolWindow), 0, true);
-                    services.Init(ServiceFilePath, ResourceFilePath);
-                    RcToolWindow.ResourceToolWindow resources = (RcToolWindow.ResourceToolWindow)package.FindToolWindow(typeof(RcToolWindow.ResourceToolWindow), 0, true);
-                    resources.Init(ResourceFilePath);
-                    ((IVsWindowFrame)services.Frame).Show();
-                    ((IVsWindowFrame)resources.Frame).Show();
+                    package.ShowServicesWindow(this, EventArgs.Empty);
+                    package.ShowResourcesWindow(this, EventArgs.Empty);
                 }
             }
         }

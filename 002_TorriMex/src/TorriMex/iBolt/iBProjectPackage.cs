@@ -329,7 +329,10 @@ namespace TorriMex.iBolt
             ErrorHandler.ThrowOnFailure(f.Show());
         }
 
-        private void ShowResourcesWindow(object sender, EventArgs e)
+        /// <summary>
+        /// The View menu's commands and the project's load (iBProjectNode.Reload) open the two windows.
+        /// </summary>
+        internal void ShowResourcesWindow(object sender, EventArgs e)
         {
             // Nothing to show before a project is loaded.
             if (CurrentProjct == null) return;
@@ -342,7 +345,7 @@ namespace TorriMex.iBolt
             ErrorHandler.ThrowOnFailure(((IVsWindowFrame)window.Frame).Show());
         }
 
-        private void ShowServicesWindow(object sender, EventArgs e)
+        internal void ShowServicesWindow(object sender, EventArgs e)
         {
             if (CurrentProjct == null) return;
             ServicesToolWindow window = (ServicesToolWindow)this.FindToolWindow(typeof(ServicesToolWindow), 0, true);

@@ -77,14 +77,13 @@ namespace TorriMex.iBolt.Repositories
                     // from the flow file.
                     iBFlowBaseItem flowItem = new iBFlowBaseItem(flowData.Properties.ID, flowData.Properties.Name, bp.ID);
                     projectFlows.Add(flowItem);
-                    varType = iBUtility.GetRepositoryEnum(System.IO.Path.GetFileName(flowFiles.FlowVariablesFile));
-                    varDataType = iBUtility.GetRepositoryType(varType).Type;
-                    varRepData = RepositoryData.CreateRepositoryData(flowFiles.FlowVariablesFile, varDataType);
-                    projectRepository.AddDataCollection(flowData.Properties.ID, varRepData, varType);
-                    varType = iBUtility.GetRepositoryEnum(System.IO.Path.GetFileName(flowFiles.FlowErrorsFile));
-                    varDataType = iBUtility.GetRepositoryType(varType).Type;
-                    varRepData = RepositoryData.CreateRepositoryData(flowFiles.FlowErrorsFile, varDataType);
-                    projectRepository.AddDataCollection(flowData.Properties.ID, varRepData, varType);
+                    foreach (string flowFile in new[] { flowFiles.FlowVariablesFile, flowFiles.FlowErrorsFile })
+                    {
+                        varType = iBUtility.GetRepositoryEnum(System.IO.Path.GetFileName(flowFile));
+                        varDataType = iBUtility.GetRepositoryType(varType).Type;
+                        varRepData = RepositoryData.CreateRepositoryData(flowFile, varDataType);
+                        projectRepository.AddDataCollection(flowData.Properties.ID, varRepData, varType);
+                    }
                 }
             }
 
