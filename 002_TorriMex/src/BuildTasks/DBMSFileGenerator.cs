@@ -78,11 +78,15 @@ namespace BuildTasks
                         //lookup for the value in Dictionary object and fetch the entry..
                         if (DBMSvalue != null && DBMSvalue != string.Empty)
                         {
-                            // A DBMS code that is not one of the six dictionary keys throws
-                            // KeyNotFoundException here, and it is not caught in this method. For
+                            // A DBMS code that is not one of the six dictionary keys adds no
+                            // gateway line. For
                             // example, code "21" gives "[MAGIC_GATEWAYS]MGDB20=
                             // <root>\Gateways\mgmssql.dll".
-                            dbFilters.Add("[MAGIC_GATEWAYS]" + dbSpecification[DBMSvalue]);
+                            string dbEntry;
+                            if (dbSpecification.TryGetValue(DBMSvalue, out dbEntry))
+                            {
+                                dbFilters.Add("[MAGIC_GATEWAYS]" + dbEntry);
+                            }
                         }
                     }
                 }
@@ -124,7 +128,7 @@ namespace BuildTasks
                 return false;
             }            
 
-            // Called outside the try, so an unknown DBMS code or a missing root path reaches the
+            // Called outside the try, so a missing root path reaches the
             // caller as an exception instead of false.
             dbmsFilterValues = GetDBMSProperties(resourceFile, iBoltRootPath);
 
