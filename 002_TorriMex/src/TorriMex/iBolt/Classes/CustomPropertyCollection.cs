@@ -279,14 +279,16 @@ namespace TorriMex.iBolt.Classes
         /// <param name="Name">string - Property's Name</param>
         public virtual void Remove(string Name)
         {
-            // Only the first property with a matching name is removed, and only from List;
-            // propByid and propByName still hold it.
+            // Only the first property with a matching name is removed, from List and from
+            // propByid and propByName.
             foreach (iBCustomProperty prop in List)
             {
                 iBCustomProperty property = (iBCustomProperty)prop;
                 if (property.Name == Name)
                 {
                     List.Remove(property);
+                    this.propByid.Remove(property.PropID);
+                    this.propByName.Remove(property.Name);
                     // Breaking out right after Remove is required, because continuing to enumerate
                     // a modified list would throw.
                     break;
@@ -485,10 +487,9 @@ namespace TorriMex.iBolt.Classes
                         attrs.Add(new EditorAttribute(typeof(UICustomEventEditor), typeof(System.Drawing.Design.UITypeEditor)));
 
 
-                    // Passes Value, not DefaultValue, to the attribute, and Value.ToString()
-                    // throws if Value is null while DefaultValue is set.
+                    // Passes DefaultValue, as a string, to the attribute.
                     if (prop2.DefaultValue != null)
-                        attrs.Add(new DefaultValueAttribute(prop2.Type, prop2.Value.ToString()));
+                        attrs.Add(new DefaultValueAttribute(prop2.Type, prop2.DefaultValue.ToString()));
                     else if (prop2.DefaultType != null)
                         attrs.Add(new DefaultValueAttribute(prop2.DefaultType, null));
 
