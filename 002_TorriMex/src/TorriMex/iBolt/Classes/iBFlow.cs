@@ -672,11 +672,11 @@ namespace TorriMex.iBolt.Classes
 
                 // While a drag preview is drawn, the steps get preview coordinates only for Draw.
                 // Their real positions are restored after, so hit tests such as FindParent keep
-                // working. savedX/savedY come from mouseMoveStep, not from sub.
+                // working. savedX/savedY hold sub's own position.
                 if (IsMouseMoveON)
                 {
-                    savedX = MouseMoveStep.XPoint;
-                    savedY = mouseMoveStep.YPoint;
+                    savedX = sub.XPoint;
+                    savedY = sub.YPoint;
                 }
 
 
@@ -1475,9 +1475,9 @@ namespace TorriMex.iBolt.Classes
                         FlowEditorPane.ChangesListAdd(s);
                     }
 
-                    // Stays 0 when the deleted step has no children. The later siblings then
-                    // renumber from 1, starting at the deleted step's own slot.
-                    int minORangeID = 0; ;
+                    // Starts just below the deleted step's own slot. The lifted children and then
+                    // the later siblings renumber from that slot onwards.
+                    int minORangeID = deleteStep.GetSortONum - 1; ;
                     if (!isDeleteBranch)
                     {
                         IOrderedEnumerable<iBStep> ssQuery = from _QStep in deleteStep.FlowRef.StepsList where _QStep.ParentID == deleteStep.ParentID && _QStep.GetSortONum > deleteStep.GetSortONum orderby _QStep.GetSortONum select _QStep;
@@ -1499,12 +1499,12 @@ namespace TorriMex.iBolt.Classes
                         }
                         else
                         {
-                            // The children keep their own SortOrder values. This works only if
-                            // those values are above the deleted step's earlier siblings.
-                            // minORangeID holds the sort value of the last child, in ascending
-                            // order.
+                            // The children take the deleted step's slot and the ones after it,
+                            // in ascending order. minORangeID holds the sort value of the last
+                            // child.
                             tSub.ParentID = deleteStep.ParentID;
-                            minORangeID = tSub.GetSortONum;
+                            minORangeID++;
+                            tSub.StepProperties.SortOrder = minORangeID;
                         }
                     }
                     //Modify minORangeID
