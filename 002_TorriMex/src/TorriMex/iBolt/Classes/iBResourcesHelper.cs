@@ -50,6 +50,7 @@ namespace TorriMex.iBolt.Classes
                  // Listing the directory makes the server check the login. A refused login or an
                  // unreachable host comes out as a WebException thrown here.
                  FtpWebResponse response = (FtpWebResponse)request.GetResponse();    
+                 res = true;
                
 
 
