@@ -30,13 +30,12 @@ namespace TorriMex.iBolt.Component
                 int oldMethodCode = value;
                 
                 // Raises MethodCodeChanged only when an already-set nonzero code changes, so the
-                // first assignment from 0 does not fire it. With no handler attached, this path
-                // throws.
+                // first assignment from 0 does not fire it.
                 if (methodCode != oldMethodCode && methodCode != 0)
                 {
                     methodCode =  value;
                     OnPropertyChanged("MethodCode");
-                    MethodCodeChanged(this, null);
+                    if (MethodCodeChanged != null) MethodCodeChanged(this, null);
                     return;
                 }    
                 
