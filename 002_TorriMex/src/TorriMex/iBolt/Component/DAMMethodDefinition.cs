@@ -75,8 +75,7 @@ namespace TorriMex.iBolt.Component
             get { return dependentParameterID.ToString(); }
             set
             {
-                // Fills only the private field, so DependentParameterID below is not set from the
-                // XML.
+                // Fills the private field, which DependentParameterID below also reads.
                 if (value != null)
                     dependentParameterID = Utility.iBUtility.IBConvertToint(value);
                 else
@@ -85,10 +84,10 @@ namespace TorriMex.iBolt.Component
         }
 
         /// <summary>
-        /// Kept out of the XML; it is separate from the value parsed by DependentParameterIDString.
+        /// Kept out of the XML; it shares the value parsed by DependentParameterIDString.
         /// </summary>
         [XmlIgnore]
-        public int DependentParameterID { get; set; }
+        public int DependentParameterID { get { return dependentParameterID; } set { dependentParameterID = value; } }
 
         public string DependentParameterValues { get; set; }
         public string DefaultValue { get; set; }
