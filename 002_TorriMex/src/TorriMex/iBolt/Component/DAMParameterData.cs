@@ -266,6 +266,7 @@ namespace TorriMex.iBolt.Component
                 // A null selection is ignored and leaves both expressions as they were.
                 if (value != null)
                 {
+                    value = ConvertBack(value);
                     switch (this.Direction)
                     {
                         case "In":
