@@ -133,7 +133,10 @@ namespace TorriMex.iBolt.Controls
             switch (comboBox1.SelectedIndex)
             {
                 case 0:
+                    ResoursesData = NewResoursesData;
                     Save();
+                    parentWindow.DialogResult = true;
+                    parentWindow.Close();
                     break;
                 case 1:
                     // The merge and save run only when the clash dialog reports true. Otherwise
@@ -221,10 +224,22 @@ namespace TorriMex.iBolt.Controls
             foreach (var rs in NewResoursesData.ResourceElements)
             {
                 // A checked element whose ID is not in the target is copied whole, with its
-                // definitions renumbered. Everything else goes through per-definition merging,
-                // including unchecked elements with checked children.
-                if (rs.IsChecked && ResoursesData.GetResourceByID(rs.Main_Resource_ID) == null)
+                // definitions renumbered. An element the target already has goes through
+                // per-definition merging.
+                if (ResoursesData.GetResourceByID(rs.Main_Resource_ID) == null)
                 {
+                    if (!rs.IsChecked)
+                    {
+                        // An unchecked element missing from the target brings only its checked definitions.
+                        foreach (var def in rs.ResourceDefinitionList.Where(d => !d.IsChecked).ToList())
+                        {
+                            rs.ResourceDefinitionList.Remove(def);
+                        }
+                        if (rs.ResourceDefinitionList.Count == 0)
+                        {
+                            continue;
+                        }
+                    }
                     foreach (var mainDef in rs.ResourceDefinitionList)
                     {
                         mainDef.Resource_Type_ID = rs.GetLastID().ToString();
