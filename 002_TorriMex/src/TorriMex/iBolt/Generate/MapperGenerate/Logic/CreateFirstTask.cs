@@ -266,7 +266,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
                 ProgArgErrorMsg(false);
 
                 //put Type of Trace
-                AddExp.InsertExp("'txt'", "T", true);
+                AddExp.InsertExp("'txt'", "A", true);
                 ProgArgErrorMsg(false);
 
                 ProgArgErrorMsg(true);
