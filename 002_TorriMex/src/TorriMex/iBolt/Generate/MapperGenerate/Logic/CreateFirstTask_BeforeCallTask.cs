@@ -220,7 +220,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
         }
 
         /// <summary>
-        /// For XSD or IFC destinations that do not append and whose data goes to a variable with a
+        /// For XSD or IFC destinations that do not append and whose data goes to a file with a
         /// non-empty expression, this emits an unconditional Evaluate line that deletes the file
         /// the expression resolves to. Stale output therefore does not survive into the new run.
         /// </summary>
@@ -237,9 +237,10 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
                         MapperNS.Schemas.XsdNS.XSD xsdSchema = (MapperNS.Schemas.XsdNS.XSD)destTaskSchema;
                         if (xsdSchema.IsAppend == false)
                         {
-                            if (xsdSchema.DataDestination == DataDestination.Variable && xsdSchema.DataDestinationExp != "" && xsdSchema.DataDestinationExp != null)
+                            if (xsdSchema.DataDestination != DataDestination.Variable && xsdSchema.DataDestinationExp != "" && xsdSchema.DataDestinationExp != null)
                             {
-                                TorriMex.iBolt.Generate.MapperGenerate.Logic.Services.AddExp.InsertExp("FileDelete(TranslateNR(getFullPath(" + xsdSchema.DataDestinationExp + ")))", "A", false);
+                                xsdSchema.DataDestinationExpObj.setRuntimeExpression(General.DataProvider);
+                                TorriMex.iBolt.Generate.MapperGenerate.Logic.Services.AddExp.InsertExp("FileDelete(TranslateNR(getFullPath(" + xsdSchema.DataDestinationExpObj.RuntimeExpression + ")))", "A", false);
                                 CreateProg.LogicLineEvalStructSet = new LogicLineEvalStruct();
                                 CreateProg.LogicLineEvalStructSet.ConditionVal = "Y";
                                 CreateProg.LogicLineEvalStructSet.ExpressionVal = CreateProg.LastExp;
