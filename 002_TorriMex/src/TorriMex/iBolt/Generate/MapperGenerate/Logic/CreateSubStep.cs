@@ -122,10 +122,10 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic{
                 {
                     if (!string.IsNullOrEmpty(tempSubSchema.ComplexIdentifire))
                         CreateProg.TaskStructSet.HeaderDescription = tempSubSchema.ComplexIdentifire;
-                    else
+                    else if (tempSubSchema.DestinationsSchemasListCollection != null && tempSubSchema.DestinationsSchemasListCollection.Count > 0)
                     {
-                        // This assumes at least one destination. InsertSubTask checks that for
-                        // lead schemas, but nothing here checks it for child schemas.
+                        // The first destination names the task only when one exists; child schemas
+                        // may have none.
                         CreateProg.TaskStructSet.HeaderDescription = tempSubSchema.DestinationsSchemasListCollection[0].Name;
                     }
                 }
