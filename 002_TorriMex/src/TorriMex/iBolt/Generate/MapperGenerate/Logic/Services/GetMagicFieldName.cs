@@ -20,9 +20,10 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Services
                 // Accepts 1 to 26^4 (456976). Anything else returns "" without setting an error.
                 if (magicFieldNameInt > 0 && magicFieldNameInt <= (26 * 26 * 26 * 26))
                 {
-                    e = magicFieldNameInt / (26 * 26);
-                    d = (magicFieldNameInt / 26) - (e * 26);
                     remainder = (magicFieldNameInt % 26);
+                    if (remainder == 0) remainder = 26;
+                    e = (magicFieldNameInt - remainder) / (26 * 26);
+                    d = ((magicFieldNameInt - remainder) / 26) - (e * 26);
                     // Adding 64 maps 1..26 to 'A'..'Z'.
                     c = (char)(remainder + 64);
                     FieldName = c.ToString();
