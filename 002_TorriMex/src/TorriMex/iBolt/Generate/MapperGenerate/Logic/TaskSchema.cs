@@ -111,11 +111,11 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
         /// </summary>
         static void DeepInto(Mapper mapper, Field parentField, ref TaskSchema taskSchema)
         {
-            // Siblings that are not connected structs recurse under the most recently created
-            // task, not necessarily under the parent task.
+            // Siblings that are not connected structs recurse under the parent task.
             TaskSchema newTaskSchema = taskSchema;
             foreach (Field fieldSon in parentField.arrayFieldsSons)
             {
+                newTaskSchema = taskSchema;
                 if (fieldSon.nodeType == MapperNS.NodeType.Struct)
                 {
                     var connections = mapper.GetConnections(fieldSon);
