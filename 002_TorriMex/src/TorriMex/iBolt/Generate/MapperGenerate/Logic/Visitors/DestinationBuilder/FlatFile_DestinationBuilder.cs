@@ -430,8 +430,11 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.DestinationBuild
                 // 21 with Length 5 gives 25.
                 CreateProg.FormStructSet.FormEntryPropertyListWidthVal = (temp_Width_val_Positional_From + temp_Width_val_Positional_Len - 1).ToString();
 
-                CreateProg.FormIformFld = new FormIfromFldLogic(CreateProg.FormIformFldStructSet);
-                CreateProg.Form.AddFormIfromFld(CreateProg.FormIformFld);
+                if (temp_Width_val_Positional_From == 0)
+                {
+                    CreateProg.FormIformFld = new FormIfromFldLogic(CreateProg.FormIformFldStructSet);
+                    CreateProg.Form.AddFormIfromFld(CreateProg.FormIformFld);
+                }
             }
             catch (Exception e)
             {
