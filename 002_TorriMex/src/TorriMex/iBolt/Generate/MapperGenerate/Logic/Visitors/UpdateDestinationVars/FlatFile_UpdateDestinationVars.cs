@@ -44,8 +44,8 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.UpdateDestinatio
                         expStr = expStr + "'\"'" + "&" + "RepStr(";
                     }
 
-                    // BLOB and any other type add no conversion function, so the text after the
-                    // case values becomes "(id,'pic'))" with no function name in front.
+                    // BLOB and any other type have no conversion function, so such a field adds
+                    // no line to the row.
                     switch (DestinationflatFileField.MagicFieldType)
                     {
                         case MagicType.Alpha:
@@ -58,6 +58,8 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.UpdateDestinatio
                             expStr = expStr + "rTrim(Tstr"; break;
                         case MagicType.Logical:
                             expStr = expStr + "Trim(str"; break;
+                        default:
+                            return;
                     }
                     // The outer closing parenthesis ends the Trim or rTrim call opened in the
                     // switch.
