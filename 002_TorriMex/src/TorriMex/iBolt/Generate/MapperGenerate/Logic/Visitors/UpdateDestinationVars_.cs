@@ -341,9 +341,9 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors
                             }
                             break;
                         case MagicType.Logical:
-                            // Logical is true only when the trimmed, upper-cased text is 'True' or
+                            // Logical is true only when the trimmed, upper-cased text is 'TRUE' or
                             // '1'.
-                            expStr = "In(Upper(Trim(" + expStr + ")),'True','1')";
+                            expStr = "In(Upper(Trim(" + expStr + ")),'TRUE','1')";
                             break;
 
                     }
