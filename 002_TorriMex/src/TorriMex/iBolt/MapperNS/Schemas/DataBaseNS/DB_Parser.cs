@@ -4,6 +4,7 @@ using System.Data.Common;
 using System.Data.OleDb;
 using System.Data.Odbc;
 using System.Data;
+using System.Text.RegularExpressions;
 using TorriMex.iBolt.MapperNS.Schemas.FieldNS;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.Repositories;
@@ -59,10 +60,16 @@ namespace TorriMex.iBolt.MapperNS.Schemas.DataBaseNS
 			// A SELECT can only describe a source, and INSERT, UPDATE or DELETE only a
 			// destination.
 			if (SQL_Type == "SELECT" && schema.SchemaLocation == SchemaLocation.Destination)
+			{
+				Disconnect();
 				return -1;
+			}
 			
 			if ((SQL_Type == "UPDATE" || SQL_Type == "DELETE" || SQL_Type == "INSERT") && (schema.SchemaLocation == SchemaLocation.Source))
+            {
+                 Disconnect();
                  return -1;
+            }
                
 
             FieldListToShowArray = FieldListToShow.Split(',');
@@ -105,8 +112,16 @@ namespace TorriMex.iBolt.MapperNS.Schemas.DataBaseNS
             }
 
             
+            Disconnect();
             return retval;
 
+        }
+
+        private void Disconnect()
+        {
+            if (ConnectionObj != null)
+                ConnectionObj.Dispose();
+            ConnectionObj = null;
         }
 
         private string ParseSQL(string originalSQL)
@@ -216,9 +231,10 @@ namespace TorriMex.iBolt.MapperNS.Schemas.DataBaseNS
             OriginalSQL = ParseWhereClause(OriginalSQL);
 
             string upperCasedSql = OriginalSQL.ToUpper();
-            string signatureOnly = OriginalSQL.Substring(upperCasedSql.IndexOf("SET") + 4).Trim();
+            var setMatch = Regex.Match(upperCasedSql, @"\sSET\s");
+            string signatureOnly = OriginalSQL.Substring(setMatch.Index + setMatch.Length).Trim();
             // The offset 6 skips the "UPDATE" keyword.
-            TableName = OriginalSQL.Substring(6, upperCasedSql.IndexOf("SET") - 6).Trim();
+            TableName = OriginalSQL.Substring(6, setMatch.Index - 6).Trim();
             while (signatureOnly.IndexOf("=") > 0)
             {
                 fieldName = signatureOnly.Substring(0, signatureOnly.IndexOf("="));
@@ -354,6 +370,7 @@ namespace TorriMex.iBolt.MapperNS.Schemas.DataBaseNS
             pField.MagicFieldType = MagicType.Alpha;
             pField.nodeType = NodeType.Simple;
             pField.Identifier = pField.FieldName;
+            FieldCount++;
             
         }
 
