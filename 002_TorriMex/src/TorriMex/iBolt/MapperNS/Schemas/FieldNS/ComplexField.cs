@@ -52,8 +52,9 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
              {
                  if (conditionObj != null)
                  {
-                     // Each read adds another getDataProvider handler, so handlers pile up over
-                     // repeated reads.
+                     // Each read attaches the getDataProvider handler, removing any earlier copy
+                     // first so only one stays attached.
+                     conditionObj.getDataProvider -= new iBExpression.getOBJDataProvider(expressionObj_getDataProvider);
                      conditionObj.getDataProvider += new iBExpression.getOBJDataProvider(expressionObj_getDataProvider);
                      return conditionObj.DisplayExpVal;
                  }
