@@ -314,9 +314,6 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
         /// </summary>
         public FieldXSD(XmlSchemaAttribute att, Schema pSchema, XsdParser pars, Field parentNode, int levelCnt)
         {
-            // This dereferences AttributeSchemaType before the null-checked assignment two lines
-            // below.
-            this.ExternalFieldType = att.AttributeSchemaType.ToString();
             FieldName = att.Name;
             nodeType = NodeType.Attribute;
             Identifier = pars.Path + "/" + att.Name;
