@@ -201,11 +201,11 @@ namespace TorriMex.iBolt.MapperNS.Schemas.ODSNS
                 scopePos = ODSName.LastIndexOf('_');
             }
             string nameOnly = scopePos < 0 ? ODSName.Trim() : ODSName.Substring(0, scopePos).Trim();
+            string scopeOnly = scopePos < 0 ? "" : ODSName.Substring(scopePos).Trim('(', ')', '_', ' ');
             foreach (ODSRepositoryItem Odsi in list)
             {
-                // The scope is dropped, so only the name is matched; when a Global and a Local
-                // data set share a name, the first in the list wins.
-                if (Odsi.Name == nameOnly) 
+                // The name is matched, and the scope too when one is given.
+                if (Odsi.Name == nameOnly && (scopeOnly == "" || scopeOnly == (Odsi.GlobalLocal == 1 ? "Global" : "Local"))) 
                 {
                     return Odsi.GUID;
                 }
