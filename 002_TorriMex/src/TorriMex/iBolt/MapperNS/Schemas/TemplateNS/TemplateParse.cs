@@ -108,9 +108,9 @@ namespace TorriMex.iBolt.MapperNS.Schemas.TemplateNS
                         {
                             streem = streem.Substring(MGelse.Length);
                             name = streem.Substring(0, streem.IndexOf(">"));
-                            // The ELSE name pairs it with the open IF by popping it; an ELSE with
-                            // no open IF makes Pop throw. ENDIF does not pop.
-                            name = "Else(" + mgIFStackNames.Pop() + ")";
+                            // The ELSE name pairs it with the open IF on the stack; an ELSE with
+                            // no open IF makes Peek throw. ENDIF pops the open IF.
+                            name = "Else(" + mgIFStackNames.Peek() + ")";
                             streem = streem.Substring(streem.IndexOf(">"));
 
                         }
@@ -121,6 +121,8 @@ namespace TorriMex.iBolt.MapperNS.Schemas.TemplateNS
                             streem = streem.Substring(MGendIF.Length);
                             name = streem.Substring(0, streem.IndexOf(">"));
                             streem = streem.Substring(streem.IndexOf(">"));
+                            if (mgIFStackNames.Count > 0)
+                                mgIFStackNames.Pop();
                         }
                         break;
 
