@@ -406,6 +406,7 @@ namespace TorriMex.iBolt.NodeTypes.Flow
             catch (InvalidCastException ex)
             {
                 string errMsg = ex.Message;
+                throw;
             }
         }
 
