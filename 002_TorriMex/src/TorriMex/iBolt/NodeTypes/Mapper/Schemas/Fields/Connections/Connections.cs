@@ -499,6 +499,8 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.Connections {
 					throw new ArgumentNullException("Existing field or new field was not set to an instance of an object");
 				} else if (!this.connections.ContainsKey(existingField)) {
 					throw new ArgumentException("Existing field not found. Field:" + existingField);
+				} else if (this.connections.ContainsKey(newField) && !this.connections.Comparer.Equals(existingField, newField)) {
+					throw new ArgumentException("New field already exists. Field:" + newField);
 				}
 
 				List<Connection> replacedConnections;
