@@ -111,7 +111,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.Fields.MultyUpdate
             multyUpdate.Expression.getDataProvider += new TorriMex.iBolt.Classes.iBExpression.getOBJDataProvider(Expression_getDataProvider);
 
             multyUpdate.VariableExp = new TorriMex.iBolt.Classes.iBExpression();
-            multyUpdate.VariableExp.ExpectedType = MagicType.Logical;
+            multyUpdate.VariableExp.ExpectedType = MagicType.None;
             multyUpdate.VariableExp.Direction = "O";
             multyUpdate.VariableExp.DisplayExpVal = "";
             multyUpdate.VariableExp.getDataProvider += new TorriMex.iBolt.Classes.iBExpression.getOBJDataProvider(Expression_getDataProvider);
