@@ -126,9 +126,8 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.FlatFile
 
         private void DownButton_Click(object sender, RoutedEventArgs e)
         {
-            // When nothing is current the position is -1, which passes this check; Move(-1, 0)
-            // then throws.
-            if (collectionView.CurrentPosition < Collection.Count-1)
+            // When nothing is current the position is -1, and no move is made.
+            if (collectionView.CurrentPosition >= 0 && collectionView.CurrentPosition < Collection.Count-1)
             {
                 Collection.Move(collectionView.CurrentPosition, collectionView.CurrentPosition + 1);
             }
@@ -145,6 +144,10 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.FlatFile
                 var stream = new StreamReader(exampleFileTXT.Text);
                 string line = getLine(stream,LineSeperator);
                 stream.Close();
+                if (line == "")
+                {
+                    return;
+                }
 
                 // Empty entries are dropped, so "a,,b" with "," gives two columns; the list is
                 // cleared only after the header has been read and split.
