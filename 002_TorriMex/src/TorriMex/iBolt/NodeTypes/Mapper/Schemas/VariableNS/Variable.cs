@@ -90,11 +90,14 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.VariableNS
             {
                 foreach (VariableItem item in variableData.VariablesList)
                 {
-                    // Each saved GUID must still exist among the flow's variables, or the indexer
-                    // throws KeyNotFoundException. The dictionary holds the same objects as
+                    // A saved GUID that no longer exists among the flow's variables is skipped.
+                    // The dictionary holds the same objects as
                     // selectedVar, so this also marks them there.
-                    selectedVarDic[item.VarGUID].IsChecked = true;
-                    AddField(new FieldVariable(selectedVarDic[item.VarGUID], this), RootField);
+                    VariableRepositoryItem varItem;
+                    if (!selectedVarDic.TryGetValue(item.VarGUID, out varItem))
+                        continue;
+                    varItem.IsChecked = true;
+                    AddField(new FieldVariable(varItem, this), RootField);
                 } 
             }        
         }
