@@ -85,7 +85,7 @@ namespace TorriMex.iBolt.Picklist
                 picker.ShowPickList();
                 
                 // Only Select changes the value. Any other button returns the value that came in.
-                if (picker.btnPressed == ButtonPressed.Select)
+                if (picker.btnPressed == ButtonPressed.Select && picker.SelectedObject != null)
                 {
                     string retVal = ((RepositoryBaseItem)picker.SelectedObject).Name;
                     //For flow - set String
