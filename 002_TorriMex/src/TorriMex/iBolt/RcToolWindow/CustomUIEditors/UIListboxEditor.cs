@@ -168,6 +168,7 @@ namespace TorriMex.iBolt.RcToolWindow.CustomUIEditors
                         {
                             oList.ValueMember = dsValue.Value;
                         }
+                        oSelectedValue = value;
                     }
                     else
                     {
@@ -239,8 +240,12 @@ namespace TorriMex.iBolt.RcToolWindow.CustomUIEditors
 
                 CreateResourcesList(context.Instance);
                 oEditorService.DropDownControl(oList);                
-                // The text of the chosen item is the resource name. An empty choice finds no
-                // instance, so the result is null.
+                // The text of the chosen item is the resource name. An empty choice keeps the
+                // current value.
+                if (oList.SelectedIndex <= 0)
+                {
+                    return value;
+                }
                 value = GenerateResourcePropertiesList(context.Instance, oList.Text);
 
                 return value;
@@ -302,7 +307,7 @@ namespace TorriMex.iBolt.RcToolWindow.CustomUIEditors
 
 
             ResourceElement resElement =  resourceTool.GetResourceByID(dat.IFCDefinitionID.ToString());
-            iBResourceMainDef rcInfo = resElement.GetMainDefElementByRsName(resourceName);
+            iBResourceMainDef rcInfo = resElement == null ? null : resElement.GetMainDefElementByRsName(resourceName);
             if (rcInfo == null)
             {
                 return null;
