@@ -709,7 +709,12 @@ namespace TorriMex.iBolt.RcToolWindow
 
             if (propName == "Resource_Type_Name")
             {
-                ResourcesSettingsData.GetResourceByID(main_rcTypeId)[rcId].Resource_Type_Name=NewValue;
+                var res = ResourcesSettingsData.GetResourceByID(main_rcTypeId);
+                if (Equals(res.DefaultResource, res[rcId].Resource_Type_Name))
+                {
+                    res.DefaultResource = NewValue;
+                }
+                res[rcId].Resource_Type_Name=NewValue;
             }
             else if (propName == "Resource_Type_Description")
             {
