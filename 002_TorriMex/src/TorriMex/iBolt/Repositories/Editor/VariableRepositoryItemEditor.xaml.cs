@@ -153,6 +153,7 @@ namespace TorriMex.iBolt.Repositories.Editor
 
         private void addPropertyChangeEvent(VariableRepositoryItem item)
         {
+            item.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
 
             //Add the Expression Property Changed Event
@@ -160,9 +161,11 @@ namespace TorriMex.iBolt.Repositories.Editor
             {
                 // Edits inside the default-value expression report through the same handler as
                 // edits to the item itself.
+                item.DefaultValue.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
                 item.DefaultValue.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
                 // The callback reads DataProvider when it is called, so a provider assigned after
                 // this subscription is still seen.
+                item.DefaultValue.getDataProvider -= new iBExpression.getOBJDataProvider(GetDataProvider);
                 item.DefaultValue.getDataProvider += new iBExpression.getOBJDataProvider(GetDataProvider);
             }
         }
