@@ -137,8 +137,6 @@ namespace TorriMex.iBolt.Repositories.Editor
         private void addPropertyChangeEvent(IFCDefinitionRepositoryItem item)
         {
             item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
-            item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
-            item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
         }
 
         /// <summary>
