@@ -33,6 +33,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             InitializeComponent();
             LocalizeLabels();
             LoadData();
+            addNotifyChangedEvents();
             this.edtTitle.Text = (this.repositoryData.RepositoryType).ToString() + " " + iBResource.Repository;
         }
 
@@ -93,8 +94,6 @@ namespace TorriMex.iBolt.Repositories.Editor
 
         private void addPropertyChangeEvent(ErrorRepositoryItem item)
         {
-            item.PropertyChanged += item_PropertyChanged;
-            item.PropertyChanged += item_PropertyChanged;
             item.PropertyChanged += item_PropertyChanged;
         }
 
@@ -184,7 +183,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             // throws.
             iBErrorsDG.CancelRowEdit();
             listView.Filter = null;
-            if ((double)ErrorsCombo.SelectedValue != INITIAL_COMBOVALUE)
+            if (ErrorsCombo.SelectedValue != null && (double)ErrorsCombo.SelectedValue != INITIAL_COMBOVALUE)
             {
                 listView.Filter = DataGrid_Filter;
                 // Adding is enabled only while component 100 is selected; for other components
