@@ -48,6 +48,8 @@ namespace TorriMex.iBolt.Repositories.Editor
 			if (listView != null)
 			{
 				LoadData();
+				this.iBPSSDG.ItemsSource = this.listView;
+				addNotifyChangedEvents();
 			}
 		}
 
@@ -64,6 +66,7 @@ namespace TorriMex.iBolt.Repositories.Editor
 
 		private void addPropertyChangeEvent(PSSRepositoryItem item)
 		{
+			item.PropertyChanged -= new PropertyChangedEventHandler(item_PropertyChanged);
 			item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
 		}
 
