@@ -567,7 +567,11 @@ namespace TorriMex.iBolt.Repositories.Editor
                     switch ((tagVSQuerySaveResult)result)
                     {
                         case tagVSQuerySaveResult.QSR_ForceSaveAs:
-                            // Nothing to do
+                            // The query service requires a Save As, so ask the shell for one
+                            IVsUIShell saveAsShell = (IVsUIShell)this.GetService(typeof(SVsUIShell));
+                            hr = saveAsShell.SaveDocDataToFile(VSSAVEFLAGS.VSSAVE_SaveAs, this, this.fileName, out pbstrMkDocumentNew, out pfSaveCanceled);
+                            if (ErrorHandler.Failed(hr))
+                                return hr;
                             break;
 
                         case tagVSQuerySaveResult.QSR_NoSave_Cancel:
