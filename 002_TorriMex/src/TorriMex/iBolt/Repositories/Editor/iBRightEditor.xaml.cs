@@ -92,6 +92,7 @@ namespace TorriMex.iBolt.Repositories.Editor
         private void AddBtn_Click(object sender, RoutedEventArgs e)
         {
             RightRepositoryItem item = (RightRepositoryItem)repositoryData.CreateNewItem();
+            addPropertyChangeEvent(item);
             listView.AddNewItem(item);
             // Committing straight away stops the new row from staying in a pending add
             // transaction.
