@@ -78,6 +78,8 @@ namespace TorriMex.iBolt.Repositories.Editor
             if (listView != null)
             {                
                 LoadData();                
+                iBCompDG.ItemsSource = listView;
+                addNotifyChangedEvents();
             }
         }
 
@@ -100,6 +102,7 @@ namespace TorriMex.iBolt.Repositories.Editor
         }
         private void addPropertyChangeEvent(ServerRepositoryItem item)
         {
+            item.PropertyChanged -= new PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
         }
 
