@@ -59,6 +59,8 @@ namespace TorriMex.iBolt.Repositories.Editor
             if (listView != null)
             {
                 LoadData();
+                this.iBXMLTypeDG.ItemsSource = this.listView;
+                addNotifyChangedEvents();
             }
         }
 
@@ -81,6 +83,7 @@ namespace TorriMex.iBolt.Repositories.Editor
 
         private void addPropertyChangeEvent(XMLDataTypesRepositoryItem item)
         {
+            item.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
         }
 
