@@ -51,7 +51,8 @@ namespace TorriMex.iBolt.Repositories
             {
                 try
                 {
-                    udsField.Build(dataProvider);
+                    if (!udsField.Build(dataProvider))
+                        return false;
                 }
                 catch (Exception ex)
                 {
