@@ -382,9 +382,12 @@ namespace TorriMex.iBolt.ScreenBuilder
                 // FindName; a missing name makes ctrl null.
                 if (args != null)
                 {
-                    var ctrl = this.FindName(args.CtrlID);
-                    (ctrl as Control).Focusable = true;
-                    (ctrl as Control).Focus();
+                    var ctrl = this.FindName(args.CtrlID) as Control;
+                    if (ctrl != null)
+                    {
+                        ctrl.Focusable = true;
+                        ctrl.Focus();
+                    }
                 }
 
                 System.Windows.Interop.WindowInteropHelper window = new System.Windows.Interop.WindowInteropHelper(new System.Windows.Window());
