@@ -21,6 +21,7 @@ namespace TorriMex.iBolt.Services
         private iBExpression _ConvFileExp;
         private string _TableName;
         private string _Scope;        
+        private string _FileName;
         private iBStep stepRef;
         public int ID
         {
@@ -169,9 +170,9 @@ namespace TorriMex.iBolt.Services
             set 
             {
                 if (value != null)
-                    this.FileName = value;
+                    this._FileName = value;
                 else
-                    this.FileName = "";
+                    this._FileName = "";
             }
         }
     }
