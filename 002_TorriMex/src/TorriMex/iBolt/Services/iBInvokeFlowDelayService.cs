@@ -78,7 +78,7 @@ namespace TorriMex.iBolt.Services
         public void SetBPID()
         {
             //Set BPID accord to FlowID serializing.
-            if (flowInfo.FlowID.ExpressionVal != string.Empty && flowInfo.FlowID.DataProvider != null)
+            if (flowInfo != null && flowInfo.FlowID != null && flowInfo.FlowID.ExpressionVal != string.Empty && flowInfo.FlowID.DataProvider != null)
             {
                 FlowListDataProvider flowProvider = new FlowListDataProvider(flowInfo.FlowID.DataProvider);
                 // The ID given back for the expression is converted to double because the BPID
