@@ -95,7 +95,7 @@ namespace TorriMex.iBolt.Services
         public void SetBPID()
         {
             //Set BPID accord to FlowID serializing.
-            if (flowInfo.FlowID.ExpressionVal != string.Empty && flowInfo.FlowID.DataProvider != null)
+            if (flowInfo != null && flowInfo.FlowID != null && flowInfo.FlowID.ExpressionVal != string.Empty && flowInfo.FlowID.DataProvider != null)
             {
                 FlowListDataProvider flowProvider = new FlowListDataProvider(flowInfo.FlowID.DataProvider);
                 double fid = Convert.ToDouble(flowProvider.GetExpressionFlowID(flowInfo.FlowID.ExpressionVal));
