@@ -65,8 +65,8 @@ namespace TorriMex.iBolt.Services
                 //for batch mode - we dont want to access the DB to retrieve flow details (for performance)
                 if (!iBGlobalFactory.batchProcessON(Thread.CurrentThread))
                 {
-                    // SetBPID reads flowInfo.FlowID without a null check, so it relies on flowInfo
-                    // and its FlowID existing before serialisation.
+                    // SetBPID skips the lookup when flowInfo or its FlowID has not been created
+                    // before serialisation.
                     SetBPID(); 
                 }
 
@@ -129,7 +129,7 @@ namespace TorriMex.iBolt.Services
         public void SetBPID()
         {
             //in order to validate (compile) the flow ID that the developer inserted, we need to also save the BPID (related BP table)
-            if ((flowInfo.FlowID.ExpressionVal != string.Empty) && (flowInfo.FlowID.DataProvider != null))
+            if ((flowInfo != null) && (flowInfo.FlowID != null) && (flowInfo.FlowID.ExpressionVal != string.Empty) && (flowInfo.FlowID.DataProvider != null))
             {
                 FlowListDataProvider flowListDataProvider = new FlowListDataProvider(flowInfo.FlowID.DataProvider);
                 double flwID = Convert.ToDouble(flowListDataProvider.GetExpressionFlowID(flowInfo.FlowID.ExpressionVal));
