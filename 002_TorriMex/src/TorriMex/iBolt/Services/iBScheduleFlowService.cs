@@ -133,7 +133,7 @@ namespace TorriMex.iBolt.Services
         {
             // An empty ExpressionVal means no flow is chosen, and BPID is then left unchanged. It
             // is also left unchanged when there is no data provider.
-            if (this.flowInfo.FlowID.ExpressionVal != string.Empty)
+            if (this.flowInfo != null && this.flowInfo.FlowID.ExpressionVal != string.Empty)
             {
                 if (this.flowInfo.FlowID.DataProvider != null)
                 {
