@@ -219,11 +219,11 @@ namespace TorriMex.iBolt.Triggers
         [XmlElement("Mandatory")]
         public string Mandatory
         {
-            // Only "0" reads as No; every other value, null included, reads as Yes. After a save,
+            // "0" and "No" read as No; every other value, null included, reads as Yes. After a save,
             // the file holds Yes or No rather than the stored flag.
             get
             {
-                if (_mandatory == "0")
+                if (_mandatory == "0" || _mandatory == "No")
                 {
                     return "No";
                 }
@@ -266,6 +266,10 @@ namespace TorriMex.iBolt.Triggers
         public MagicType DataTypeFormat(string dataType)
         {
             MagicType convertedDataType = MagicType.None;
+            if (dataType == MagicType.None.ToString())
+            {
+                return convertedDataType;
+            }
             switch (dataType.ToString().Substring(0, 1))
             {
                 case "A":
