@@ -230,7 +230,7 @@ namespace TorriMex.iBolt.Triggers
             }
             set
             {
-                _dataType = DataTypeFormat(value);
+                _dataType = value == "None" ? MagicType.None : DataTypeFormat(value);
                 OnPropertyChanged("DataType");
             }
         }
@@ -293,12 +293,12 @@ namespace TorriMex.iBolt.Triggers
         [XmlElement("Mandatory")]
         public string Mandatory
         {
-            // Only the exact string "0" reads as No. Anything else, including null, empty or "No",
+            // Only the exact strings "0" and "No" read as No. Anything else, including null or empty,
             // reads as Yes. Because the getter returns Yes/No, a saved file stores that text
             // rather than the original flag.
             get
             {
-                if (_mandatory == "0")
+                if (_mandatory == "0" || _mandatory == "No")
                 {
                     return "No";
                 }
