@@ -812,9 +812,9 @@ using TorriMex.iBolt.Utils;
              Dictionary<string, string> logDic = GetLogNamesDicExt(iniFile);
              string regPattern = "%[A-Za-z0-9.]+%";
              Regex r = new Regex(regPattern);
-             // The key must exist in the section, or the dictionary lookup throws
-             // KeyNotFoundException.
-             string regex = logDic[key];
+             // The value is read from the given section, or defaultValue when the key is
+             // absent.
+             string regex = GetIniFileString(iniFile, category, key, defaultValue);
              string res = regex;
 
              // Only tokens of the form %name% are matched, where name is letters, digits and dots.
