@@ -117,10 +117,10 @@ namespace TorriMex.iBolt.Utils
                   if (iBUtilsParse.UseWildards)
                   {
                       // In wildcard mode, * matches any run of word characters and ? matches one.
-                      // Other regex metacharacters are not escaped, so they keep their regex
-                      // meaning. For example, "ab*" becomes \bab\w*\b.
-                      regExString = regExString.Replace("*", @"\w*");
-                      regExString = regExString.Replace("?", @"\w");
+                      // Other regex metacharacters are escaped, so they match literally.
+                      // For example, "ab*" becomes \bab\w*\b.
+                      regExString = Regex.Escape(regExString).Replace(@"\*", @"\w*");
+                      regExString = regExString.Replace(@"\?", @"\w");
                       regExString = string.Format("{0}{1}{0}", @"\b", regExString);
                   }
                   else
