@@ -326,8 +326,8 @@ namespace TorriMex.iBolt.Utils
            Tempdata.DataPropertyName = string.IsNullOrEmpty(_propertyName) ? propertyName : _propertyName + "." + propertyName;
            // The control name recorded when the nested descent started takes precedence over the
            // property's own attribute value.
-           Tempdata.ControlName = string.IsNullOrEmpty(_XAMLControlName) ? myatr.ControlName : _XAMLControlName;
-           Tempdata.GUIClassType = myatr.GUIClassType;
+           Tempdata.ControlName = string.IsNullOrEmpty(_XAMLControlName) ? (myatr == null ? null : myatr.ControlName) : _XAMLControlName;
+           Tempdata.GUIClassType = myatr == null ? null : myatr.GUIClassType;
            Tempdata.LabelName = LabelName;
            // The text of string values is always kept. Other values are kept only when
            // GUIClassType is set.
@@ -372,6 +372,8 @@ namespace TorriMex.iBolt.Utils
            else
            {
                _propertyName = "";
+               _XAMLControlName = null;
+               _GUIClassType = null;
            }
        }
 
