@@ -50,14 +50,18 @@ namespace TorriMex.iBolt.Utils
         }
 
         /// <summary>
-        /// e.Source is expected to be a MenuItem tagged with a TreeViewItem. A double-click
-        /// anywhere else makes mi null and throws.
+        /// e.Source may be a MenuItem tagged with a TreeViewItem; otherwise the selected tree
+        /// item is used. Without either, nothing happens.
         /// </summary>
         void ToolsBrowser_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
            
             MenuItem mi = e.Source as MenuItem;
-            TreeViewItem data = mi.Tag as TreeViewItem;
+            TreeViewItem data = (mi != null ? mi.Tag : ToolsBrowser.SelectedItem) as TreeViewItem;
+            if (data == null)
+            {
+                return;
+            }
             TreeViewItem Item = data;
             
             bool isParentRetrieved = false;
@@ -66,8 +70,7 @@ namespace TorriMex.iBolt.Utils
             _movetoData.Add(data.Tag as iBUtilsData);
             
             // Climbs from the clicked node to its step result, collecting the path from leaf to
-            // root. If no ancestor holds an iBUtilsResult, Item becomes null and the loop never
-            // ends.
+            // root. If no ancestor holds an iBUtilsResult, Item becomes null and nothing is done.
             while (!isParentRetrieved)
             {
                 ///get Selected Item
@@ -86,6 +89,10 @@ namespace TorriMex.iBolt.Utils
                             _movetoData.Add(Item.Tag as iBUtilsData);
                         }
                     }
+                }
+                else
+                {
+                    return;
                 }
             }
 
