@@ -35,7 +35,7 @@ namespace TorriMex.iBolt.Utils
         /// </summary>
         void ToolsBrowser_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            if (e.ChangedButton == MouseButton.Right)
+            if (e.ChangedButton == MouseButton.Right && e.Source is TreeViewItem)
             {
                 TreeViewItem data = e.Source as TreeViewItem;
                 var _result = data.Tag;
