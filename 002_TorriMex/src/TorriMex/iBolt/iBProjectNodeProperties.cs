@@ -317,8 +317,8 @@ namespace TorriMex.iBolt
 			set
 			{
 				// The type is stored before DynamicReadonlySecurity runs, so the clear that
-				// follows cannot undo it. None and Internal both lock and clear the security
-				// fields; only LDAP unlocks them. A string matching none of the three changes
+				// follows cannot undo it. None locks and clears the security
+				// fields; Internal and LDAP unlock them. A string matching none of the three changes
 				// nothing.
 				if (value == Resources.iBResource.None)
 				{
@@ -328,7 +328,7 @@ namespace TorriMex.iBolt
 				else if (value == Resources.iBResource.Internal)
 				{
 					ProjPropertyData.SecurityInfo.Type = 1;
-					DynamicReadonlySecurity(false);
+					DynamicReadonlySecurity(true);
 				}
 				else if (value == Resources.iBResource.LDAP)
 				{
@@ -438,12 +438,14 @@ namespace TorriMex.iBolt
 		{
 			get
 			{
-				// This value lives only in this object, not in ProjPropertyData.
+				// The field only mirrors the stored audit trail mode; it is read again on every get.
+				_auditTrailMode = (AuditTrail)ProjPropertyData.SecurityInfo.AuditTrail;
 				return _auditTrailMode;
 			}
 			set
 			{
 				_auditTrailMode = value;
+				ProjPropertyData.SecurityInfo.AuditTrail = (int)value;
 			}
 		}
 		#endregion
