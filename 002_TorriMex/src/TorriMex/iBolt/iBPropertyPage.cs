@@ -168,14 +168,17 @@ namespace TorriMex.iBolt
             // Order matters: the control is created, subclass Initialize builds the UI, the window
             // is reparented into the host, and only then FillProperties loads values into the
             // controls.
-            Initialize();
+            // A page activated again after Deactivate keeps the controls it built; only its window
+            // is created again.
+            if (this.Controls.Count == 0)
+                Initialize();
 			NativeMethods.SetParent(this.Handle, hWndParent);
 			FillProperties();
 		}
 
         void IPropertyPage.Deactivate()
         {
-			base.Dispose();
+			this.DestroyHandle();
         }
 
         void IPropertyPage.GetPageInfo(PROPPAGEINFO[] pPageInfo)
@@ -253,7 +256,7 @@ namespace TorriMex.iBolt
 
                     if (uniqueConfigs.Count > 0)
                     {
-                        if (_projectConfigs == null)
+                        if (_projectConfigs == null || _projectConfigs.Length != uniqueConfigs.Count)
                             _projectConfigs = new ProjectConfig[uniqueConfigs.Keys.Count];
 
                         uniqueConfigs.Values.CopyTo(_projectConfigs, 0);
