@@ -13,8 +13,8 @@ namespace TorriMex.iBolt.test
     public class iBErrorProvider : ErrorListProvider, IVsTaskProvider2, IVsTaskProvider, IVsErrorList
     {
         /// <summary>
-        /// Set only inside VsTaskList; BringToFront and ForceShowErrors dereference it and throw if
-        /// VsTaskList was never read.
+        /// Set inside VsTaskList; BringToFront and ForceShowErrors fetch the service themselves when
+        /// it is not set yet.
         /// </summary>
         private IVsErrorList errorList;
         private IVsTaskList taskList;
@@ -75,13 +75,23 @@ namespace TorriMex.iBolt.test
 
         public int BringToFront()
         {
-            errorList.BringToFront();
+            IVsErrorList list = errorList ?? GetService(typeof(SVsErrorList)) as IVsErrorList;
+            if (list == null)
+            {
+                return VSConstants.E_FAIL;
+            }
+            list.BringToFront();
             return 0;
         }
 
         public int ForceShowErrors()
         {
-            errorList.ForceShowErrors();
+            IVsErrorList list = errorList ?? GetService(typeof(SVsErrorList)) as IVsErrorList;
+            if (list == null)
+            {
+                return VSConstants.E_FAIL;
+            }
+            list.ForceShowErrors();
             return 0;
         }
 
