@@ -72,7 +72,7 @@ namespace ibDataMapperGenerate.Classes.CreateUniPaas
             ColumnTypeUniPaas.PropertyList.model = "FIELD";
             ColumnTypeUniPaas.PropertyList.Definition.val = "2";
 
-            if (fldStructGet.IsNullAllowed)
+            if (fldStructGet.IsNotBlob && fldStructGet.IsNullAllowed)
             {
                 ColumnTypeUniPaas.PropertyList.NullAllowed.val = "Y";
             }
