@@ -70,9 +70,9 @@ namespace ibDataMapperGenerate.Classes.CreateUniPaas
                     ArgumentsTypeArgumentUniPaas.Var.val = logicLineCallTaskArgStructGet.VariableVal;
             }
 
-            // Unlike Var, this is not guarded by IsNotSkip; with a skipped argument Expression was
-            // never allocated, so a nonzero ExpressionVal would dereference null.
-            if (logicLineCallTaskArgStructGet.ExpressionVal != 0)
+            // Like Var, this is guarded by IsNotSkip; with a skipped argument Expression was
+            // never allocated.
+            if (logicLineCallTaskArgStructGet.IsNotSkip && logicLineCallTaskArgStructGet.ExpressionVal != 0)
             {
                 ArgumentsTypeArgumentUniPaas.Expression.val = logicLineCallTaskArgStructGet.ExpressionVal;
                 ArgumentsTypeArgumentUniPaas.Expression.valSpecified = true;
