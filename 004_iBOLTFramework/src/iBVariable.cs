@@ -168,8 +168,8 @@ namespace iBOLT.Framework
 					ibo = null;
 					break;
 				case "Logical":
-					// A null logical value makes this cast throw instead of returning null.
-					valString = ((bool) mValLogical) ? "1" : "0";
+					// A null logical value yields null, like the other null types.
+					valString = mValLogical.HasValue ? (mValLogical.Value ? "1" : "0") : null;
 					break;
 			}
 
