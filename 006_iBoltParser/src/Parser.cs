@@ -1831,8 +1831,9 @@ namespace iBoltParser
                 catch (NullReferenceException e)
                 {
                     // Only a null reference, such as a lookup returning no result array, is caught
-                    // here; the loop then runs again from the same position.
+                    // here; the search then skips past the closing tag, leaving the token untouched.
                     System.Windows.MessageBox.Show("Exception while Manipulation Development Expression " + e.Source + ":" + e.StackTrace);
+                    postion = devExp.IndexOf(ExpressionTag, postionn + 1);
                 }
 
             }
