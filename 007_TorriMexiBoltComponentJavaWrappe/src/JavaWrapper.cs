@@ -21,7 +21,7 @@ namespace TorriMex.iBolt.Component.JavaWrapper
         }
 
         /// <summary>
-        /// Native faults are swallowed, so a failed construction goes unnoticed until a later call.
+        /// Native faults are passed on to the caller.
         /// </summary>
         public void CreateConstractor(string ClassPath, string methodSignature, object[] variableArgs)             
         { 
@@ -31,6 +31,7 @@ namespace TorriMex.iBolt.Component.JavaWrapper
             }
             catch (SEHException)
             {
+                throw;
             }   
         
         }
@@ -51,22 +52,24 @@ namespace TorriMex.iBolt.Component.JavaWrapper
             try
             {
                 // The bridge is assigned before the JVM starts, so it exists even when iniJvm
-                // fails; any failure here is swallowed and the caller gets no signal.
+                // fails; any failure here is passed on to the caller.
                 JavaBridge = new JavaCaller();
                 JavaCaller.iniJvm(path);
             }
             catch (SEHException)
             {
+                throw;
             }
             catch (Exception)
             {
+                throw;
             }
 
         }
 
         /// <summary>
-        /// Returns null both when the native call faults and possibly for a Java void or null
-        /// result, so callers cannot tell them apart.
+        /// Returns null possibly for a Java void or null result; a native fault is passed on
+        /// to the caller.
         /// </summary>
         public object CallJMethod(string methodName, string methodSignature, params object[] variableArgs)
         {
@@ -76,7 +79,7 @@ namespace TorriMex.iBolt.Component.JavaWrapper
             }
             catch (SEHException)
             {
-                return null;
+                throw;
             }
         }
     }
