@@ -145,10 +145,12 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
                 CreateProg.Form.UpdateObj(CreateProg.FormStructSet);
                 CreateProg.Task.AddForm(CreateProg.Form);
                 // For delimited files this adds the single whole-record field prepared in
-                // InsertIForm; for positional files it adds the last positional field's struct a
-                // second time.
-                CreateProg.FormIformFld = new FormIfromFldLogic(CreateProg.FormIformFldStructSet);
-                CreateProg.Form.AddFormIfromFld(CreateProg.FormIformFld);
+                // InsertIForm; positional files already added each of their fields.
+                if (schema.Delimited_Positional != Delimited_Positional.Positional || tempWidthValPositionalFrom == 0)
+                {
+                    CreateProg.FormIformFld = new FormIfromFldLogic(CreateProg.FormIformFldStructSet);
+                    CreateProg.Form.AddFormIfromFld(CreateProg.FormIformFld);
+                }
 
 
             }
