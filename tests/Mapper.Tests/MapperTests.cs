@@ -347,5 +347,29 @@ namespace Mapper.Tests
             ((ComplexField)sourceRoot).maxInstance = 1;
             Assert.Equal(ConnectionErrors.Source_Complex_Single, ConnectionsValidator.CanDrag(sourceRoot));
         }
+
+        /// <summary>A positional form holds each field once; the 26th variable is named Z.</summary>
+        [Fact]
+        public void PositionalForms_HoldEachFieldOnceAndNameTheTwentySixthZ()
+        {
+            string[] names = Enumerable.Range(1, 12).Select(i => "F" + i).ToArray();
+            string log;
+            string export = Generate(FlatFileSchema(names), FlatFileSchema(names), ConnectSons, out log);
+            string[] columns = System.Text.RegularExpressions.Regex.Matches(export, "<Data Column=\"(\\w+)\"/>").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(columns.Distinct(), columns);
+            Assert.Contains("<Data Column=\"Z\"/>", export);
+            Assert.DoesNotContain("@", export);
+        }
+
+        /// <summary>Alpha text mapped to a Logical field is compared upper-cased with 'TRUE'.</summary>
+        [Fact]
+        public void AlphaToLogical_ComparesWithUpperCaseTrue()
+        {
+            FlatFile destination = FlatFileSchema("Flag");
+            destination.FlatFileData.FflatFileLineList[0].Type = MagicType.Logical;
+            string log;
+            string export = Generate(FlatFileSchema("Id"), destination, Connect("Id", "Flag"), out log);
+            Assert.Contains("In(Upper(Trim(C)),'TRUE','1')", export);
+        }
     }
 }
