@@ -63,8 +63,9 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
             {
                 if (filterObj != null)
                 {
-                    // The handler is attached again on every read, so repeated reads add repeated
-                    // subscriptions to the same expression.
+                    // Each read attaches the handler, removing any earlier copy first so only one
+                    // stays attached.
+                    filterObj.getDataProvider -= new iBExpression.getOBJDataProvider(expressionObj_getDataProvider);
                     filterObj.getDataProvider += new iBExpression.getOBJDataProvider(expressionObj_getDataProvider);
                     return filterObj.DisplayExpVal;
                 }
@@ -261,9 +262,10 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
             {
 
                 // Mirrors the Filter getter on the complex field. The handler is reattached on
-                // every read.
+                // every read, replacing any earlier copy.
                 if (conditionObj != null)
                 {
+                    conditionObj.getDataProvider -= new iBExpression.getOBJDataProvider(expressionObj_getDataProvider);
                     conditionObj.getDataProvider += new iBExpression.getOBJDataProvider(expressionObj_getDataProvider);
                     return conditionObj.DisplayExpVal;
                 }
