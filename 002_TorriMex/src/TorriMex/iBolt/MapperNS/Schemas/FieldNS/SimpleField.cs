@@ -75,10 +75,11 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FieldNS
          {
              get
              {
-                 // Each read adds another handler to getDataProvider, so repeated reads stack
-                 // duplicate subscriptions.
+                 // Each read attaches the getDataProvider handler, removing any earlier copy
+                 // first so only one stays attached.
                  if (expressionObj != null)
                  {
+                     expressionObj.getDataProvider -= new iBExpression.getOBJDataProvider(expressionObj_getDataProvider);
                      expressionObj.getDataProvider += new iBExpression.getOBJDataProvider(expressionObj_getDataProvider);
                      return expressionObj.DisplayExpVal;
                  }
