@@ -118,8 +118,9 @@ namespace TorriMex.iBolt.MapperNS.Schemas.FlatFileNS
         {
             get
             {
-                // A handler is added on every read, so repeated reads attach the same provider
-                // more than once.
+                // Each read attaches the provider, removing any earlier copy first so only one
+                // stays attached.
+                FlatFileData.DataExp.getDataProvider -= new iBExpression.getOBJDataProvider(DataExp_getDataProvider);
                 FlatFileData.DataExp.getDataProvider += new iBExpression.getOBJDataProvider(DataExp_getDataProvider);
                 return FlatFileData.DataExp.DisplayExpVal;
             }
