@@ -47,10 +47,11 @@ namespace TorriMex.iBolt.MapperNS.Schemas.TemplateNS
         [TorriMex.iBolt.ExpressionAssistor.ExpectedType(MagicType.Alpha)]
         public string DataDestinationExp
         {
-            // A new handler is attached on every read, so the expression's provider event gains
-            // one more subscriber each time.
+            // Each read attaches the handler, removing any earlier copy first so only one stays
+            // attached.
             get 
             { 
+                templateData.DataExp.getDataProvider -=  new iBExpression.getOBJDataProvider(DataExp_getDataProvider);
                 templateData.DataExp.getDataProvider +=  new iBExpression.getOBJDataProvider(DataExp_getDataProvider);
                 return templateData.DataExp.ExpressionVal; 
             }
