@@ -76,7 +76,9 @@ namespace TorriMex.iBolt.MapperNS.Schemas.XsdNS
         {
             get
             {
-                // A handler is attached on every read, so repeated reads keep adding handlers.
+                // Each read attaches the handler, removing any earlier copy first so only one
+                // stays attached.
+                xsdData.DataExp.getDataProvider -= new TorriMex.iBolt.Classes.iBExpression.getOBJDataProvider(DataExp_getDataProvider);
                 xsdData.DataExp.getDataProvider += new TorriMex.iBolt.Classes.iBExpression.getOBJDataProvider(DataExp_getDataProvider);
                 return xsdData.DataExp.ExpressionVal;
             }
