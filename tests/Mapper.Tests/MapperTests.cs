@@ -267,6 +267,35 @@ namespace Mapper.Tests
             Assert.Contains("Translatenr(' customer FROM orders')", export);
             // Disconnect adds the source's database entry to IB_DBDSCNCT after the call.
             Assert.Contains("IB_DBDSCNCT')&amp;'@'&amp;'SourceDB_1_2_7_1 ')", export);
+            // A destination's INSERT names each field after its column, in order.
+            DataBase destination = new DataBase { DBResource = "Sales", Statement = "INSERT INTO orders (id,customer)", SchemaLocation = SchemaLocation.Destination };
+            source.MapperParent.AddSchema(destination);
+            destination.BuildFields();
+            Assert.Equal(new[] { "id", "customer" }, destination.RootField.arrayFieldsSons.Select(f => f.FieldName));
+        }
+
+        /// <summary>An ELSE after a closed inner IF belongs to the outer IF.</summary>
+        [Fact]
+        public void Template_PairsEachElseWithItsOpenIf()
+        {
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "if.tpl"), "<!$MGIF_Paid><!$MGIF_Late><!$MGENDIF><!$MGELSE><!$MGENDIF>");
+            Template template = new Template { TemplateFile = Path.Combine(dir, "if.tpl") };
+            template.BuildFields();
+            Assert.Equal(new[] { "Paid", "Late", "Else(Paid)" }, template.RootField.arrayFieldsSons.Select(f => f.FieldName));
+        }
+
+        /// <summary>A saved variable that the flow no longer has is left out.</summary>
+        [Fact]
+        public void Variables_LeaveOutAVariableTheFlowNoLongerHas()
+        {
+            TorriMex.iBolt.MapperNS.Mapper mapper = new TorriMex.iBolt.MapperNS.Mapper(Path.Combine(dir, "m.xml"), new iBMapperData(new iBStepData(), Project(), Path.Combine(dir, "f.flw"), 1));
+            Variable variables = new Variable();
+            variables.variableData.VariablesList.Add(new VariableItem(Guid.Empty.ToString()));
+            variables.variableData.VariablesList.Add(new VariableItem(VarGuid));
+            mapper.AddSchema(variables);
+            variables.BuildFields();
+            Assert.Equal("F.OrderID", variables.RootField.arrayFieldsSons.Single().FieldName);
         }
 
         /// <summary>
