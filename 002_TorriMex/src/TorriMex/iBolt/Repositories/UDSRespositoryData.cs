@@ -107,7 +107,8 @@ namespace TorriMex.iBolt.Repositories
             {
                 foreach (RepositoryBaseItem udsBaseItem in this.RepositoryList)
                 {
-                    (udsBaseItem as UDSRepositoryItem).Build(dataProvider);
+                    if (!(udsBaseItem as UDSRepositoryItem).Build(dataProvider))
+                        return false;
                 }
             }
             catch (Exception ex)
