@@ -39,8 +39,6 @@ namespace TorriMex.iBolt.Repositories.Editor
             LocalizeLabels();
             LoadData();
             edtTitle.Text = repositoryData.RepositoryType.ToString() + " " + iBResource.Repository;
-            // Handlers are attached once here rather than in LoadData, so Refresh rebinds the view
-            // without subscribing the items again.
             addNotifyChangedEvents();
         }
                 
@@ -94,6 +92,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             if (listView != null)
             {
                 LoadData();
+                addNotifyChangedEvents();
             }
         }
         /// <summary>
@@ -136,6 +135,7 @@ namespace TorriMex.iBolt.Repositories.Editor
         /// <param name="item"></param>
         private void addPropertyChangeEvent(IFCDefinitionRepositoryItem item)
         {
+            item.PropertyChanged -= new PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
         }
 
