@@ -78,6 +78,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             if (listView != null)
             {
                 LoadData();
+                addNotifyChangedEvents();
             }
         }
 
@@ -94,6 +95,7 @@ namespace TorriMex.iBolt.Repositories.Editor
 
         private void addPropertyChangeEvent(ErrorRepositoryItem item)
         {
+            item.PropertyChanged -= item_PropertyChanged;
             item.PropertyChanged += item_PropertyChanged;
         }
 
@@ -157,6 +159,7 @@ namespace TorriMex.iBolt.Repositories.Editor
         private void AddBtn_Click(object sender, RoutedEventArgs e)
         {
             ErrorRepositoryItem item = (ErrorRepositoryItem)repositoryData.CreateNewItem();
+            addPropertyChangeEvent(item);
             // CommitNew ends the add transaction; while the view is still adding, a later filter
             // change throws.
             listView.AddNewItem(item);
