@@ -63,6 +63,8 @@ namespace TorriMex.iBolt.Repositories.Editor
             if (listView != null)
             {                
                 LoadData();                
+                iBRightsDG.ItemsSource = listView;
+                addNotifyChangedEvents();
             }
         }
 
@@ -80,7 +82,7 @@ namespace TorriMex.iBolt.Repositories.Editor
         }
         private void addPropertyChangeEvent(RightRepositoryItem item)
         {
-            item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
+            item.PropertyChanged -= new PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
         }
 
