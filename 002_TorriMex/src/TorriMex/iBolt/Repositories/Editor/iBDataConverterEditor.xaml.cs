@@ -114,6 +114,7 @@ namespace TorriMex.iBolt.Repositories.Editor
         /// <param name="item"></param>
         private void addPropertyChangeEvent(ConverterRepositoryItem item)
         {
+            item.PropertyChanged -= new PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
         }
         /// <summary>
