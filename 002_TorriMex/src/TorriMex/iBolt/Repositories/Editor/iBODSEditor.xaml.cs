@@ -26,7 +26,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             
         }
         /// <summary>
-        /// Existing items are subscribed once here; items added later are subscribed in
+        /// Existing items are subscribed here and by Refresh; items added later are subscribed in
         /// AddBtn_Click.
         /// </summary>
         public iBODSEditor(RepositoryData repoData)
@@ -45,6 +45,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             if (listView != null)
             {
                 LoadData();
+                addNotifyChangedEvents();
             }
         }
 
@@ -78,6 +79,7 @@ namespace TorriMex.iBolt.Repositories.Editor
 
         private void addPropertyChangeEvent(ODSRepositoryItem item)
         {
+            item.PropertyChanged -= new PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
         }
 
