@@ -74,6 +74,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             if (_listview != null)
             {
                 LoadData();
+                addNotifyChangedEvents();
             }
         }
 
@@ -93,8 +94,7 @@ namespace TorriMex.iBolt.Repositories.Editor
 
         private void addPropertyChangeEvent(ApplicationRepositoryItem item)
         {
-            item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
-            item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
+            item.PropertyChanged -= new PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
         }
         private void item_PropertyChanged(object sender, PropertyChangedEventArgs e)
