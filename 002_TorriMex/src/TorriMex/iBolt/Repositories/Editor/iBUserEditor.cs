@@ -76,6 +76,8 @@ namespace TorriMex.iBolt.Repositories.Editor
             if (listView != null)
             {
                 LoadData();
+                iBUserDG.ItemsSource = listView;
+                addNotifyChangedEvents();
             }
         }
 
@@ -96,8 +98,7 @@ namespace TorriMex.iBolt.Repositories.Editor
 
         private void addPropertyChangeEvent(UserRepositoryItem item)
         {
-            item.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
-            item.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
+            item.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
         }
 
@@ -120,6 +121,7 @@ namespace TorriMex.iBolt.Repositories.Editor
         private void AddBtn_Click(object sender, RoutedEventArgs e)
         {
             UserRepositoryItem newRecord = (UserRepositoryItem)repositoryData.CreateNewItem();
+            addPropertyChangeEvent(newRecord);
             listView.AddNewItem(newRecord);
             listView.CommitNew();
             base.OnDataChanged(sender, e);
