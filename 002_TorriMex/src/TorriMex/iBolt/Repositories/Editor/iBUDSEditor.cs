@@ -179,6 +179,7 @@ namespace TorriMex.iBolt.Repositories.Editor
 
         private void addPropertyChangeEvent(UDSRepositoryItem item)
         {
+            item.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
             item.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
 
             if (item != null)
@@ -195,10 +196,12 @@ namespace TorriMex.iBolt.Repositories.Editor
             {
                 foreach (UDSRepositoryField field in item.UDSFieldList)
                 {
+                    field.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
                     field.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(item_PropertyChanged);
 
                     // The expression asks for the provider when it needs it, so a DataProvider set
                     // after loading is still seen.
+                    field.DefaultValue.getDataProvider -= new iBExpression.getOBJDataProvider(GetDataProvider);
                     field.DefaultValue.getDataProvider += new iBExpression.getOBJDataProvider(GetDataProvider);
 
                 }
