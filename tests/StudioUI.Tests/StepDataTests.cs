@@ -104,5 +104,23 @@ namespace StudioUI.Tests
             both.DisplayParamValue = "8";
             Assert.Equal("8", both.Out_Expression.ExpressionVal);
         }
+
+        [Fact]
+        public void ComponentParameterKeepsTheDependencyOfItsDefinitionsFile()
+        {
+            iBConstants.SetWorkingDirectory(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            // The step's definitions file as iBStepData.GetMethodDefinitions reads it.
+            iBComponentStepIDD definitions = iBUtility.FromXmlString<iBComponentStepIDD>("<Methods><Method><Code>1</Code><PublicName>Open</PublicName>"
+                + "<Parameter><ID>1</ID><Name>Mode</Name><Type>A</Type><InOut>I</InOut><ValueSelectionType>EA</ValueSelectionType></Parameter>"
+                + "<Parameter><ID>2</ID><Name>File</Name><Type>A</Type><InOut>I</InOut><ValueSelectionType>EA</ValueSelectionType>"
+                + "<DependentParameterID>1</DependentParameterID></Parameter></Method></Methods>");
+            iBStepConfigInfo config = new iBStepConfigInfo() { MethodDefinitions = definitions };
+            DAMViewModel view = new DAMViewModel(config, null, null);
+            view.AddNewMethod();
+            view.SaveConfigDataData();
+
+            DAMConfigData saved = iBUtility.FromXml<DAMConfigData>(config.ConfigXML, false);
+            Assert.Equal(1, saved.MethodsList.Single().ParametersList.Single(p => p.ParameterID == 2).DependentParameterID);
+        }
     }
 }
