@@ -54,6 +54,23 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void HttpOptionalArgumentWithoutTypeRoundTripsThroughTheStep()
+        {
+            // The HTTP screen copies the service's arguments into the operation and saves it (HTTPTrigger.SaveChanges).
+            iBStepData step = new iBStepData() { StepType = StepType.Component };
+            XmlNode screenData = new iBStepConfigInfo((iBStepConfigInfo)step.GetConfigurationObject(null, false)).ConfigXML;
+            iBHTTPArgument argument = new iBHTTPArgument() { Name = "Note", Mandatory = "0" };
+            iBUtility.ToXml(new iBHTTPTrigger() { Operation = new iBHTTPOperation() { ArgumentData = new System.Collections.Generic.List<iBHTTPArgument>() { argument } } }, screenData);
+            step.SetConfigurationObject(screenData);
+
+            XmlNode loaded = ((iBStepConfigInfo)ThroughFlowFile(step).GetConfigurationObject(null, true)).ConfigXML;
+            iBHTTPArgument reloaded = ((iBHTTPTrigger)iBUtility.FromXml(loaded, false, typeof(iBHTTPTrigger).FullName)).Operation.ArgumentData.Single();
+
+            Assert.Equal("No", reloaded.Mandatory);
+            Assert.Equal("None", reloaded.DataType);
+        }
+
+        [Fact]
         public void ServiceConfigurationRoundTripsThroughTheStep()
         {
             // The generic screen saves the data object itself.
