@@ -103,6 +103,23 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void InvokeFlowWithNoFlowChosenIsSavedOutsideBatchMode()
+        {
+            iBStepData step = new iBStepData() { StepType = StepType.Service, DataClassName = typeof(iBInvokeFlowService).FullName };
+            Exception error = null;
+            // An unnamed thread, as the studio's, is not batch mode: saving looks up the flow's business process.
+            System.Threading.Thread studio = new System.Threading.Thread(() =>
+            {
+                try { step.SetConfigurationObject(step.GetConfigurationObject(null, false)); }
+                catch (Exception e) { error = e; }
+            });
+            studio.Start();
+            studio.Join();
+
+            Assert.Null(error);
+        }
+
+        [Fact]
         public void ServiceBuildWritesTheRuntimeExpressionOfItsVariable()
         {
             // The project build: server root for the parser, a project node holding the repositories.
