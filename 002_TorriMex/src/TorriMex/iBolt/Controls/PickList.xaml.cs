@@ -263,7 +263,7 @@ namespace TorriMex.iBolt.Controls
 
                 // Any button other than Select leaves the expression, the selected object and the
                 // text unchanged.
-                if (pickListWindow.btnPressed == ButtonPressed.Select)
+                if (pickListWindow.btnPressed == ButtonPressed.Select && pickListWindow.SelectedObject != null)
                 {
                     // The window's selection must be a RepositoryBaseItem, because its Name is
                     // what gets displayed and stored.
