@@ -2223,9 +2223,7 @@ namespace TorriMex.iBolt.Classes
 
                                 if (customProperty.DefaultValue != null)
                                 {
-                                    // The default value is made from the current Value, not
-                                    // DefaultValue.
-                                    attributes1.Add(new DefaultValueAttribute(customProperty.Type, customProperty.Value.ToString()));
+                                    attributes1.Add(new DefaultValueAttribute(customProperty.Type, customProperty.DefaultValue.ToString()));
                                 }
                                 else if (customProperty.DefaultType != null)
                                 {
