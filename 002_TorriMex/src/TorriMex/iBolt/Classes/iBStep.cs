@@ -1078,7 +1078,7 @@ namespace TorriMex.iBolt.Classes
             iBResourceSettings rcSetting = iBUtility.FromXml<iBResourceSettings>(this.ProjectNode.ResourceFilePath, true);
             ResourcesTypesDefinition rcTypeDefinition = iBUtility.FromXml<ResourcesTypesDefinition>(iBConstants.iBoltRootPath + "\\resource_types.xml", true);
             ResourceElement rcElement = rcSetting.GetResourceByID(this.IFCDefinitionID.ToString());
-            iBResourceMainDef rcMainDef = rcElement.GetMainDefElementByRsName(ResourceInfo.ResSerName);
+            iBResourceMainDef rcMainDef = rcElement == null ? null : rcElement.GetMainDefElementByRsName(ResourceInfo.ResSerName);
             
             // A resource name that is not defined for this component yields null, and the
             // expandable properties stay empty.
@@ -2053,7 +2053,7 @@ namespace TorriMex.iBolt.Classes
                 ResourcesTypesDefinition rcTypeDefinition = iBUtility.FromXml<ResourcesTypesDefinition>(iBConstants.iBoltRootPath +
                                                                 "\\resource_types.xml", true);
                 ResourceElement rcElement = rcSetting.GetResourceByID(step.IFCDefinitionID.ToString());
-                iBResourceMainDef rcMainDef = rcElement.GetMainDefElementByRsName(resourceName);
+                iBResourceMainDef rcMainDef = rcElement == null ? null : rcElement.GetMainDefElementByRsName(resourceName);
 
                 if (rcMainDef == null)
                     return null;
