@@ -147,6 +147,20 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void AuditTrailModeOfTheProjectPropertiesIsTheStoredOne()
+        {
+            using (ProjectFolder folder = new ProjectFolder())
+            {
+                folder.Write("Repositories/ProjectProperties.ibr", "<ProjectRepository><Project><SecurityInfo><Type>2</Type><AuditTrail>1</AuditTrail></SecurityInfo></Project></ProjectRepository>");
+                iBProjectNodeProperties properties = (iBProjectNodeProperties)Load(folder).NodeProperties;
+
+                Assert.Equal(iBProjectNodeProperties.AuditTrail.FailedOnlyAudit, properties.AuditTrailMode);
+                properties.AuditTrailMode = iBProjectNodeProperties.AuditTrail.NoAudit;
+                Assert.Equal(2, properties.ProjPropertyData.SecurityInfo.AuditTrail);
+            }
+        }
+
+        [Fact]
         public void InsertedFlowsTakeTheNextFreeIdAndJoinTheProject()
         {
             using (ProjectFolder folder = new ProjectFolder())
