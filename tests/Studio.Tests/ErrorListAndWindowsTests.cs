@@ -90,6 +90,32 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void SettingsWindowRenameOfTheDefaultResourceKeepsItTheDefault()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                iBResourceSettings settings = iBUtility.FromXml<iBResourceSettings>(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples/EdpProject/resources.xml"), false);
+                settings.init();
+                // The Resources window's grid (ResourceToolWindow): the shown instance reports its new name to the window.
+                ResourceToolWindow window = (ResourceToolWindow)FormatterServices.GetUninitializedObject(typeof(ResourceToolWindow));
+                window.ResourcesSettingsData = settings;
+                typeof(ResourceToolWindow).GetField("resourceXMLFilePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, file);
+                CustomPropertyCollection instance = new CustomPropertyCollection("1", "Database", "1", "OrdersDB", "", "");
+                instance.PropertyChanged += (PropertyChangedEventHandlerExt)Delegate.CreateDelegate(typeof(PropertyChangedEventHandlerExt), window,
+                    typeof(ResourceToolWindow).GetMethod("CustomPropertyCollection_PropertyChanged", BindingFlags.Instance | BindingFlags.NonPublic));
+
+                instance.Resource_Type_Name = "SalesDB";
+
+                Assert.Equal("SalesDB", iBUtility.FromXml<iBResourceSettings>(file, false).GetResourceByID("1").DefaultResource);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void NewProjectSettingsFilesLoadEmpty()
         {
             // A new project's settings files (project template), as the Resources and Services windows read them.
