@@ -153,6 +153,20 @@ namespace ProjectBuild.Tests
         }
 
         [Fact]
+        public void CreatePeripherals_SkipsDbmsCodeWithoutGateway()
+        {
+            // A second Database resource with code 4 (MySql), for which the server has no gateway.
+            string resources = Read("resources.xml");
+            int start = resources.IndexOf("<Main_Resource_Defintion>"), end = resources.IndexOf("</Resource_Element>");
+            string definition = resources.Substring(start, end - start);
+            File.WriteAllText(Path.Combine(dir, "resources.xml"), resources.Insert(start, definition.Replace(">21<", ">4<")));
+            var task = new CreatePeripheralsTask { BuildEngine = engine, ProjectName = "Orders", ProjectDir = dir, ProjectNameFullPath = Path.Combine(dir, "Orders.edp"), ServerPath = server };
+
+            Assert.True(task.Execute());
+            Assert.Equal("[MAGIC_GATEWAYS]MGDB20= " + Path.Combine(server, "Gateways\\mgmssql.dll"), Read("DBMS.ini").Trim());
+        }
+
+        [Fact]
         public void Shortcuts_EachCarriesItsOwnCommand()
         {
             string links = Path.Combine(dir, "links");
