@@ -77,6 +77,16 @@ public class ParserTests
         Assert.Equal("F.Total+1", parser.DevExp2DepExp(devExp));
     }
 
+    [Fact]
+    public void DevExp2DepExp_LeavesTokenWhoseLookupGivesNoResult()
+    {
+        var parser = NewParser(new TextBufferHost(""));
+        string devExp = parser.DepExp2DevExp("ODS.Orders+1", 3, 42);
+        parser.OnRequestObjData += (name, by, repository, convert, batch) => null;
+
+        Assert.Equal(devExp, parser.DevExp2DepExp(devExp));
+    }
+
     [Theory]
     [InlineData("F.Total+1", "I", "GetParam ('000000000003000000000042F.Total')+1")]
     [InlineData("F.Total", "O", "SetParam ('000000000003000000000042F.Total',<$MG_VALUE$>)")]
