@@ -111,11 +111,11 @@ namespace iBoltParser
 
             if (!_errorFound)
             {
-                _errorFound = !ParseValidity1(expression, 0);
+                _errorFound = !ParseValidityBrackets(expression, 0);
                 if (!_errorFound)
                 {
-                    _errorFound = !(ParseValidity2(expression, 0, out returnedret));
-                    // A function that returns "O" is reported as "A" by ParseValidity2, so an
+                    _errorFound = !(ParseValidityLevelType(expression, 0, out returnedret));
+                    // A function that returns "O" is reported as "A" by ParseValidityLevelType, so an
                     // expected "O" accepts an "A" result.
                     if (Expectedret == "O" && returnedret == "A")
                     {
@@ -501,7 +501,7 @@ namespace iBoltParser
         /// within range; commas at the function's level are counted, so arguments = commas + 1. For
         /// example, with min 2 and max 3, f(a,b,c) has 2 commas, giving 3 arguments, which passes.
         /// </summary>
-        private bool ParseValidity1(List<ExpressionCell> exp, int parentID)
+        private bool ParseValidityBrackets(List<ExpressionCell> exp, int parentID)
         {
             int countCloseP = 0;
             bool endOp;
@@ -543,7 +543,7 @@ namespace iBoltParser
 
                     if (tmpCell._isNested)
                     {
-                        endOp = ParseValidity1(exp, tmpCell._id);
+                        endOp = ParseValidityBrackets(exp, tmpCell._id);
                         if (!(endOp))
                         {
                             return endOp;
@@ -621,7 +621,7 @@ namespace iBoltParser
         /// when a function argument has the wrong type; other errors return true with an empty
         /// type.
         /// </summary>
-        private bool ParseValidity2(List<ExpressionCell> exp, int parentID, out string returnType)
+        private bool ParseValidityLevelType(List<ExpressionCell> exp, int parentID, out string returnType)
         {
             int countArguments = 0;
             int maximumArgs = 0;
@@ -715,7 +715,7 @@ namespace iBoltParser
                             {
                                 if (eachCell._type == BeginToken || eachCell._type == EndToken)
                                 {
-                                    DetectedRetType = ParseValidity2Sub(exp, ArgumentSubList);
+                                    DetectedRetType = ParseValidityOperandsType(exp, ArgumentSubList);
                                     // Indexing is by argument position, so a function with a
                                     // variable count needs as many parameter entries as its
                                     // minimum; the counter stops advancing at the last minimum
@@ -802,7 +802,7 @@ namespace iBoltParser
                 }
                 else
                 {
-                    FuncReturnType = ParseValidity2Sub(exp, subExp.ToList<ExpressionCell>());
+                    FuncReturnType = ParseValidityOperandsType(exp, subExp.ToList<ExpressionCell>());
                 }
 
                 returnType = FuncReturnType;
@@ -886,7 +886,7 @@ namespace iBoltParser
         /// must alternate value and operator; date and time operands count as numeric for the
         /// alternation check, and the result becomes "D" or "T" if any appeared.
         /// </summary>
-        private string ParseValidity2Sub(List<ExpressionCell> expFull, List<ExpressionCell> expSub)
+        private string ParseValidityOperandsType(List<ExpressionCell> expFull, List<ExpressionCell> expSub)
         {
 
             if ((expSub.Count()) == 0)
@@ -937,7 +937,7 @@ namespace iBoltParser
 
                     if (tmpCell._isNested)
                     {
-                        retValue = !(ParseValidity2(expFull, tmpCell._id, out SubCellType));
+                        retValue = !(ParseValidityLevelType(expFull, tmpCell._id, out SubCellType));
                     }
                     else// if the cell is value ,variable or iBOlt Object 
                     {
@@ -1184,7 +1184,7 @@ namespace iBoltParser
         #region controller part
         /// <summary>
         /// Builds a copy of the full list without the cells at parentID that are not in expSub, so
-        /// ParseValidity2 on parentID sees only that side. Deeper levels are kept because their
+        /// ParseValidityLevelType on parentID sees only that side. Deeper levels are kept because their
         /// parent IDs differ.
         /// </summary>
         private List<ExpressionCell> ManipulateExpList(List<ExpressionCell> expFull, List<ExpressionCell> expSub, int parentID)
@@ -1253,7 +1253,7 @@ namespace iBoltParser
                         expManList = ManipulateExpList(expFull, subList, parentID);
                         // The return value is ignored; an error on one side shows as an empty type
                         // and so as a mismatch.
-                        ParseValidity2(expManList, parentID, out sideL);
+                        ParseValidityLevelType(expManList, parentID, out sideL);
                         subList.Clear();
                     }
                 }// foreach (ExpressionCell tmpCell in expSubList)
@@ -1265,7 +1265,7 @@ namespace iBoltParser
                     return false;
                 }
                 expManList = ManipulateExpList(expFull, subList, parentID);
-                ParseValidity2(expManList, parentID, out sideR);
+                ParseValidityLevelType(expManList, parentID, out sideR);
 
                 if (sideL != sideR)
                 {
@@ -1278,7 +1278,7 @@ namespace iBoltParser
 
                 subList = expSubList;
                 expManList = ManipulateExpList(expFull, subList, parentID);
-                ParseValidity2(expManList, parentID, out sideL);
+                ParseValidityLevelType(expManList, parentID, out sideL);
                 if (sideL != "L")
                 {
                     this.tokensToColor.Add(new MagicTokenSpan(sp, _buffer.CurrentSnapshot, "Error#14.4 - Invalid boolean expression"));
@@ -1345,7 +1345,7 @@ namespace iBoltParser
                     }
                     if ((beginFunc) && (tmpCell._type == BeginToken))
                     {
-                        DetectedRetType = ParseValidity2Sub(expFull, ArgumentSubList);
+                        DetectedRetType = ParseValidityOperandsType(expFull, ArgumentSubList);
                         if (argsCounter == 1)
                         {
                             ExpRetType = DetectedRetType;
@@ -1473,7 +1473,7 @@ namespace iBoltParser
                     }
                     if ((beginFunc) && ((tmpCell._type == BeginToken) || (tmpCell._type == EndToken)))
                     {
-                        evenListReretType = ParseValidity2Sub(expFull, ArgumentSubList);
+                        evenListReretType = ParseValidityOperandsType(expFull, ArgumentSubList);
                         if (argsCounter == 0)
                         {
                             firstRetType = evenListReretType;
@@ -1624,7 +1624,7 @@ namespace iBoltParser
 
 
 
-                        currRetType = ParseValidity2Sub(expFull, ArgumentSubList);
+                        currRetType = ParseValidityOperandsType(expFull, ArgumentSubList);
                         List<ParameterDescreption> FuncParams = funcDesc.Parameters;
                         if (FuncParams[argsCounter].Type != currRetType)
                         {
