@@ -136,7 +136,7 @@ namespace TorriMex.iBolt.Services
 
             DataGridTemplateColumn col1 = new DataGridTemplateColumn();
             col1.CellEditingTemplateSelector =
-                new BaseDataTemplateSelector(new ResourceNameProvider3()
+                new BaseDataTemplateSelector(new PickListResourceNameProvider()
                                 , dg
                                 , true);
             col1.CellTemplateSelector = col1.CellEditingTemplateSelector;
@@ -145,7 +145,7 @@ namespace TorriMex.iBolt.Services
 
             DataGridTemplateColumn col2 = new DataGridTemplateColumn();
             col2.CellEditingTemplateSelector =
-                new BaseDataTemplateSelector(new ResourceNameProvider2()
+                new BaseDataTemplateSelector(new ExpressionResourceNameProvider()
                                 , dg
                                 , true);
             col2.CellTemplateSelector = col2.CellEditingTemplateSelector;
@@ -425,7 +425,7 @@ namespace TorriMex.iBolt.Services
         }
     }
 
-    class ResourceNameProvider2 : ITemplateResourceNameProvider
+    class ExpressionResourceNameProvider : ITemplateResourceNameProvider
     {
         #region ITemplateResourceNameProvider Members
 
@@ -441,7 +441,7 @@ namespace TorriMex.iBolt.Services
         #endregion
     }
 
-    class ResourceNameProvider3 : ITemplateResourceNameProvider
+    class PickListResourceNameProvider : ITemplateResourceNameProvider
     {
         #region ITemplateResourceNameProvider Members
 
