@@ -43,8 +43,8 @@ namespace TorriMex.iBolt.Triggers
             buttonsData = new List<DialogButtonData>();
             // The ids and the docking place the OK and Cancel buttons. Their commands are the ones
             // handled in ExecuteCommand.
-            buttonsData.Add(new DialogButtonData(1, DockSide.Bottom, "OK", Commands.AcceptCommand));
-            buttonsData.Add(new DialogButtonData(2, DockSide.Bottom, "Cancel", Commands.CancelCommand));
+            buttonsData.Add(new DialogButtonData((int)ButtonName.OK, DockSide.Bottom, "OK", Commands.AcceptCommand));
+            buttonsData.Add(new DialogButtonData((int)ButtonName.CANCEL, DockSide.Bottom, "Cancel", Commands.CancelCommand));
         }
 
         #region IiBGeneric members
@@ -80,11 +80,11 @@ namespace TorriMex.iBolt.Triggers
                 userDataObj.Operations = new iBWSTOperationCollection() { Operation = new List<iBWSTOperation>() { configData.Operations.Operation[cmbOperationName.SelectedIndex] } };
                 SaveChanges(userDataObj);
             }
-            if (lr != null)
+            if (onSaveHandlers != null)
             {
                 // The handler gets the node that SaveChanges just wrote, and the dirty flag before
                 // it is reset.
-                status = lr(dataObject, isDirty);
+                status = onSaveHandlers(dataObject, isDirty);
             }
 
             // Reset so that a second OK without new picks leaves the node alone.
@@ -98,9 +98,9 @@ namespace TorriMex.iBolt.Triggers
         public virtual void Cancel()
         {
             //Close the Screen and discard the entire settings made.
-            if (ls != null)
+            if (onCancelHandlers != null)
             {
-                ls();
+                onCancelHandlers();
             }
         }
 
@@ -137,35 +137,35 @@ namespace TorriMex.iBolt.Triggers
         #region Events
        
 
-        SaveData lr;
-        CancelData ls;
+        SaveData onSaveHandlers;
+        CancelData onCancelHandlers;
         public event SaveData onSave
         {
             add
             {
-                SaveData tmp = lr; // using a local variable
+                SaveData tmp = onSaveHandlers; // using a local variable
                 SaveData tmp2;
                 do
                 {
                     tmp2 = tmp;
                     SaveData tmp3 = (SaveData)Delegate.Combine(tmp2, value);
-                    // Lock-free add: if another thread swaps lr between the read and this
+                    // Lock-free add: if another thread swaps onSaveHandlers between the read and this
                     // exchange, the loop retries with the new list. Delegate.Combine on a null
                     // list returns just the added handler.
-                    tmp = System.Threading.Interlocked.CompareExchange(ref lr, tmp3, tmp2);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref onSaveHandlers, tmp3, tmp2);
                 } while (tmp != tmp2);
             }
             remove
             {
-                SaveData tmp = lr; // using a local variable
+                SaveData tmp = onSaveHandlers; // using a local variable
                 SaveData tmp2;
                 do
                 {
                     tmp2 = tmp;
                     SaveData tmp3 = (SaveData)Delegate.Remove(tmp2, value);
-                    // Delegate.Remove returns null once the last handler is gone, so lr goes back
+                    // Delegate.Remove returns null once the last handler is gone, so onSaveHandlers goes back
                     // to null and Save skips the handler call.
-                    tmp = System.Threading.Interlocked.CompareExchange(ref lr, tmp3, tmp2);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref onSaveHandlers, tmp3, tmp2);
                 } while (tmp != tmp2);
             }
         }
@@ -174,24 +174,24 @@ namespace TorriMex.iBolt.Triggers
         {
             add
             {
-                CancelData tmp = ls; // using a local variable
+                CancelData tmp = onCancelHandlers; // using a local variable
                 CancelData tmp2;
                 do
                 {
                     tmp2 = tmp;
                     CancelData tmp3 = (CancelData)Delegate.Combine(tmp2, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref ls, tmp3, tmp2);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref onCancelHandlers, tmp3, tmp2);
                 } while (tmp != tmp2);
             }
             remove
             {
-                CancelData tmp = ls; // using a local variable
+                CancelData tmp = onCancelHandlers; // using a local variable
                 CancelData tmp2;
                 do
                 {
                     tmp2 = tmp;
                     CancelData tmp3 = (CancelData)Delegate.Remove(tmp2, value);
-                    tmp = System.Threading.Interlocked.CompareExchange(ref ls, tmp3, tmp2);
+                    tmp = System.Threading.Interlocked.CompareExchange(ref onCancelHandlers, tmp3, tmp2);
                 } while (tmp != tmp2);
             }
         }
