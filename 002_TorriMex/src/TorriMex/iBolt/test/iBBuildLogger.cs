@@ -162,8 +162,8 @@ namespace TorriMex.iBolt.test {
 					task = new iBErrorTask(iBerrorEventArgs);
 					task.NavigationArgs = iBerrorEventArgs.NavigationArgs;
 				}else if (errorEvent is iBBuildWarningEventArgs){
-					var iBerrorEventArgs = (iBBuildWarningEventArgs)errorEvent as iBBuildWarningEventArgs;
-					task = new iBErrorTask(iBerrorEventArgs);
+					var iBwarningEventArgs = (iBBuildWarningEventArgs)errorEvent;
+					task = new iBErrorTask(iBwarningEventArgs);
 				}else{
 					// A plain MSBuild error (of a target or task): its text and file, no navigation.
 					task = new iBErrorTask((BuildErrorEventArgs)errorEvent);
