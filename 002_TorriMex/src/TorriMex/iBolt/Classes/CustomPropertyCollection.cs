@@ -281,9 +281,8 @@ namespace TorriMex.iBolt.Classes
         {
             // Only the first property with a matching name is removed, from List and from
             // propByid and propByName.
-            foreach (iBCustomProperty prop in List)
+            foreach (iBCustomProperty property in List)
             {
-                iBCustomProperty property = (iBCustomProperty)prop;
                 if (property.Name == Name)
                 {
                     List.Remove(property);
