@@ -1608,7 +1608,7 @@ namespace TorriMex.iBolt.Classes
         /// </returns>
         public PropertyDescriptorCollection GetProperties()
         {
-            return GetProperties((object)this);
+            return GetProperties(this);
         }
 
         /// <summary>

@@ -112,7 +112,7 @@ namespace TorriMex.iBolt.Triggers
         {
             // Writes into the node held in Data. This is the same object passed to SetXMLData, so
             // the caller sees the change without a copy being returned.
-            iBUtility.ToXml((object)UserDataObj, this.Data as XmlNode);
+            iBUtility.ToXml(UserDataObj, this.Data as XmlNode);
         }
       
         /// <summary>

@@ -1461,7 +1461,7 @@ namespace TorriMex.iBolt.NodeTypes.Flow
 
         public object GetDataProvider()
         {
-            return (object)DataProvider;
+            return DataProvider;
         }
 
         /// <summary>

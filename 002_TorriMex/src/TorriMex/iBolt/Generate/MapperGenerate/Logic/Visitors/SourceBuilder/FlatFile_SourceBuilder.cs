@@ -245,7 +245,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
                     if (field.GetType() == typeof(FieldFlatFile))
                     {
 
-                        FieldFlatFile sonField = (FieldFlatFile)(object)field;
+                        FieldFlatFile sonField = (FieldFlatFile)field;
                         if (schema.Delimited_Positional == Delimited_Positional.Positional)
                         {
                             CreateProg.FormIformFldStructSet.PropertyListModelVarColumn = 1;
@@ -617,7 +617,7 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors.SourceBuilder
                         if (field.GetType() == typeof(FieldFlatFile))
                         {
 
-                            FieldFlatFile sonField = (FieldFlatFile)(object)field;
+                            FieldFlatFile sonField = (FieldFlatFile)field;
                             // i is the one-based token position and only counts FieldFlatFile
                             // sons, so it matches the token order of the record.
                             i = i + 1;
