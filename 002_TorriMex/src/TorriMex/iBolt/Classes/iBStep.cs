@@ -1301,8 +1301,8 @@ namespace TorriMex.iBolt.Classes
             iboltStepControl.ToolTip = StepProperties.Name;
 
             //input
-            iboltStepControl.Height = Convert.ToDouble(35);
-            iboltStepControl.Width = Convert.ToDouble(70);
+            iboltStepControl.Height = 35;
+            iboltStepControl.Width = 70;
         }
 
         /// <summary>
@@ -1682,7 +1682,7 @@ namespace TorriMex.iBolt.Classes
                 // step always loses them.
                 if (StepData.StepType == StepType.Service || StepData.StepType == StepType.Mapper)
                 {
-                    if ((StepData.StepType == StepType.Service || StepData.Properties.IFCDefinition == 11)
+                    if ((StepData.StepType == StepType.Service || StepData.Properties.IFCDefinition == iBStepData.MapperDefinition)
                         && (prop.Name == "ResourceName" || prop.Name == "ResourceDescription" || prop.Name == "DisplayLoggingScope"
                         || prop.Name == "DisplayLoggingOptions" || prop.Name == "DisplayInterface"))
                         continue;
