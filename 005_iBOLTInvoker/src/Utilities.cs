@@ -35,7 +35,7 @@ namespace iBOLTInvoker
                 {
                     if (Tp.BaseType != null && Tp.BaseType.FullName == "iBOLT.Framework.IBFlowComponent")
                     {
-                        lvIFCList.Add(Tp.FullName.ToString());
+                        lvIFCList.Add(Tp.FullName);
                     }
                 }
 

@@ -1958,9 +1958,9 @@ namespace TorriMex.iBolt.Classes
             {
                 // Centres the preview horizontally on the cursor. Its top edge follows the
                 // cursor's y.
-                double newLeft = Convert.ToDouble(mouseCurrPos.X - (mouseMoveBorder.Width / 2));
+                double newLeft = mouseCurrPos.X - (mouseMoveBorder.Width / 2);
                 mouseMoveBorder.SetValue(Canvas.LeftProperty, newLeft);
-                mouseMoveBorder.SetValue(Canvas.TopProperty, Convert.ToDouble(mouseCurrPos.Y));
+                mouseMoveBorder.SetValue(Canvas.TopProperty, mouseCurrPos.Y);
 
                 if (MouseMoveOnToStep != null)
                 {
