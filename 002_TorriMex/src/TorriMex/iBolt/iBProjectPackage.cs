@@ -219,7 +219,7 @@ namespace TorriMex.iBolt
                 // Create the command for the tool window
                 CommandID toolwndCommandID = new CommandID(
                     iBGuids.guidiBoltPackageCmdSet ,
-                    548 );
+                    iBPkgCmdIDList.cmdidErrorsWindow );
                 // The ID is matched to an entry of the menu resource declared on the package;
                 // changing it here alone unbinds the command.
                 MenuCommand menuToolWin = new MenuCommand(
@@ -238,7 +238,7 @@ namespace TorriMex.iBolt
                 // Create the command for the flow commands sub menu
                 CommandID flowMenuCmd = new CommandID(
                         iBGuids.guidiBoltPackageCmdSet,
-                        273);
+                        iBPkgCmdIDList.cmdidMMnu_Flow);
                 // Create the OleMenu Command for the given command ID.
                 this.oleMMnuFlow = new OleMenuCommand(null, flowMenuCmd);
                 // Add the OleMenu Command to the menu service.
@@ -249,28 +249,28 @@ namespace TorriMex.iBolt
                 // ID, so the IDs there must change with these.
                 CommandID cmIDvar = new CommandID(
                     iBGuids.guidiBoltPackageCmdSet,
-                    8212);
+                    iBPkgCmdIDList.cmdidFlow_Variables);
                 oleVariables = new OleMenuCommand(new EventHandler(ShowFlowDependent), cmIDvar);
                 oleVariables.BeforeQueryStatus += new EventHandler(oleMMnuFlow_BeforeQueryStatus);
                 mcs.AddCommand(oleVariables);
 
                 CommandID cmIDerr = new CommandID(
                     iBGuids.guidiBoltPackageCmdSet,
-                    8213);
+                    iBPkgCmdIDList.cmdidFlow_Errors);
                 oleErrors = new OleMenuCommand(new EventHandler(ShowFlowDependent), cmIDerr);
                 oleErrors.BeforeQueryStatus += new EventHandler(oleMMnuFlow_BeforeQueryStatus);
                 mcs.AddCommand(oleErrors);
 
                 CommandID cmIDprop = new CommandID(
                     iBGuids.guidiBoltPackageCmdSet,
-                    8214);
+                    iBPkgCmdIDList.cmdidFlow_Properties);
                 oleProp = new OleMenuCommand(new EventHandler(ShowFlowDependent), cmIDprop);
                 oleProp.BeforeQueryStatus += new EventHandler(oleMMnuFlow_BeforeQueryStatus);
                 mcs.AddCommand(oleProp);
 
                 // This command has no handler and its status callback does nothing, so it stays
                 // disabled.
-                CommandID cmidFLowDemarArea = new CommandID(iBGuids.guidiBoltPackageCmdSet, 8209);
+                CommandID cmidFLowDemarArea = new CommandID(iBGuids.guidiBoltPackageCmdSet, iBPkgCmdIDList.cmdidDemarcationArea);
                 OleMenuCommand cmdDA = new OleMenuCommand(null, cmidFLowDemarArea);
                 cmdDA.BeforeQueryStatus += new EventHandler(oleDemaracationArea_BeforeQueryStatus);
                 cmdDA.Enabled = false;
@@ -284,7 +284,7 @@ namespace TorriMex.iBolt
                 // checked in oleInsertFlow_BeforeQueryStatus.
                 CommandID commInsFlow = new CommandID(
                     iBGuids.guidiBoltPackageCmdSet,
-                    8208);
+                    iBPkgCmdIDList.cmdidInsert_Flow);
                 OleMenuCommand oleInsFlow = new OleMenuCommand(new EventHandler(Insert_Flow), commInsFlow);
                 oleInsFlow.BeforeQueryStatus += new EventHandler(oleInsertFlow_BeforeQueryStatus);
                 mcs.AddCommand(oleInsFlow);
@@ -294,7 +294,7 @@ namespace TorriMex.iBolt
                 // project node), as checked in oleInsertBP_BeforeQueryStatus.
                 CommandID commInsBP = new CommandID(
                     iBGuids.guidiBoltPackageCmdSet,
-                    8201);
+                    iBPkgCmdIDList.cmdidInsert_BusinessProcess);
                 OleMenuCommand oleInsBP = new OleMenuCommand(new EventHandler(Insert_BP), commInsBP);
                 oleInsBP.BeforeQueryStatus += new EventHandler(oleInsertBP_BeforeQueryStatus);
                 mcs.AddCommand(oleInsBP);
@@ -446,16 +446,16 @@ namespace TorriMex.iBolt
                     fullPath = System.IO.Path.GetDirectoryName(projItem.ToString());
                     string strVal = string.Empty;
 
-                    if (cmdCation.CommandID.ID == 8212)
+                    if (cmdCation.CommandID.ID == iBPkgCmdIDList.cmdidFlow_Variables)
                     {
                         strVal = System.IO.Path.Combine(fullPath, "Variables.flr");
                     }
 
-                    else if (cmdCation.CommandID.ID == 8213)
+                    else if (cmdCation.CommandID.ID == iBPkgCmdIDList.cmdidFlow_Errors)
                     {
                         strVal = System.IO.Path.Combine(fullPath, "Errors.flr");
                     }
-                    else if (cmdCation.CommandID.ID == 8214)
+                    else if (cmdCation.CommandID.ID == iBPkgCmdIDList.cmdidFlow_Properties)
                     {
                         // The properties command only brings up the shell's Properties window and
                         // opens no document.
