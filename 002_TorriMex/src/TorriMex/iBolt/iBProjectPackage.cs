@@ -406,7 +406,7 @@ namespace TorriMex.iBolt
                 object projItem = null;
 
                 // get the project node from the project system
-                hierarchy.GetProperty(itemid, 111, out projItem);
+                hierarchy.GetProperty(itemid, (int)iBPropID.iBPropID_NodeObject, out projItem);
 
                 if (projItem is iBProjectNode)
                 {
@@ -440,7 +440,7 @@ namespace TorriMex.iBolt
                 string fullPath = "";
                 // 112 is read as the item's full path; the Variables and Errors repositories are
                 // expected in the same folder as the selected file.
-                hierarchy.GetProperty(itemId, 112, out projItem);
+                hierarchy.GetProperty(itemId, (int)iBPropID.iBPropID_FileName, out projItem);
                 if (projItem != null)
                 {
                     fullPath = System.IO.Path.GetDirectoryName(projItem.ToString());
@@ -503,7 +503,7 @@ namespace TorriMex.iBolt
                     object projItem;
 
                     // get the item path from the project system
-                    hierarchy.GetProperty(itemId, 112, out projItem);
+                    hierarchy.GetProperty(itemId, (int)iBPropID.iBPropID_FileName, out projItem);
                     // The insert command is enabled only on a project file ending in ".edp"; with
                     // no selected hierarchy its state is left as it was.
                     if ((projItem == null) || (!projItem.ToString().EndsWith(".edp")))
@@ -527,7 +527,7 @@ namespace TorriMex.iBolt
                     object projItem;
 
                     // get the item path from the project system
-                    hierarchy.GetProperty(itemId, 112, out projItem);
+                    hierarchy.GetProperty(itemId, (int)iBPropID.iBPropID_FileName, out projItem);
                     if ((projItem == null) || (!projItem.ToString().EndsWith(".bp")))
                     {
                         menuCommand.Enabled = false;
@@ -557,7 +557,7 @@ namespace TorriMex.iBolt
             if (selectedHierarchy != null)
             {
                 object projItem;
-                selectedHierarchy.GetProperty(itemid, 112, out projItem);
+                selectedHierarchy.GetProperty(itemid, (int)iBPropID.iBPropID_FileName, out projItem);
                 // Each flow command is enabled only while a ".flw" item is selected; with no
                 // selection its last state remains.
                 if (projItem != null && projItem.ToString().EndsWith(".flw"))

@@ -184,8 +184,8 @@ namespace TorriMex.iBolt.NodeTypes.Flow
                     // 112 and 111 are the numeric values that GetProperty reads back as the file
                     // name and the node object; the node itself is stored so callers can reach it
                     // through the property interface.
-                    this.SetProperty(112, flowFilePath);
-                    this.SetProperty(111, this);
+                    this.SetProperty((int)iBPropID.iBPropID_FileName, flowFilePath);
+                    this.SetProperty((int)iBPropID.iBPropID_NodeObject, this);
 
 
             }
