@@ -187,25 +187,25 @@ namespace TorriMex.iBolt.Classes
         {
             switch (CommdID)
             {
-                case 4193:
+                case iBPkgCmdIDList.cmdidAddRc:
                     {
                         
                         ShowResourceDialog();
                         break;
                     }
-                case 4196:
+                case iBPkgCmdIDList.cmdidSaveAsResource:
                     {
 
                         OpenFileDialog();
                         break;
                     }
-                case 4195:
+                case iBPkgCmdIDList.cmdidLoadResource:
                     {
 
                         openLoadResourceWindow();
                         break;
                     }
-                case 4194:
+                case iBPkgCmdIDList.cmdidDelRc:
                     {
                         // Delete (toolbar): the selected instance goes as the Delete key's does; with
                         // nothing selected there is nothing to delete.

@@ -34,13 +34,13 @@ namespace TorriMex.iBolt.RcToolWindow
             {
                 switch (nCmdId)
                 {
-                    case 4193:
+                    case iBPkgCmdIDList.cmdidAddRc:
                         treeManager.ShowResourceDialog();
                         return VSConstants.S_OK;
-                    case 4195:
+                    case iBPkgCmdIDList.cmdidLoadResource:
                         treeManager.openLoadResourceWindow();
                         return VSConstants.S_OK;
-                    case 4196:
+                    case iBPkgCmdIDList.cmdidSaveAsResource:
                         treeManager.OpenFileDialog();
                         return VSConstants.S_OK;
                 }
