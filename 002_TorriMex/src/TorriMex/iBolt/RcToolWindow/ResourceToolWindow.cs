@@ -73,7 +73,7 @@ namespace TorriMex.iBolt.RcToolWindow
 
             this.Caption = "Resources Settings"; 
             // Define a toolbar, its resources and toolbar buttons
-            this.ToolBar = new System.ComponentModel.Design.CommandID(iBGuids.guidiBoltPackageCmdSet, 262);
+            this.ToolBar = new System.ComponentModel.Design.CommandID(iBGuids.guidiBoltPackageCmdSet, (int)iBPkgCmdIDList.RcToolbar);
             // Places the toolbar along the top edge of the tool window.
             this.ToolBarLocation = (int)VSTWT_LOCATION.VSTWT_TOP;
 

@@ -56,7 +56,7 @@ namespace TorriMex.iBolt.ServToolWindow
         public ServicesToolWindow()
         {
             this.Caption = "Services Settings";
-            ToolBar = new CommandID(iBGuids.guidiBoltPackageCmdSet, 262);
+            ToolBar = new CommandID(iBGuids.guidiBoltPackageCmdSet, (int)iBPkgCmdIDList.ServToolbar);
             ToolBarLocation = (int)VSTWT_LOCATION.VSTWT_TOP;
             servicesData = new Dictionary<string, CustomPropertyCollectionSet>();
         }
