@@ -906,7 +906,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             if ((0 == fSuspend))
             {
                 // The user may have changed the file externally
-                if (-2147467259 == this.vsFileChangeEx.SyncFile(pszFileName))
+                if (VSConstants.E_FAIL == this.vsFileChangeEx.SyncFile(pszFileName))
                     return VSConstants.E_FAIL;
             }
 
@@ -1463,7 +1463,7 @@ namespace TorriMex.iBolt.Repositories.Editor
             }
 
             // Stop if the save failed
-            if (-2147467259 == hr)
+            if (VSConstants.E_FAIL == hr)
             {
                 return hr;
             }
