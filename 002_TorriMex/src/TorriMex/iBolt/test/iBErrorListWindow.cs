@@ -105,7 +105,7 @@ namespace TorriMex.iBolt.test
             object windowPane;
             // Logical view GUID handed to OpenDocumentViaProject; it picks which view of the
             // document opens.
-            Guid losv2 = new Guid("{7651A702-06E5-11D1-8EBD-00A0C90F26EA}");
+            Guid logicalView = new Guid("{7651A702-06E5-11D1-8EBD-00A0C90F26EA}");
             // Each group opens task.Document; the first two then cast the document data to their
             // editor type and move to the element. A task with an empty Document does nothing.
             switch (task.NavigationArgs.NaviLocation)
@@ -126,7 +126,7 @@ namespace TorriMex.iBolt.test
                     if (!String.IsNullOrEmpty(task.Document))
                     {
 
-                        openDocISVC.OpenDocumentViaProject(task.Document, ref losv2,
+                        openDocISVC.OpenDocumentViaProject(task.Document, ref logicalView,
                         out serviceProvider, out hierarchy, out itemID, out windowFrame);
                         windowFrame.Show();
                         ErrorHandler.ThrowOnFailure(windowFrame.GetProperty((int)__VSFPROPID.VSFPROPID_DocData, out windowPane));
@@ -145,7 +145,7 @@ namespace TorriMex.iBolt.test
                     if (!String.IsNullOrEmpty(task.Document))
                     {
 
-                        openDocISVC.OpenDocumentViaProject(task.Document, ref losv2,
+                        openDocISVC.OpenDocumentViaProject(task.Document, ref logicalView,
                         out serviceProvider, out hierarchy, out itemID, out windowFrame);
                         windowFrame.Show();
                         ErrorHandler.ThrowOnFailure(windowFrame.GetProperty((int)__VSFPROPID.VSFPROPID_DocData, out windowPane));
@@ -189,7 +189,7 @@ namespace TorriMex.iBolt.test
                     if (!String.IsNullOrEmpty(task.Document))
                     {
 
-                        openDocISVC.OpenDocumentViaProject(task.Document, ref losv2,
+                        openDocISVC.OpenDocumentViaProject(task.Document, ref logicalView,
                         out serviceProvider, out hierarchy, out itemID, out windowFrame);
                         windowFrame.Show();
                         ErrorHandler.ThrowOnFailure(windowFrame.GetProperty((int)__VSFPROPID.VSFPROPID_DocData, out windowPane));
