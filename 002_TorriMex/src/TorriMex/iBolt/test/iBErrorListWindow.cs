@@ -105,7 +105,7 @@ namespace TorriMex.iBolt.test
             object windowPane;
             // Logical view GUID handed to OpenDocumentViaProject; it picks which view of the
             // document opens.
-            Guid logicalView = new Guid("{7651A702-06E5-11D1-8EBD-00A0C90F26EA}");
+            Guid logicalView = VSConstants.LOGVIEWID_Designer;
             // Each group opens task.Document; the first two then cast the document data to their
             // editor type and move to the element. A task with an empty Document does nothing.
             switch (task.NavigationArgs.NaviLocation)
