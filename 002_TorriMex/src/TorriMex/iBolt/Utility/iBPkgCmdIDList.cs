@@ -29,7 +29,7 @@ namespace TorriMex.iBolt.Utility
 
         public const int ErrorListToolBar = 0x0109;
         public const int cmdidErrorsFilter = 0x2006;
-        public const int cmdidWarningsFilter = 0x2007;
+        public const int cmdidClearErrorList = 0x2007;
         
         #region Flow Editor
         public const int cmdidMMnu_Flow = 0x0111;
