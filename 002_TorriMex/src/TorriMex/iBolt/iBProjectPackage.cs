@@ -427,8 +427,8 @@ namespace TorriMex.iBolt
 
         private void ShowFlowDependent(object sender, System.EventArgs e)
         {
-            OleMenuCommand cmdCation = sender as OleMenuCommand;
-            if (cmdCation == null) return;
+            OleMenuCommand command = sender as OleMenuCommand;
+            if (command == null) return;
             uint itemId;
 
 
@@ -446,16 +446,16 @@ namespace TorriMex.iBolt
                     fullPath = System.IO.Path.GetDirectoryName(projItem.ToString());
                     string strVal = string.Empty;
 
-                    if (cmdCation.CommandID.ID == iBPkgCmdIDList.cmdidFlow_Variables)
+                    if (command.CommandID.ID == iBPkgCmdIDList.cmdidFlow_Variables)
                     {
                         strVal = System.IO.Path.Combine(fullPath, "Variables.flr");
                     }
 
-                    else if (cmdCation.CommandID.ID == iBPkgCmdIDList.cmdidFlow_Errors)
+                    else if (command.CommandID.ID == iBPkgCmdIDList.cmdidFlow_Errors)
                     {
                         strVal = System.IO.Path.Combine(fullPath, "Errors.flr");
                     }
-                    else if (cmdCation.CommandID.ID == iBPkgCmdIDList.cmdidFlow_Properties)
+                    else if (command.CommandID.ID == iBPkgCmdIDList.cmdidFlow_Properties)
                     {
                         // The properties command only brings up the shell's Properties window and
                         // opens no document.
@@ -539,8 +539,8 @@ namespace TorriMex.iBolt
         }
         private void oleMMnuFlow_BeforeQueryStatus(object sender, EventArgs e)
         {
-            OleMenuCommand cmdCation = sender as OleMenuCommand;
-            if (cmdCation == null) return;
+            OleMenuCommand command = sender as OleMenuCommand;
+            if (command == null) return;
 
             //check if flow selected
             IntPtr hierarchyPtr, selectionContainerPtr;
@@ -561,9 +561,9 @@ namespace TorriMex.iBolt
                 // Each flow command is enabled only while a ".flw" item is selected; with no
                 // selection its last state remains.
                 if (projItem != null && projItem.ToString().EndsWith(".flw"))
-                    cmdCation.Enabled = true;
+                    command.Enabled = true;
                 else
-                    cmdCation.Enabled = false;
+                    command.Enabled = false;
             }
             //check flow selected
             if (!oleVariables.Visible && !oleErrors.Visible && !oleProp.Visible)
