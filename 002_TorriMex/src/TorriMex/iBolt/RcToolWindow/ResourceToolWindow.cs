@@ -479,10 +479,10 @@ namespace TorriMex.iBolt.RcToolWindow
         /// </summary>
         bool CheckMandatoryProperties(CustomPropertyCollection cpc)
         {
-            IEnumerator Prpenm = cpc.GetEnumerator();
-            while (Prpenm.MoveNext())
+            IEnumerator propertyEnumerator = cpc.GetEnumerator();
+            while (propertyEnumerator.MoveNext())
             {
-                iBCustomProperty prp = Prpenm.Current as iBCustomProperty;
+                iBCustomProperty prp = propertyEnumerator.Current as iBCustomProperty;
                 if (prp.IsMandatory)
                 {
                     // The value is compared as an object reference with "", so a non-string value
@@ -590,18 +590,18 @@ namespace TorriMex.iBolt.RcToolWindow
                 string[] arrItems = prpDefElement.ItemList.Split(',');
                 string[] arrList = prpDefElement.DisplayList.Split(',');
                 Dictionary<string, string> combotXT = new Dictionary<string, string>();
-                List<CustomListItem> cllitmm = new List<CustomListItem>();
+                List<CustomListItem> listItems = new List<CustomListItem>();
 
                 //For every possible value for active element, create combobox items
                 for (int i = 0; i < arrItems.Length; i++)
                 {
-                    cllitmm.Add(new CustomListItem(arrList[i], arrItems[i]));
+                    listItems.Add(new CustomListItem(arrList[i], arrItems[i]));
                     combotXT.Add(arrItems[i], arrList[i]);
                 }
 
                 currentUIItem.DisplayMember = "Text";
                 currentUIItem.ValueMember = "Value";
-                currentUIItem.Datasource = cllitmm;
+                currentUIItem.Datasource = listItems;
 
                 //If resource instances valued already exist - read data from config and set value accordingly
                 if (currRsProp != null && ((string)currRsProp) != String.Empty)
