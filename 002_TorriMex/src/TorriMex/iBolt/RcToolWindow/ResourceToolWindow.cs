@@ -429,7 +429,7 @@ namespace TorriMex.iBolt.RcToolWindow
             string RcTypeID = cpc.Resource_Type_ID;
 
         
-             UpdateResourceXmlNodeNew1(MainResourceID, RcTypeID, e.PropertyName, e.NewValue);
+             SaveResourceNameOrDescription(MainResourceID, RcTypeID, e.PropertyName, e.NewValue);
 
         }
 
@@ -677,7 +677,7 @@ namespace TorriMex.iBolt.RcToolWindow
             string MainRcTypeID = prop.ParentCollection.Main_RC_ID;
             string RcTypeID = prop.ParentCollection.Resource_Type_ID;
 
-            UpdateResourceXmlNodeNew(MainRcTypeID, RcTypeID, e.PropertyName, e.NewValue);
+            SaveResourcePropertyValue(MainRcTypeID, RcTypeID, e.PropertyName, e.NewValue);
            
             
         }
@@ -688,7 +688,7 @@ namespace TorriMex.iBolt.RcToolWindow
         /// Writes one property's ExpressionValue into the model and saves the whole file. The main
         /// resource, the instance and the property must all exist, or the indexers fail.
         /// </summary>
-        private void UpdateResourceXmlNodeNew(string main_rcTypeId, string rcId, string propName, string NewValue)
+        private void SaveResourcePropertyValue(string main_rcTypeId, string rcId, string propName, string NewValue)
         {
 
             //need to save the change into this file
@@ -701,7 +701,7 @@ namespace TorriMex.iBolt.RcToolWindow
         /// Only the name and the description are written back. Any other property name still causes
         /// a save, but changes nothing.
         /// </summary>
-        private void UpdateResourceXmlNodeNew1(string main_rcTypeId, string rcId, string propName, string NewValue)
+        private void SaveResourceNameOrDescription(string main_rcTypeId, string rcId, string propName, string NewValue)
         {
 
             

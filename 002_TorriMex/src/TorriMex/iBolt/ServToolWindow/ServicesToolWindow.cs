@@ -374,10 +374,10 @@ namespace TorriMex.iBolt.ServToolWindow
             iBCustomProperty propertyChanged = (iBCustomProperty)sender;
             string main_rcTypeId = propertyChanged.ParentCollection.Main_RC_ID;
             string rcId = propertyChanged.ParentCollection.Resource_Type_ID;
-            UpdateResourceXmlNodeNew(main_rcTypeId, rcId, e.PropertyName, e.NewValue);
+            SaveResourcePropertyValue(main_rcTypeId, rcId, e.PropertyName, e.NewValue);
         }
 
-        private void UpdateResourceXmlNodeNew(string main_rcTypeId, string rcId, string propName, string NewValue)
+        private void SaveResourcePropertyValue(string main_rcTypeId, string rcId, string propName, string NewValue)
         {
             // Throws if the resource, entry or property is missing from the settings; nothing is
             // written in that case.
