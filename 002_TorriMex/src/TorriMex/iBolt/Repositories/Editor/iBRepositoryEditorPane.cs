@@ -566,14 +566,6 @@ namespace TorriMex.iBolt.Repositories.Editor
 
                     switch ((tagVSQuerySaveResult)result)
                     {
-                        case tagVSQuerySaveResult.QSR_ForceSaveAs:
-                            // The query service requires a Save As, so ask the shell for one
-                            IVsUIShell saveAsShell = (IVsUIShell)this.GetService(typeof(SVsUIShell));
-                            hr = saveAsShell.SaveDocDataToFile(VSSAVEFLAGS.VSSAVE_SaveAs, this, this.fileName, out pbstrMkDocumentNew, out pfSaveCanceled);
-                            if (ErrorHandler.Failed(hr))
-                                return hr;
-                            break;
-
                         case tagVSQuerySaveResult.QSR_NoSave_Cancel:
                             // Don't save the file, return cancel flag
                             pfSaveCanceled = ~0;
@@ -590,12 +582,13 @@ namespace TorriMex.iBolt.Repositories.Editor
                                 return hr;
                             break;
 
+                        case tagVSQuerySaveResult.QSR_ForceSaveAs:
                         case tagVSQuerySaveResult.QSR_NoSave_Continue:
 
                             // Call the shell to do the save for us
                             IVsUIShell uiShell = (IVsUIShell)this.GetService(typeof(SVsUIShell));
-                            // For QSR_NoSave_Continue, the save is turned into Save As with the
-                            // current name offered as the default.
+                            // For QSR_ForceSaveAs and QSR_NoSave_Continue, the save is turned into
+                            // Save As with the current name offered as the default.
                             hr = uiShell.SaveDocDataToFile(VSSAVEFLAGS.VSSAVE_SaveAs, this, this.fileName, out pbstrMkDocumentNew, out pfSaveCanceled);
                             if (ErrorHandler.Failed(hr))
                                 return hr;
