@@ -230,7 +230,7 @@ namespace TorriMex.iBolt.Triggers
             }
             set
             {
-                _dataType = value == "None" ? MagicType.None : DataTypeFormat(value);
+                _dataType = DataTypeFormat(value);
                 OnPropertyChanged("DataType");
             }
         }
@@ -325,6 +325,10 @@ namespace TorriMex.iBolt.Triggers
         public MagicType DataTypeFormat(string dataType)
         {
             MagicType convertedDataType = MagicType.None;
+            if (dataType == MagicType.None.ToString())
+            {
+                return convertedDataType;
+            }
             switch (dataType.ToString().Substring(0, 1))
             {
                 case "A":
