@@ -57,7 +57,6 @@ namespace TorriMex.iBolt
 		private string _projectDataEncodding;
 		private string _authSystem;
 		private InterComm _intercomm;
-		private AuditTrail _auditTrailMode;
 		private iBProjectNode projNode;
 		#endregion
 
@@ -438,13 +437,10 @@ namespace TorriMex.iBolt
 		{
 			get
 			{
-				// The field only mirrors the stored audit trail mode; it is read again on every get.
-				_auditTrailMode = (AuditTrail)ProjPropertyData.SecurityInfo.AuditTrail;
-				return _auditTrailMode;
+				return (AuditTrail)ProjPropertyData.SecurityInfo.AuditTrail;
 			}
 			set
 			{
-				_auditTrailMode = value;
 				ProjPropertyData.SecurityInfo.AuditTrail = (int)value;
 			}
 		}
