@@ -145,6 +145,8 @@ namespace ProjectBuild.Tests
             Assert.Contains("[MAGIC_IBOLT]DebugServer =N", ifs);
             Assert.Contains("IFSOrders=iBoltServer.exe @" + Path.Combine(dir, "ifs.ini") + " ,,,,1", Read("Reload_MGRB.txt"));
             Assert.False(File.Exists(Path.Combine(dir, "DebugSRV.ini")));
+            // A source folder without ifs.ini is reported as a failure, not thrown.
+            Assert.False(new IfsIniFileGenerator().Create(Path.Combine(dir, "shortcuts"), dir, "Orders"));
             foreach (string lnk in new[] { "Start", "Stop", "Restart", "WebMonitor" })
             {
                 Assert.True(File.Exists(Path.Combine(dir, lnk + ".lnk")));

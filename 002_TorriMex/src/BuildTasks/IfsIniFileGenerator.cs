@@ -215,9 +215,10 @@ namespace BuildTasks
             finally
             {
                 // Any failure returns false and the existing destination file is left untouched,
-                // since it is only written after all lines succeed.
-                memStream.Close();
+                // since it is only written after all lines succeed. The writer is closed first,
+                // so its last flush still reaches an open memory stream.
                 sWriter.Close();
+                memStream.Close();
             }
         }
 
