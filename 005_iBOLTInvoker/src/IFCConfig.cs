@@ -196,8 +196,8 @@ namespace iBOLTInvoker
 
             // Values are read back only after a successful call; on any failure the stored active
             // string and BLOB stay as they were. ActiveString starts as "", so a Config that
-            // leaves it unset reads back "".
-            mActiveString = IBCCType.GetProperty("ActiveString").GetValue(oConfigObj, null).ToString();
+            // leaves it unset reads back ""; a null one reads back null.
+            mActiveString = (string)IBCCType.GetProperty("ActiveString").GetValue(oConfigObj, null);
             mActiveBLOB = (byte[])IBCCType.GetProperty("ActiveBLOB").GetValue(oConfigObj, null);
 
 

@@ -432,14 +432,13 @@ namespace iBOLTInvoker
             }
 
             // Values are copied back only after a successful call; on failure the previous user
-            // and error values remain. Both start as "", so only a component that sets UserString or
-            // ErrorMessage to null makes this read back throw, outside the try block.
-            mUserString = IBFCType.GetProperty("UserString").GetValue(oFlowContext, null).ToString();
+            // and error values remain. Both start as "", and a null one reads back null.
+            mUserString = (string)IBFCType.GetProperty("UserString").GetValue(oFlowContext, null);
             mUserBLOB = (Byte[])IBFCType.GetProperty("UserBLOB").GetValue(oFlowContext, null);
             mUserStatusCode = (double)IBFCType.GetProperty("UserCode").GetValue(oFlowContext, null);
             mUserXML = (Byte[])IBFCType.GetProperty("UserXML").GetValue(oFlowContext, null);
             mErrorCode = (double)IBFCType.GetProperty("ErrorCode").GetValue(oFlowContext, null);
-            mErrorMessage = IBFCType.GetProperty("ErrorMessage").GetValue(oFlowContext, null).ToString();
+            mErrorMessage = (string)IBFCType.GetProperty("ErrorMessage").GetValue(oFlowContext, null);
             // ReturnAction is unboxed as Byte, so the enum's underlying type must be byte.
             mReturnAction = (Byte)IBFCType.GetProperty("ReturnAction").GetValue(oFlowContext, null);
 

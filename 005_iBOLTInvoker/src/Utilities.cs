@@ -75,15 +75,14 @@ namespace iBOLTInvoker
         }
 
         /// <summary>
-        /// TargetType and TargetInstance are value parameters, so the created type and instance are
-        /// not visible to the caller.
+        /// TargetType and TargetInstance return the created type and instance to the caller.
         /// </summary>
-        internal void IBFCreateTypeAndInstnace(string iBOLTFrameworkFilePath, string ObjectName, Type TargetType, object TargetInstance, object[] TargetInstanceArgs)
+        internal void IBFCreateTypeAndInstnace(string iBOLTFrameworkFilePath, string ObjectName, out Type TargetType, out object TargetInstance, object[] TargetInstanceArgs)
         {
-            IBFCreateTypeAndInstnace(System.Reflection.Assembly.LoadFrom(iBOLTFrameworkFilePath), ObjectName, TargetType, TargetInstance, TargetInstanceArgs);
+            IBFCreateTypeAndInstnace(System.Reflection.Assembly.LoadFrom(iBOLTFrameworkFilePath), ObjectName, out TargetType, out TargetInstance, TargetInstanceArgs);
         }
 
-        internal void IBFCreateTypeAndInstnace(System.Reflection.Assembly iBOLTFrameworkAssembly, string ObjectName, Type TargetType, object TargetInstance, object[] TargetInstanceArgs)
+        internal void IBFCreateTypeAndInstnace(System.Reflection.Assembly iBOLTFrameworkAssembly, string ObjectName, out Type TargetType, out object TargetInstance, object[] TargetInstanceArgs)
         {
             TargetType = iBOLTFrameworkAssembly.GetType(ObjectName);
             TargetInstance = Activator.CreateInstance(TargetType, TargetInstanceArgs);

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using iBOLT.Framework;
 using Xunit;
 
@@ -49,6 +50,12 @@ namespace iBOLTInvoker.Tests
             Utilities utilities = new Utilities();
             Assert.Equal(new[] { Type }, utilities.GetIFCsList(Ifc, Fw));
             Assert.Equal(2050100, utilities.GetIBFVersion(Fw));
+            // The created type and instance come back to the caller.
+            object[] args = { Fw, "iBOLT.Framework.IBVariables", null, null, null };
+            typeof(Utilities).GetMethod("IBFCreateTypeAndInstnace", BindingFlags.Instance | BindingFlags.NonPublic, null,
+                new[] { typeof(string), typeof(string), typeof(Type).MakeByRefType(), typeof(object).MakeByRefType(), typeof(object[]) }, null).Invoke(utilities, args);
+            Assert.Equal(typeof(IBVariables), args[2]);
+            Assert.IsType<IBVariables>(args[3]);
         }
 
         [Fact]
@@ -81,6 +88,10 @@ namespace iBOLTInvoker.Tests
             config.SetEnvironment(Env);
             Assert.Equal("", config.Call_Cofig(Ifc, typeof(Silent).FullName));
             Assert.Equal("", config.ActiveString);
+            // The server may pass no active string at all.
+            config.ActiveString = null;
+            Assert.Equal("", config.Call_Cofig(Ifc, typeof(Silent).FullName));
+            Assert.Null(config.ActiveString);
         }
 
         [Fact]
@@ -125,6 +136,9 @@ namespace iBOLTInvoker.Tests
             context.SetEnvironment(Env);
             Assert.Equal("", context.MethodByName(Ifc, Type, "Commit", 1, 1, 1, false, true, false, 0, "", null));
             Assert.Equal("", context.UserString);
+            context.UserString = null;
+            Assert.Equal("", context.MethodByName(Ifc, Type, "Commit", 1, 1, 1, false, true, false, 0, "", null));
+            Assert.Null(context.UserString);
         }
     }
 }
