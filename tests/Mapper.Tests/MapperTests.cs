@@ -233,9 +233,16 @@ namespace Mapper.Tests
             Template source = new Template();
             source.TemplateFile = tpl;
             string log;
-            string export = Generate(source, FlatFileSchema("Code"), Connect("Customer", "Code"), out log);
+            // Skip Source Record guards the call on no error; the guard ends with the task.
+            string export = Generate(source, FlatFileSchema("Code"), (s, d) =>
+            {
+                s.SchemaParent.MapperParent.Details.ErrorBehavior = ErrorBehavior.SkipSourceRecord;
+                Connect("Customer", "Code")(s, d);
+            }, out log);
             Assert.Contains("name=\"S_1_Customer\"", export);
             Assert.Contains("Astr(B,'10')", export);
+            Assert.Contains("getparam('Error')=0", export);
+            Assert.Equal("", TorriMex.iBolt.Generate.MapperGenerate.Logic.CreateFirstTask.callTaskCnd);
         }
 
         /// <summary>

@@ -114,13 +114,14 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic
             try
             {
                 // Emits an error message with code 454 only when a source-data check was built,
-                // then clears both conditions so they do not leak into the next task.
+                // then clears both conditions in every case so they do not leak into the next
+                // task.
                 if (CreateFirstTask.erorrCnd != "")
                 {
                     CreateFirstTask.ErrorMsg(CreateFirstTask.erorrCnd, "Source data does not exist.", 454);
-                    CreateFirstTask.callTaskCnd = "";
-                    CreateFirstTask.erorrCnd = "";
                 }
+                CreateFirstTask.callTaskCnd = "";
+                CreateFirstTask.erorrCnd = "";
             }
             catch (Exception ex)
             {
