@@ -15,6 +15,7 @@ using TorriMex.iBolt.DataProviders;
 using TorriMex.iBolt.NodeTypes.Flow;
 using TorriMex.iBolt.RcToolWindow;
 using TorriMex.iBolt.Repositories;
+using TorriMex.iBolt.ServToolWindow;
 using TorriMex.iBolt.Utility;
 using TorriMex.iBolt.test;
 using Xunit;
@@ -108,6 +109,31 @@ namespace Studio.Tests
                 instance.Resource_Type_Name = "SalesDB";
 
                 Assert.Equal("SalesDB", iBUtility.FromXml<iBResourceSettings>(file, false).GetResourceByID("1").DefaultResource);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ServicesWindowStoresTheFirstValueOfADefinedProperty()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                iBResourceSettings settings = iBUtility.FromXml<iBResourceSettings>(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples/EdpProject/resources.xml"), false);
+                settings.init();
+                ServicesToolWindow window = (ServicesToolWindow)FormatterServices.GetUninitializedObject(typeof(ServicesToolWindow));
+                window.ServicesSettingsData = settings;
+                typeof(ServicesToolWindow).GetField("servicesXMLFilePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, file);
+                // The Services window's grid row of a defined property that the entry has no value for.
+                CustomPropertyCollection entry = new CustomPropertyCollection("1", "Database", "1", "OrdersDB", "", "");
+                iBCustomProperty timeout = window.CreatePropertyNew(null, new RS_Property_Definition() { ID = "2", Name = "Timeout", Type = "A" }, entry);
+
+                timeout.Value = "30";
+
+                Assert.Equal("30", iBUtility.FromXml<iBResourceSettings>(file, false).GetResourceByID("1")["1"].GetPropertyValueByName("Timeout"));
             }
             finally
             {

@@ -374,14 +374,17 @@ namespace TorriMex.iBolt.ServToolWindow
             iBCustomProperty propertyChanged = (iBCustomProperty)sender;
             string main_rcTypeId = propertyChanged.ParentCollection.Main_RC_ID;
             string rcId = propertyChanged.ParentCollection.Resource_Type_ID;
-            SaveResourcePropertyValue(main_rcTypeId, rcId, e.PropertyName, e.NewValue);
+            SaveResourcePropertyValue(main_rcTypeId, rcId, propertyChanged.PropID, e.PropertyName, e.NewValue);
         }
 
-        private void SaveResourcePropertyValue(string main_rcTypeId, string rcId, string propName, string NewValue)
+        private void SaveResourcePropertyValue(string main_rcTypeId, string rcId, string propID, string propName, string NewValue)
         {
-            // Throws if the resource, entry or property is missing from the settings; nothing is
-            // written in that case.
-            ServicesSettingsData.GetResourceByID(main_rcTypeId)[rcId][propName].ExpressionValue = NewValue;
+            // Throws if the resource or entry is missing from the settings; nothing is written in
+            // that case. A defined property with no stored value yet is stored on its first edit.
+            iBResourceMainDef entry = ServicesSettingsData.GetResourceByID(main_rcTypeId)[rcId];
+            if (entry.GetPropertyByID(propID) == null)
+                entry.ResourcePropertiesList.Add(new iBResourceProperty() { ID = propID, Name = propName, ExpressionValueBlob = "" });
+            entry[propName].ExpressionValue = NewValue;
             iBUtility.ToXml(ServicesSettingsData, servicesXMLFilePath, false);
         }
 
