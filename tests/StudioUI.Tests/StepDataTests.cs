@@ -47,6 +47,8 @@ namespace StudioUI.Tests
 
             iBFlowDataServiceData saved = SaveAndReopen(row);
             Assert.Equal("F.Total", saved.TargetName);
+            // A row with no target yet takes a data type.
+            Assert.Equal(iBFlowDataServiceData.getDataTypeChar(2), new iBFlowDataServiceData() { DataType = 2 }.TargetInfo.NameExp.ExpectedType);
             Assert.True(string.IsNullOrEmpty(saved.IndexExpression.ExpressionVal));
             Assert.True(string.IsNullOrEmpty(saved.ConditionExpression.ExpressionVal));
         }

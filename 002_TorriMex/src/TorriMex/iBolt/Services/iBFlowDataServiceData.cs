@@ -430,10 +430,10 @@ namespace TorriMex.iBolt.Services{
                     _DataType = 0;
                     _TargetInfo.NameExp.ExpressionVal = "";
                 }else{
-                    // This test follows the assignment on line 383, so with a non-zero value it
-                    // never creates a TargetInfo; the existing one is changed in place.
-                    if (_DataType == 0){
-                        _TargetInfo = new iBTargetInfo();
+                    // A row with no target yet gets one with an empty name, as the screen's Add
+                    // makes it; an existing one is changed in place.
+                    if (_TargetInfo == null){
+                        _TargetInfo = new iBTargetInfo() { NameExp = new iBExpression() { ExpressionVal = "" } };
                     }
                     _DataType = value;
                     _TargetInfo.NameExp.ExpectedType = getDataTypeChar(value);
