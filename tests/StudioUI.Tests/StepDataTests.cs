@@ -90,11 +90,16 @@ namespace StudioUI.Tests
             definitions.MethodCollection.Add(new DAMMethodDefinition() { Code = 1, PublicName = "Open", ParameterList = new List<DAMMethodParameterDefinition>()
             {
                 new DAMMethodParameterDefinition() { ID = 1, Name = "Mode", Type = "A", InOut = "I", ValueSelectionType = "Combo", ItemList = "R,W", DisplayList = "Read,Write", LinkedParameterID = "0" },
-                new DAMMethodParameterDefinition() { ID = 2, Name = "Count", Type = "N", InOut = "B", ValueSelectionType = "EA" }
+                new DAMMethodParameterDefinition() { ID = 2, Name = "Count", Type = "N", InOut = "B", ValueSelectionType = "EA" },
+                new DAMMethodParameterDefinition() { ID = 3, Name = "Sheet", Type = "A", InOut = "I", ValueSelectionType = "Combo", ItemList = "S1||S2", LinkedParameterID = "1" }
             } });
             iBStepConfigInfo config = new iBStepConfigInfo() { MethodDefinitions = definitions };
             DAMViewModel added = new DAMViewModel(config, null, null);
             added.AddNewMethod();
+            // A linked combo without a display list shows its items and starts at the first.
+            DAMParameterData linked = added.SelectedMethod.ParametersList[2];
+            Assert.Equal(new[] { "S1", "S2" }, linked.ibDamCombo.Select(c => c.Display));
+            Assert.Equal("S1", linked.ParameterValue);
             added.SelectedMethod.ParametersList[1].DisplayParamValue = "7";
             added.SaveConfigDataData();
 

@@ -219,21 +219,21 @@ namespace TorriMex.iBolt.Component
                             string[] split = new string[] { "||" };
                             MethodParameters.ItemList = Parameterslist.ItemList.Split(split, StringSplitOptions.None).ToList();
                         }
-                        // When no display list is given, the raw item strings are shown as the
-                        // labels.
+                        // When no display list is given, the items, split as above, are shown as
+                        // the labels.
                         if (Parameterslist.DisplayList != null && Parameterslist.DisplayList != "")
                         {
                             MethodParameters.DisplayList = Parameterslist.DisplayList.Split(",".ToCharArray()).ToList();
                         }
                         else
                         {
-                            MethodParameters.DisplayList = Parameterslist.ItemList.Split(",".ToCharArray()).ToList();
+                            MethodParameters.DisplayList = MethodParameters.ItemList.ToList();
                         }
 
 
-                        // The default value is the first comma-separated item. SelInd is its
-                        // position in ItemList, or -1 if it is not there.
-                        MethodParameters.ParameterValue = Parameterslist.ItemList.Split(',')[0];
+                        // The default value is the first item. SelInd is its position in
+                        // ItemList.
+                        MethodParameters.ParameterValue = MethodParameters.ItemList[0];
                         MethodParameters.SelInd = Convert.ToInt32(MethodParameters.ItemList.IndexOf(MethodParameters.ParameterValue));
                         FillComboValue(MethodParameters);
                         break;
