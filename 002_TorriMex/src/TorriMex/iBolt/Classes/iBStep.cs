@@ -863,16 +863,16 @@ namespace TorriMex.iBolt.Classes
                 }
                 else
                 {
-                    // The configuration object comes from this step's data even when a GoTo target
-                    // was passed in. Only the type checks and the mapper path use the target step.
-                    Object my_component = StepData.GetConfigurationObject(FlowRef.FlowEditorPane.DataProvider, false);
+                    // The configuration is read from and saved into the step passed in, the GoTo
+                    // target when a GoTo node was opened.
+                    Object my_component = step.StepData.GetConfigurationObject(FlowRef.FlowEditorPane.DataProvider, false);
                     if (my_component != null)
                     {
                         if (step.StepData.StepType == StepType.Service)
                         {
-                            iBGenericScreenPresenter t_sss = new iBGenericScreenPresenter((iBBaseData)my_component, this);
-                            t_sss.onCancel += new CancelData(Step_onCancel);
-                            t_sss.onSave += new SaveData(Step_onSave);
+                            iBGenericScreenPresenter t_sss = new iBGenericScreenPresenter((iBBaseData)my_component, step);
+                            t_sss.onCancel += new CancelData(step.Step_onCancel);
+                            t_sss.onSave += new SaveData(step.Step_onSave);
                             t_sss.ShowStepConfiguration(null);
                         }
                         else
@@ -880,9 +880,9 @@ namespace TorriMex.iBolt.Classes
                             // The configuration is edited on a copy, so it is only written back to
                             // the step through Step_onSave.
                             iBStepConfigInfo config_info_base = new iBStepConfigInfo((iBStepConfigInfo)my_component);
-                            iBComponentFactory t_container = new iBComponentFactory(config_info_base, this);
-                            t_container.onCancel += new CancelData(Step_onCancel);
-                            t_container.onSave += new SaveData(Step_onSave);
+                            iBComponentFactory t_container = new iBComponentFactory(config_info_base, step);
+                            t_container.onCancel += new CancelData(step.Step_onCancel);
+                            t_container.onSave += new SaveData(step.Step_onSave);
                             t_container.ShowConfiguration();
                         }
                     }
@@ -914,22 +914,22 @@ namespace TorriMex.iBolt.Classes
                 }
                 else
                 {
-                    Object my_component = StepData.GetConfigurationObject(FlowRef.FlowEditorPane.DataProvider, false);
+                    Object my_component = step.StepData.GetConfigurationObject(FlowRef.FlowEditorPane.DataProvider, false);
                     if (my_component != null)
                     {
                         if (step.StepData.StepType == StepType.Service)
                         {
-                            iBGenericScreenPresenter t_sss = new iBGenericScreenPresenter((iBBaseData)my_component, this);
-                            t_sss.onCancel += new CancelData(Step_onCancel);
-                            t_sss.onSave += new SaveData(Step_onSave);
+                            iBGenericScreenPresenter t_sss = new iBGenericScreenPresenter((iBBaseData)my_component, step);
+                            t_sss.onCancel += new CancelData(step.Step_onCancel);
+                            t_sss.onSave += new SaveData(step.Step_onSave);
                             t_sss.ShowStepConfiguration(navigationData);
                         }
                         else
                         {
                             iBStepConfigInfo config_info_base = new iBStepConfigInfo((iBStepConfigInfo)my_component);
-                            iBComponentFactory t_container = new iBComponentFactory(config_info_base, this);
-                            t_container.onCancel += new CancelData(Step_onCancel);
-                            t_container.onSave += new SaveData(Step_onSave);
+                            iBComponentFactory t_container = new iBComponentFactory(config_info_base, step);
+                            t_container.onCancel += new CancelData(step.Step_onCancel);
+                            t_container.onSave += new SaveData(step.Step_onSave);
                             t_container.ShowConfiguration(navigationData);
                         }
                     }
