@@ -74,6 +74,7 @@ namespace TorriMex.iBolt.Controls
             this.PickListDataType = PickListDataType;
             this.Filters = Filters;
             this.ExpectedReturnType = ReturnDataType;
+            this.ButtonAfterText = ButtonAfterText;
             // The picker takes the flow's data from the expression, and the expression takes it
             // from the step's flow.
             this.SelectedExpression = new TorriMex.iBolt.Classes.iBExpression();
