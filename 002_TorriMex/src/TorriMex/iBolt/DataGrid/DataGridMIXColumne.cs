@@ -126,9 +126,9 @@ namespace TorriMex.iBolt.DataGrid
 
         FrameworkElement Interfaces.IiBDataGridColumne.CreateCellElement(DataGridCell cell, object dataItem)
         { 
-            iBDataGridExpColumne dg = dataItem as iBDataGridExpColumne;
+            DataGridMIXColumne dg = dataItem as DataGridMIXColumne;
 
-            this.CellTemplate = dg.GridParent.getTemplate(iBDataGridColumneType.DataGridExpColumne);
+            this.CellTemplate = dg.GridParent.getTemplate(iBDataGridColumneType.DataGridMIXColumne);
 
             return this.GenerateElement(cell,dataItem); 
         }
