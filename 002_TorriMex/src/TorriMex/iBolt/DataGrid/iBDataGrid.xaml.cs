@@ -140,6 +140,9 @@ namespace TorriMex.iBolt.DataGrid
         }
         private void dataGrid1_Loaded(object sender, RoutedEventArgs e)
         {
+            // Shown again after an unload, the grid is taken back, and the columns it still holds
+            // are not added twice.
+            dataGrid1 = (System.Windows.Controls.DataGrid)sender;
             // Every entry must implement IiBDataGridColumne and derive from DataGridColumn, or the
             // casts throw.
             foreach (TorriMex.iBolt.Interfaces.IiBDataGridColumne col in _list)
@@ -148,7 +151,8 @@ namespace TorriMex.iBolt.DataGrid
                 // column access to templates, items and values.
                 col.CellTemplate = getTemplate(col.GetType());
                 col.GridParent = this;
-                dataGrid1.Columns.Add((DataGridColumn)col);
+                if (!dataGrid1.Columns.Contains((DataGridColumn)col))
+                    dataGrid1.Columns.Add((DataGridColumn)col);
             }
         }
 
@@ -337,8 +341,8 @@ namespace TorriMex.iBolt.DataGrid
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
-            // After unloading, every member that touches dataGrid1 throws NullReferenceException,
-            // so the control cannot be reused once unloaded.
+            // Until the grid loads again, every member that touches dataGrid1 throws
+            // NullReferenceException.
             this.dataGrid1 = null;
         }
         
