@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -9,6 +10,7 @@ using System.Windows.Controls.Primitives;
 using TorriMex.iBolt.Utility;
 using TorriMex.iBolt.Repositories;
 using TorriMex.iBolt.Classes;
+using TorriMex.iBolt.DataProviders;
 
 
 namespace TorriMex.iBolt.GUI
@@ -68,6 +70,12 @@ namespace TorriMex.iBolt.GUI
             resDir.Source = new System.Uri(iBUtility.PathCombine(iBConstants.iBoltRootPath, "Resources\\iBScreenBuilderResource.xaml"), UriKind.RelativeOrAbsolute);
             Style DataGridStyle = resDir["DataGridStyle"] as Style;
             dg.Style = DataGridStyle;
+            // The step's flow, global and context variables; a data type (its code or name, whose
+            // first letter is the MagicType value) keeps only the variables of that type.
+            VariableListDataProvider variables = new VariableListDataProvider((CommonDataProvider)StepReference.FlowRef.FlowEditorPane.GetDataProvider());
+            if (!string.IsNullOrEmpty(DataType))
+                variables.ExpectedDataType = (MagicType)DataType[0];
+            lst.AddRange(variables.GetList().OfType<VariableRepositoryItem>());
             dg.ItemsSource = lst;
             // Preselects by matching Name against the current list; if no item matches, getName
             // returns null and nothing is selected.
