@@ -1252,6 +1252,12 @@ namespace TorriMex.iBolt.NodeTypes.Flow
                     this.SetFileChangeNotification(pszFilename, true);
                     this.NotifyDocChanged();
                 }
+                else if (this.vsFileChangeEx == null)
+                {
+                    // The constructor already stored the name of the file first loaded, so its
+                    // changes are tracked from here, as the repository editor pane does.
+                    this.SetFileChangeNotification(pszFilename, true);
+                }
             }
             finally
             {
