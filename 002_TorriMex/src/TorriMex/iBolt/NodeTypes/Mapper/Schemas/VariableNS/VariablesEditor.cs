@@ -39,16 +39,23 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.VariableNS
                 wnd.Title = "Source Properties";
                 wnd.SizeToContent = SizeToContent.WidthAndHeight;
 
-                VariablesPickList focusedPickerCtrl = new VariablesPickList(wnd, DictionaryToArr(vars));
+                VariableRepositoryItem[] items = DictionaryToArr(vars);
+                bool[] checkedBefore = items.Select(item => item.IsChecked).ToArray();
+                VariablesPickList focusedPickerCtrl = new VariablesPickList(wnd, items);
 
                 wnd.Content = focusedPickerCtrl;
                 // ShowDialog returns true only after OK. Cancel or closing the window keeps the
-                // original value.
+                // original value and puts the check marks back as they were.
                 if (wnd.ShowDialog().Value)
                 {
                     // Returning a value makes the property grid call the VariableList setter,
                     // which rebuilds the saved list.
                     value = focusedPickerCtrl.SelectedVariableCollection;
+                }
+                else
+                {
+                    for (int i = 0; i < items.Length; i++)
+                        items[i].IsChecked = checkedBefore[i];
                 }
             }
             return value;
