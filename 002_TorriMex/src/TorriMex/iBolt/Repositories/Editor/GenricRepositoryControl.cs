@@ -109,6 +109,15 @@ namespace TorriMex.iBolt.Repositories.Editor
         }
 
         /// <summary>
+        /// Puts the items back as the repository file now holds them, dropping unsaved changes.
+        /// </summary>
+        public void Reload(string filePath)
+        {
+            savedState = File.ReadAllText(filePath);
+            RollBack();
+        }
+
+        /// <summary>
         /// Makes the item with the ID (args.UniqueID) the current one.
         /// </summary>
         public virtual void MoveToItem(NavigateArgs args)

@@ -724,8 +724,10 @@ namespace TorriMex.iBolt.Repositories.Editor
         /// <returns>S_OK if the function succeeds</returns>
         int IVsPersistDocData.ReloadDocData(uint grfFlags)
         {
-            // grfFlags is passed to Load as grfMode, which Load does not use. A reload with an
-            // unchanged name keeps the existing file change subscription.
+            // The items are read again from the file before Load clears the dirty flag. grfFlags
+            // is passed to Load as grfMode, which Load does not use. A reload with an unchanged
+            // name keeps the existing file change subscription.
+            ((GenricRepositoryControl)this.Content).Reload(this.fileName);
             return ((IPersistFileFormat)this).Load(this.fileName, grfFlags, 0);
         }
 
