@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using TorriMex.iBolt.Classes;
+using TorriMex.iBolt.DataProviders;
 using TorriMex.iBolt.Utils;
 using TorriMex.iBolt.Repositories;
 using TorriMex.iBolt.ScreenBuilder;
@@ -84,7 +86,7 @@ namespace TorriMex.iBolt.Services
         {
             get 
             {
-                ConverterRepositoryItem pickedTable = null;
+                ConverterRepositoryItem pickedTable = FindTable(table => table.GUID == _ConvFileGUID);
                 if (pickedTable != null)
                 {
                     _TableName = pickedTable.Name;
@@ -94,7 +96,7 @@ namespace TorriMex.iBolt.Services
             }
             set 
             {
-                ConverterRepositoryItem item = null;
+                ConverterRepositoryItem item = FindTable(table => table.Name == value);
                 this._ConvFileGUID = item.GUID;
                 OnPropertyChanged("TableName");
             }
@@ -105,7 +107,7 @@ namespace TorriMex.iBolt.Services
         {
             get 
             {
-                ConverterRepositoryItem pickedTable = null;
+                ConverterRepositoryItem pickedTable = FindTable(table => table.GUID == _ConvFileGUID);
                 if (pickedTable != null)
                 {
                     return pickedTable.IsDynamic ? "Dynamic" : "Static";
@@ -162,7 +164,7 @@ namespace TorriMex.iBolt.Services
             {
                 if (Scope == "Static")
                 {
-                    ConverterRepositoryItem pickedTable = null;
+                    ConverterRepositoryItem pickedTable = FindTable(table => table.GUID == _ConvFileGUID);
                     return pickedTable.FilePath;
                 }
                 return "";
@@ -174,6 +176,16 @@ namespace TorriMex.iBolt.Services
                 else
                     this._FileName = "";
             }
+        }
+
+        /// <summary>
+        /// The project's conversion table that matches, read through the step's flow; null when
+        /// none does.
+        /// </summary>
+        private ConverterRepositoryItem FindTable(System.Func<RepositoryBaseItem, bool> match)
+        {
+            ListDataProvider tables = new ListDataProvider(stepRef.FlowRef.FlowEditorPane.DataProvider) { RepositoryType = RepositoryType.Converter };
+            return (ConverterRepositoryItem)tables.GetList().FirstOrDefault(match);
         }
     }
 

@@ -201,6 +201,7 @@ namespace TorriMex.iBolt.Services
         private void AddBtn_Click(object sender, RoutedEventArgs e)
         {
             iBRefreshConversionsServiceData newConvItem = new iBRefreshConversionsServiceData();
+            newConvItem.StepRef = this.StepReference;
             addPropertyChangeEvent(newConvItem);
             this.MasterView.AddNewItem(newConvItem);
             this.MasterView.CommitNew();
