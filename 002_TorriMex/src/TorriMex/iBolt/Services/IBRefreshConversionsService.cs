@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Xml.Serialization;
 using TorriMex.iBolt.Classes;
 using TorriMex.iBolt.DataProviders;
@@ -86,7 +85,7 @@ namespace TorriMex.iBolt.Services
         {
             get 
             {
-                ConverterRepositoryItem pickedTable = FindTable(table => table.GUID == _ConvFileGUID);
+                ConverterRepositoryItem pickedTable = (ConverterRepositoryItem)ConverterTables().GetItem(new iBGUID(_ConvFileGUID));
                 if (pickedTable != null)
                 {
                     _TableName = pickedTable.Name;
@@ -96,7 +95,7 @@ namespace TorriMex.iBolt.Services
             }
             set 
             {
-                ConverterRepositoryItem item = FindTable(table => table.Name == value);
+                ConverterRepositoryItem item = (ConverterRepositoryItem)ConverterTables().GetItem(value);
                 this._ConvFileGUID = item.GUID;
                 OnPropertyChanged("TableName");
             }
@@ -107,7 +106,7 @@ namespace TorriMex.iBolt.Services
         {
             get 
             {
-                ConverterRepositoryItem pickedTable = FindTable(table => table.GUID == _ConvFileGUID);
+                ConverterRepositoryItem pickedTable = (ConverterRepositoryItem)ConverterTables().GetItem(new iBGUID(_ConvFileGUID));
                 if (pickedTable != null)
                 {
                     return pickedTable.IsDynamic ? "Dynamic" : "Static";
@@ -164,7 +163,7 @@ namespace TorriMex.iBolt.Services
             {
                 if (Scope == "Static")
                 {
-                    ConverterRepositoryItem pickedTable = FindTable(table => table.GUID == _ConvFileGUID);
+                    ConverterRepositoryItem pickedTable = (ConverterRepositoryItem)ConverterTables().GetItem(new iBGUID(_ConvFileGUID));
                     return pickedTable.FilePath;
                 }
                 return "";
@@ -179,13 +178,11 @@ namespace TorriMex.iBolt.Services
         }
 
         /// <summary>
-        /// The project's conversion table that matches, read through the step's flow; null when
-        /// none does.
+        /// The project's conversion tables, read through the step's flow.
         /// </summary>
-        private ConverterRepositoryItem FindTable(System.Func<RepositoryBaseItem, bool> match)
+        private ListDataProvider ConverterTables()
         {
-            ListDataProvider tables = new ListDataProvider(stepRef.FlowRef.FlowEditorPane.DataProvider) { RepositoryType = RepositoryType.Converter };
-            return (ConverterRepositoryItem)tables.GetList().FirstOrDefault(match);
+            return new ListDataProvider(stepRef.FlowRef.FlowEditorPane.DataProvider) { RepositoryType = RepositoryType.Converter };
         }
     }
 
