@@ -90,14 +90,21 @@ namespace Studio.Tests
             Assert.Equal("Database/OrdersDB", deleted);
         }
 
+        // The example project's settings file, as the Resources and Services windows load it.
+        static iBResourceSettings ExampleSettings()
+        {
+            iBResourceSettings settings = iBUtility.FromXml<iBResourceSettings>(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples/EdpProject/resources.xml"), false);
+            settings.init();
+            return settings;
+        }
+
         [Fact]
         public void SettingsWindowRenameOfTheDefaultResourceKeepsItTheDefault()
         {
             string file = Path.GetTempFileName();
             try
             {
-                iBResourceSettings settings = iBUtility.FromXml<iBResourceSettings>(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples/EdpProject/resources.xml"), false);
-                settings.init();
+                iBResourceSettings settings = ExampleSettings();
                 // The Resources window's grid (ResourceToolWindow): the shown instance reports its new name to the window.
                 ResourceToolWindow window = (ResourceToolWindow)FormatterServices.GetUninitializedObject(typeof(ResourceToolWindow));
                 window.ResourcesSettingsData = settings;
@@ -122,8 +129,7 @@ namespace Studio.Tests
             string file = Path.GetTempFileName();
             try
             {
-                iBResourceSettings settings = iBUtility.FromXml<iBResourceSettings>(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../examples/EdpProject/resources.xml"), false);
-                settings.init();
+                iBResourceSettings settings = ExampleSettings();
                 ServicesToolWindow window = (ServicesToolWindow)FormatterServices.GetUninitializedObject(typeof(ServicesToolWindow));
                 window.ServicesSettingsData = settings;
                 typeof(ServicesToolWindow).GetField("servicesXMLFilePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window, file);
