@@ -47,10 +47,27 @@ namespace StudioUI.Tests
 
             iBFlowDataServiceData saved = SaveAndReopen(row);
             Assert.Equal("F.Total", saved.TargetName);
+            // A fixed target is written to by name, not read as a value.
+            Assert.Equal("N", saved.TargetInfo.NameExp.Direction);
             // A row with no target yet takes a data type.
             Assert.Equal(iBFlowDataServiceData.getDataTypeChar(2), new iBFlowDataServiceData() { DataType = 2 }.TargetInfo.NameExp.ExpectedType);
             Assert.True(string.IsNullOrEmpty(saved.IndexExpression.ExpressionVal));
             Assert.True(string.IsNullOrEmpty(saved.ConditionExpression.ExpressionVal));
+        }
+
+        [Fact]
+        public void FlowDataRowAddedByTheGridTakesATargetAndClearsIt()
+        {
+            // The grid's own new row comes from the parameterless constructor: no target, no expressions.
+            iBFlowDataServiceData row = new iBFlowDataServiceData();
+            Assert.Null(row.MixData);
+            row.UpdateExpressionValue = "";
+            row.IndexExpressionValue = "";
+            row.ConditionExpressionValue = "";
+            row.MixData = "F.Total";
+            row.DataType = 1;
+            row.TargetName = "";
+            Assert.True(string.IsNullOrEmpty(SaveAndReopen(row).TargetName));
         }
 
         [Fact]

@@ -53,9 +53,8 @@ namespace TorriMex.iBolt.Services{
         [XmlIgnore()]
         public String Targetdata{
             get{
-                // Reads through TargetInfo and NameExp without null checks, so both must be set
-                // before the grid binds this column.
-                if (TargetInfo.NameExp.ExpressionVal != null){
+                // A row with no TargetInfo yet, such as the grid's own new row, reads null.
+                if (TargetInfo != null && TargetInfo.NameExp.ExpressionVal != null){
                     _targetdata = TargetInfo.NameExp.ExpressionVal;
                 }else{
                     _targetdata = null;
@@ -63,6 +62,9 @@ namespace TorriMex.iBolt.Services{
                 return _targetdata;
             }
             set{
+                if (_TargetInfo == null){
+                    _TargetInfo = new iBTargetInfo();
+                }
                 TargetInfo.NameExp.ExpressionVal = value;
                 OnPropertyChanged("Targetdata");
             }
@@ -275,10 +277,12 @@ namespace TorriMex.iBolt.Services{
                 return null;
             }
             set{
-                // An empty or null name clears only the cached field; the name stored in
-                // TargetInfo is left as it was.
+                // An empty or null name clears the cached field and the name stored in TargetInfo.
                 if (value == null || value == ""){
                     _TargetName = null;
+                    if (_TargetInfo != null){
+                        _TargetInfo.NameExp.ExpressionVal = "";
+                    }
                 }else{
                     // Creates TargetInfo on first use, so its constructor has to create NameExp
                     // for the next line.
@@ -330,6 +334,9 @@ namespace TorriMex.iBolt.Services{
             }
             set{
                 if (value == null || value == ""){
+                    if (_IndexExpression == null){
+                        _IndexExpression = new iBExpression();
+                    }
                     _IndexExpressionValue = "";
                     _IndexExpression.ExpressionVal = "";
                 }else{
@@ -364,6 +371,9 @@ namespace TorriMex.iBolt.Services{
             set
             {
                 if (value == null || value == ""){
+                    if (_ConditionExpression == null){
+                        _ConditionExpression = new iBExpression();
+                    }
                     _ConditionExpressionValue = "";
                     _ConditionExpression.ExpressionVal = "";
                 }else{
@@ -390,9 +400,11 @@ namespace TorriMex.iBolt.Services{
                 return null;
             }
             set{
-                // Clearing writes "" into the existing expression, so it throws if no
-                // UpdateExpression was ever assigned.
+                // Clearing a row that never had an update expression gives it an empty one.
                 if (value == null || value == ""){
+                    if (_UpdateExpression == null){
+                        _UpdateExpression = new iBExpression();
+                    }
                     _UpdateExpressionValue = "";
                     _UpdateExpression.ExpressionVal = "";
                 }else{
@@ -445,7 +457,7 @@ namespace TorriMex.iBolt.Services{
                         dtype.MagicPicture = "1000";
                         _TargetInfo.Type = dtype;
                     }
-                    _TargetInfo.NameExp.Direction = "I";
+                    _TargetInfo.NameExp.Direction = isTargetDynamic ? "I" : "N";
                 }
                 OnPropertyChanged("DataType");
             }

@@ -12,6 +12,12 @@ namespace TorriMex.iBolt.Services
         private iBDataType _Type;
         private String _UDSType_GUID;
 
+        // The row's TargetName setter creates a target and writes its name straight away.
+        public iBTargetInfo()
+        {
+            _NameExp = new iBExpression();
+        }
+
         public iBExpression NameExp
         {
             get { return _NameExp; }
