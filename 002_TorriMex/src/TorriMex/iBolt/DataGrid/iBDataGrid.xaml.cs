@@ -194,8 +194,8 @@ namespace TorriMex.iBolt.DataGrid
         }
 
         /// <summary>
-        /// Clones the type of the item at index 1 and appends a new instance. The source needs an
-        /// Item indexer, an Add method and at least two items. The item type must be defined in
+        /// Clones the type of the first item and appends a new instance. The source needs an
+        /// Item indexer, an Add method and at least one item. The item type must be defined in
         /// this assembly and have a parameterless constructor. For example, a list of 3 items of
         /// one type ends with 4.
         /// </summary>
@@ -208,7 +208,7 @@ namespace TorriMex.iBolt.DataGrid
             {
                 object[] objs = new object[1];
                 objs[0] = new object();
-                objs[0] = 1;
+                objs[0] = 0;
                 object obj = pi1.GetValue(_itemSource, objs );
                 Type t = obj.GetType();
                 object infostop = System.Reflection.Assembly.GetExecutingAssembly().CreateInstance(t.FullName);
