@@ -94,14 +94,33 @@ namespace Studio.Tests
         {
             // The Properties window lists a step through its own descriptors (iBStep.GetProperties) and
             // fills each drop-down from the descriptor's converter, passing the descriptor in the context.
-            // The step's constructor draws its control (WPF), so the step is made without it.
-            iBStep step = (iBStep)FormatterServices.GetUninitializedObject(typeof(iBStep));
-            typeof(iBStep).GetField("stepData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(step, new iBStepData());
+            iBStep step = NewStep(new iBStepData());
             PropertyDescriptorCollection properties = step.GetProperties();
             Func<string, object[]> values = name => properties[name].Converter.GetStandardValues(new GridContext(properties[name], step)).Cast<object>().ToArray();
 
             Assert.Equal(new[] { "No", "Step", "Method", "Full" }, values("DisplayLoggingScope"));
             Assert.Equal(new[] { "Before", "After", "Full" }, values("DisplayLoggingOptions"));
+        }
+
+        [Fact]
+        public void StepResourceClearedFromItsDropDownHasNoSubProperties()
+        {
+            iBStep step = NewStep(new iBStepData() { ResourceInfo = new iBResourceInfo() { ResSerName = "Orders DB" } });
+            PropertyDescriptor resource = step.GetProperties()["ResourceName"];
+            GridContext context = new GridContext(resource, step);
+            // The grid converts the chosen entry, the empty one first in the list, and sets what it gives.
+            resource.SetValue(step, resource.Converter.ConvertFrom(context, null, string.Empty));
+
+            Assert.Equal(string.Empty, step.ResourceName);
+            Assert.Empty(resource.Converter.GetProperties(context, step.ResourceName, null));
+        }
+
+        // The step's constructor draws its control (WPF), so the step is made without it.
+        private static iBStep NewStep(iBStepData data)
+        {
+            iBStep step = (iBStep)FormatterServices.GetUninitializedObject(typeof(iBStep));
+            typeof(iBStep).GetField("stepData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(step, data);
+            return step;
         }
 
         private class GridContext : ITypeDescriptorContext

@@ -2019,8 +2019,9 @@ namespace TorriMex.iBolt.Classes
             /// <returns></returns>
             public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
             {
-                // An empty or non-string value gives null. Choosing a value also rebuilds the
-                // step's expandable object as a side effect of the conversion.
+                // An empty value gives an empty name, which clears the resource; a non-string value
+                // gives null. Choosing a value also rebuilds the step's expandable object as a side
+                // effect of the conversion.
                 if (value is string && (string)value != string.Empty)
                 {
                     if ((string)value == "Dynamic")
@@ -2034,6 +2035,8 @@ namespace TorriMex.iBolt.Classes
                         return (string)value;
                     }
                 }
+                if (value is string)
+                    return string.Empty;
 
                 return null;
             }
@@ -2163,7 +2166,7 @@ namespace TorriMex.iBolt.Classes
                 if (context != null)
                 {
                     // If no expandable object is cached, it is rebuilt from the stored name. With
-                    // an empty name, mainColl stays null and the loop below throws.
+                    // an empty or undefined name, mainColl stays null and there are no sub-properties.
                     CustomPropertyCollection mainColl = (CustomPropertyCollection)((iBStep)context.Instance).ResourseNameExpendableObject;
                     if (mainColl == null)
                     {
@@ -2175,6 +2178,8 @@ namespace TorriMex.iBolt.Classes
                             mainColl = GenerateResourcePropertiesList(context.Instance, (((iBStep)context.Instance).ResourceName) as string);
                     }
                     //
+                    if (mainColl == null)
+                        return coll;
                     foreach (KeyValuePair<string, iBCustomProperty> pair in mainColl.PropByid)
                     {
                         customProperty = pair.Value;
