@@ -1284,6 +1284,7 @@ namespace TorriMex.iBolt.NodeTypes.Flow
         /// The write is skipped when nothing is dirty. When pszFilename is null or equal to the
         /// current name, this is a plain save: fRemember is forced on and file watching is
         /// suspended around the write, so the pane's own write does not raise the reload prompt.
+        /// A new name (Save As or Save Copy As) also gets the flow written to it.
         /// The comparison here is ordinal and case-sensitive, unlike the case-insensitive checks in
         /// Load and FilesChanged.
         /// </summary>
@@ -1308,6 +1309,8 @@ namespace TorriMex.iBolt.NodeTypes.Flow
                 {
                     FlowNode.SaveFlowChanges();
                 }
+                if (!isRaptorFile)
+                    TorriMex.iBolt.Utility.iBUtility.ToXml(FlowNode.FlowDataObj, pszFilename, false);
             }
             catch (ArgumentException)
             {
