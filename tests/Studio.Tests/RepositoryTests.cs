@@ -89,6 +89,17 @@ namespace Studio.Tests
         }
 
         [Fact]
+        public void NewStructureFieldTakesTheNextIdWhenNoFieldHasTheDefaultName()
+        {
+            // The UDS editor's Add field (iBUDSEditor) on a structure whose one field was renamed.
+            UDSRepositoryItem uds = new UDSRepositoryItem() { UDSFieldList = new System.Collections.Generic.List<UDSRepositoryField>() { new UDSRepositoryField() { Name = "Code", ID = 4, Order = 2 } } };
+            UDSRepositoryField added = new UDSRespositoryData().CreateDefaultField(uds);
+
+            Assert.Equal(new object[] { "Field1", 5, 3 }, new object[] { added.Name, added.ID, added.Order });
+            Assert.NotNull(added.iBUDSType);
+        }
+
+        [Fact]
         public void NewComponentIsOneTheComponentEditorLists()
         {
             using (ProjectFolder project = new ProjectFolder())

@@ -60,7 +60,7 @@ namespace TorriMex.iBolt.Repositories
                                              select field.Name;
 
                 // When fields exist but none is named "Field" plus digits, the new field is
-                // returned with no name, ID, order or type set.
+                // named "Field1".
                 if (result != null && result.Count() > 0)
                 {
                     string lastNumFieldName = result.Last();
@@ -71,18 +71,18 @@ namespace TorriMex.iBolt.Repositories
                     // For "Field12" the suffix "12" parses to 12, so the new field is named
                     // "Field13".
                     maxFieldName = int.Parse(strResult);
-                    
-                    // Convert.ToInt16 throws once a maximum ID or order passes 32767.
-                    max = Convert.ToInt16(item.UDSFieldList.Max(a => a.ID));
-                    maxOrder = Convert.ToInt16(item.UDSFieldList.Max(a => a.Order));
-
-                    newField.Name = this.defaultFieldName + Convert.ToString(maxFieldName + 1);
-                    
-                    newField.ID = max + 1;
-                    newField.Order = maxOrder + 1;
-                    newField.IsKey = false;
-                    newField.iBUDSType = CreateNewVariableDataType();
                 }
+                    
+                // Convert.ToInt16 throws once a maximum ID or order passes 32767.
+                max = Convert.ToInt16(item.UDSFieldList.Max(a => a.ID));
+                maxOrder = Convert.ToInt16(item.UDSFieldList.Max(a => a.Order));
+
+                newField.Name = this.defaultFieldName + Convert.ToString(maxFieldName + 1);
+                    
+                newField.ID = max + 1;
+                newField.Order = maxOrder + 1;
+                newField.IsKey = false;
+                newField.iBUDSType = CreateNewVariableDataType();
             }
             else
             {
