@@ -106,7 +106,8 @@ namespace Mapper.Tests
                 { "BP_Sales/Sales.bp", "<BP><ID>1</ID><Name>Sales</Name></BP>" },
                 { "BP_Sales/BPVariables.bpr", "<BpVariableRepository />" },
                 { "BP_Sales/FlowOrders/Flow.flw", "<Flow><Properties><ID>2</ID><Name>Orders</Name></Properties></Flow>" },
-                { "BP_Sales/FlowOrders/Variables.flr", "<FlowVariables" + Xsi + ">" + Var(VarGuid, "F.OrderID", "Alpha") + "</FlowVariables>" },
+                { "BP_Sales/FlowOrders/Variables.flr", "<FlowVariables" + Xsi + ">" + Var(VarGuid, "F.OrderID", "Alpha")
+                    + Var(VarGuid.Replace('1', '3'), "F.Order", "UDS").Replace("</Variable>", "<UDSType_GUID>" + UdsGuid + "</UDSType_GUID></Variable>") + "</FlowVariables>" },
                 { "BP_Sales/FlowShip/Flow.flw", "<Flow><Properties><ID>3</ID><Name>Ship</Name></Properties></Flow>" },
                 { "BP_Sales/FlowShip/Variables.flr", "<FlowVariables" + Xsi + ">" + Var(VarGuid.Replace('1', '2'), "F.Qty", "Numeric") + "</FlowVariables>" },
             };
@@ -199,8 +200,12 @@ namespace Mapper.Tests
         {
             UDS uds = new UDS();
             uds.udsData.UdsModelGUID = UdsGuid;
+            uds.udsData.IndexfieldGUID = UdsGuid.Replace('5', '6');
             string log;
             string export = Generate(FlatFileSchema("Id"), uds, Connect("Id", "Code"), out log, Project());
+            // Reopened, the schema shows its key field and offers the flow's variables of its model.
+            Assert.Equal("Code", uds.IndexFieldGUID);
+            Assert.Equal(new[] { "F.Order" }, typeof(UDS.UDSComboBox).GetMethod("GetUDSVariableList", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(new UDS.UDSComboBox(), new object[] { uds }));
             // The model's field, as a unicode column of the task, set from the flat-file field (B).
             Assert.Matches("name=\"D_2_Code\">\\s*<PropertyList model=\"FIELD\">\\s*<Model attr_obj=\"FIELD_UNICODE\"/>", export);
             Assert.Contains("Astr(B,'10')", export);

@@ -227,7 +227,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
         private string GetUdsIndexName(string udsindexGUID)
         {
             UDSListDataProvider udsp = new UDSListDataProvider(MapperParent.CommonData);
-            UDSRepositoryItem udsrepositoryitem = (UDSRepositoryItem)udsp.GetItem(new iBGUID(udsindexGUID));
+            UDSRepositoryItem udsrepositoryitem = (UDSRepositoryItem)udsp.GetItem(new iBGUID(udsData.UdsModelGUID));
 
             string fieldName;
             if (udsrepositoryitem != null)
@@ -335,7 +335,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
                 // that is not a VariableRepositoryItem.
                 foreach (VariableRepositoryItem myvar in fl)
                 {
-                    if (myvar.UDSTypeGUID == udsmodel.UdsModelGUID)                     
+                    if (myvar.UDSTypeGUID == udsmodel.udsData.UdsModelGUID)                     
                         vl.Add(myvar.Name);
                 }
 
@@ -347,7 +347,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
 
                 foreach (VariableRepositoryItem myvar in fl)
                 {
-                    if (myvar.UDSTypeGUID == udsmodel.UdsModelGUID)
+                    if (myvar.UDSTypeGUID == udsmodel.udsData.UdsModelGUID)
                         vl.Add(myvar.Name);
                 }
 
@@ -356,7 +356,7 @@ namespace TorriMex.iBolt.NodeTypes.Mapper.Schemas.UDSNS
 
                 foreach (VariableRepositoryItem myvar in fl)
                 {
-                    if (myvar.UDSTypeGUID == udsmodel.UdsModelGUID)
+                    if (myvar.UDSTypeGUID == udsmodel.udsData.UdsModelGUID)
                         vl.Add(myvar.Name);
                 }  
 
