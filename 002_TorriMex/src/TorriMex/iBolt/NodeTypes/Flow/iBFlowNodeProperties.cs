@@ -429,9 +429,9 @@ namespace TorriMex.iBolt.NodeTypes.Flow
                 // Assigns the display text before the checks below. This runs ahead of the
                 // ErrorFlow null test and depends on the getter having run first.
                 FlowNode.FlowProperties.ErrorFlow.FlowID.DisplayExpVal = value;
-                // The BPID is looked up only while it is still 0. A flow reference that already
-                // has a BPID keeps it even when the expression changes.
-                if (FlowNode.FlowProperties.ErrorFlow != null && FlowNode.FlowProperties.ErrorFlow.BPID == 0 && FlowNode.FlowProperties.ErrorFlow.FlowID != null && FlowNode.FlowProperties.ErrorFlow.FlowID.ExpressionVal != null && FlowNode.FlowProperties.ErrorFlow.FlowID.ExpressionVal != string.Empty && FlowNode.FlowProperties.ErrorFlow.FlowID.DataProvider != null)
+                // The BPID is looked up again on every change, so a flow of another process
+                // replaces the old BPID.
+                if (FlowNode.FlowProperties.ErrorFlow != null && FlowNode.FlowProperties.ErrorFlow.FlowID != null && FlowNode.FlowProperties.ErrorFlow.FlowID.ExpressionVal != null && FlowNode.FlowProperties.ErrorFlow.FlowID.ExpressionVal != string.Empty && FlowNode.FlowProperties.ErrorFlow.FlowID.DataProvider != null)
                 {
 
                     FlowListDataProvider fdp = new FlowListDataProvider(FlowNode.FlowProperties.ErrorFlow.FlowID.DataProvider);
@@ -482,7 +482,7 @@ namespace TorriMex.iBolt.NodeTypes.Flow
 			set
 			{
                 FlowNode.FlowProperties.LogicFlow.FlowID.DisplayExpVal = value;
-                if (FlowNode.FlowProperties.LogicFlow != null && FlowNode.FlowProperties.LogicFlow.BPID == 0 && FlowNode.FlowProperties.LogicFlow.FlowID != null && FlowNode.FlowProperties.LogicFlow.FlowID.ExpressionVal != null && FlowNode.FlowProperties.LogicFlow.FlowID.ExpressionVal != string.Empty && FlowNode.FlowProperties.LogicFlow.FlowID.DataProvider != null)
+                if (FlowNode.FlowProperties.LogicFlow != null && FlowNode.FlowProperties.LogicFlow.FlowID != null && FlowNode.FlowProperties.LogicFlow.FlowID.ExpressionVal != null && FlowNode.FlowProperties.LogicFlow.FlowID.ExpressionVal != string.Empty && FlowNode.FlowProperties.LogicFlow.FlowID.DataProvider != null)
                 {
 
                     FlowListDataProvider fdp = new FlowListDataProvider(FlowNode.FlowProperties.LogicFlow.FlowID.DataProvider);
@@ -528,7 +528,7 @@ namespace TorriMex.iBolt.NodeTypes.Flow
 			set
 			{
                 FlowNode.FlowProperties.CleanupFlow.FlowID.DisplayExpVal = value;
-                if (FlowNode.FlowProperties.CleanupFlow != null && FlowNode.FlowProperties.CleanupFlow.BPID == 0 && FlowNode.FlowProperties.CleanupFlow.FlowID != null && FlowNode.FlowProperties.CleanupFlow.FlowID.ExpressionVal != null && FlowNode.FlowProperties.CleanupFlow.FlowID.ExpressionVal != string.Empty && FlowNode.FlowProperties.CleanupFlow.FlowID.DataProvider != null)
+                if (FlowNode.FlowProperties.CleanupFlow != null && FlowNode.FlowProperties.CleanupFlow.FlowID != null && FlowNode.FlowProperties.CleanupFlow.FlowID.ExpressionVal != null && FlowNode.FlowProperties.CleanupFlow.FlowID.ExpressionVal != string.Empty && FlowNode.FlowProperties.CleanupFlow.FlowID.DataProvider != null)
                 {
 
                     FlowListDataProvider fdp = new FlowListDataProvider(FlowNode.FlowProperties.CleanupFlow.FlowID.DataProvider);
