@@ -755,10 +755,13 @@ namespace TorriMex.iBolt.Triggers
 			bool bSaveCurrent = validateSave();
 			bool mailFolderEmpty=false;
 			// With no rows mailFolderEmpty stays false, which leads to the "Enter trigger
-			// details." branch below, so an empty table is never saved.
+			// details." branch below, so an empty table is never saved. Otherwise every row must
+			// pass, so each Mail row has a folder.
 			if (MasterView.Count > 0)
 			{
-				mailFolderEmpty = validateEntity(MasterView.Count - 1);
+				mailFolderEmpty = true;
+				for (int i = 0; i < MasterView.Count && mailFolderEmpty; i++)
+					mailFolderEmpty = validateEntity(i);
 			}
 			if (!bSaveCurrent)
 			{
