@@ -92,8 +92,13 @@ namespace StudioUI.Tests
 
             // The Component view's Add, then the Condition cell of the new row (bound to MethodCondition.DisplayExpVal).
             view.AddNewMethod();
+            List<string> changes = new List<string>();
+            view.PropertyChanged += (sender, e) => changes.Add(e.PropertyName);
             view.SelectedMethod.MethodCondition.DisplayExpVal = "1=1";
             view.SaveConfigDataData();
+
+            // The edit is reported, so the step is marked changed.
+            Assert.Contains("ConfigurationData", changes);
 
             DAMConfigData saved = iBUtility.FromXml<DAMConfigData>(config.ConfigXML, false);
             Assert.Equal("1=1", saved.MethodsList.Single().StepCondition.ExpressionVal);
@@ -108,7 +113,8 @@ namespace StudioUI.Tests
             {
                 new DAMMethodParameterDefinition() { ID = 1, Name = "Mode", Type = "A", InOut = "I", ValueSelectionType = "Combo", ItemList = "R,W", DisplayList = "Read,Write", LinkedParameterID = "0" },
                 new DAMMethodParameterDefinition() { ID = 2, Name = "Count", Type = "N", InOut = "B", ValueSelectionType = "EA" },
-                new DAMMethodParameterDefinition() { ID = 3, Name = "Sheet", Type = "A", InOut = "I", ValueSelectionType = "Combo", ItemList = "S1||S2", LinkedParameterID = "1" }
+                new DAMMethodParameterDefinition() { ID = 3, Name = "Sheet", Type = "A", InOut = "I", ValueSelectionType = "Combo", ItemList = "S1||S2", LinkedParameterID = "1" },
+                new DAMMethodParameterDefinition() { ID = 4, Name = "Kind", Type = "A", InOut = "I", ValueSelectionType = "Combo", ItemList = "X,Y" }
             } });
             iBStepConfigInfo config = new iBStepConfigInfo() { MethodDefinitions = definitions };
             DAMViewModel added = new DAMViewModel(config, null, null);
@@ -119,11 +125,17 @@ namespace StudioUI.Tests
             Assert.Equal("S1", linked.ParameterValue);
             added.SelectedMethod.ParametersList[1].DisplayParamValue = "7";
             added.SaveConfigDataData();
+            // Since the step was saved, the component's definitions file changed the choices of Kind.
+            definitions.MethodCollection[0].ParameterList[3].ItemList = "P,Q";
 
             // Reopening the step reads the saved methods back, as DAMView does.
             DAMViewModel reopened = new DAMViewModel(config, null, null);
             DAMParameterData combo = reopened.SelectedMethod.ParametersList[0], both = reopened.SelectedMethod.ParametersList[1];
             Assert.Equal(new[] { "Read", "Write" }, combo.ibDamCombo.Select(c => c.Display));
+            // With no linked ID the items are split by comma, as on creation; the saved choice still shows.
+            DAMParameterData kind = reopened.SelectedMethod.ParametersList[3];
+            Assert.Equal(new[] { "P", "Q" }, kind.ibDamCombo.Select(c => c.Display));
+            Assert.Equal("X", kind.DisplayComboValue);
             Assert.Equal("7", both.DisplayParamValue);
             both.DisplayParamValue = "8";
             Assert.Equal("8", both.Out_Expression.ExpressionVal);

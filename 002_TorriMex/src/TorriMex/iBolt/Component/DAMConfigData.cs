@@ -121,6 +121,7 @@ namespace TorriMex.iBolt.Component
             DAMMethodData newMethodData = CreateDefaultMethodData();
             newMethodData.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
             newMethodData.MethodCondition.getDataProvider += new TorriMex.iBolt.Classes.iBExpression.getOBJDataProvider(GetDataProvider);
+            newMethodData.MethodCondition.PropertyChanged += new PropertyChangedEventHandler(item_PropertyChanged);
             newMethodData.MethodCodeChanged += new EventHandler(item_MethodCodeChanged);
             this.MethodsList.Add(newMethodData);
         }
@@ -330,8 +331,8 @@ namespace TorriMex.iBolt.Component
             }
 
             // Uses the same separators as ItemList, so the labels and values stay aligned by
-            // index.
-            if (ParameterquaryProps.First().LinkedParameterID != "0")
+            // index. As on creation, no linked ID or "0" means comma-separated.
+            if (ParameterquaryProps.First().LinkedParameterID != null && ParameterquaryProps.First().LinkedParameterID != "0")
             {
                 string[] split = new string[] { "||" };
                 return
@@ -352,7 +353,7 @@ namespace TorriMex.iBolt.Component
             var ParameterquaryProps = from _paramInstance in _Methods.First().ParameterList
                                       where _paramInstance.ID == parameterid
                                       select _paramInstance;
-            if (ParameterquaryProps.First().LinkedParameterID != "0")
+            if (ParameterquaryProps.First().LinkedParameterID != null && ParameterquaryProps.First().LinkedParameterID != "0")
             {
                 string[] split = new string[] { "||" };
                 return

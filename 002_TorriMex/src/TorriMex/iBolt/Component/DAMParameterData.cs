@@ -287,13 +287,12 @@ namespace TorriMex.iBolt.Component
 
         /// <summary>
         /// Maps a stored item code to the label at the same position in DisplayList. This relies on
-        /// the two lists being parallel; a code that is not in ItemList gives index -1, and the
-        /// indexer then throws.
+        /// the two lists being parallel; a code that is not in ItemList is shown as it is.
         /// </summary>
         private string ConverTo(string value)
         {
             int index = itemList.IndexOf(value);
-            return displayList[index];
+            return index < 0 ? value : displayList[index];
         }
 
         /// <summary>
