@@ -334,8 +334,10 @@ namespace TorriMex.iBolt.Triggers
         private void pkMappingVariable_ButtonClicked(object sender, RoutedEventArgs e, object data)
         {
              PickList plc = null;
-             // Needs a selected grid row. The row index equals the argument index because the grid
-             // is bound to httpTriggerData.Operation.ArgumentData.
+             // The clicked picker's row is selected first, so the pick goes to that argument. The
+             // row index equals the argument index because the grid is bound to
+             // httpTriggerData.Operation.ArgumentData.
+             mgArgumentGrid.SelectedItem = ((FrameworkElement)sender).DataContext;
              iBHTTPArgument tempData = httpTriggerData.Operation.ArgumentData[mgArgumentGrid.SelectedIndex];
              System.Reflection.PropertyInfo[] pi;
             pi = tempData.GetType().GetProperties();
