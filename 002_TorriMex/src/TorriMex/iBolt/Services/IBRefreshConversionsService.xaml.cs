@@ -69,6 +69,8 @@ namespace TorriMex.iBolt.Services
                 }
             }
 
+            // The columns are made again on each Loaded, so those of an earlier one are removed.
+            dg.Columns.Clear();
             // Table column
             DataGridTemplateColumn tableColumn = new DataGridTemplateColumn();
             // The editing and display cells share one selector, so a cell looks the same whether
