@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
@@ -138,8 +139,13 @@ namespace Studio.Tests
                 iBCustomProperty timeout = window.CreatePropertyNew(null, new RS_Property_Definition() { ID = "2", Name = "Timeout", Type = "A" }, entry);
 
                 timeout.Value = "30";
+                // A property that takes logical names lists those of the package's Magic.ini (the root two
+                // levels above the assembly, as iBProjectPackage.Initialize sets it).
+                typeof(iBConstants).GetProperty("iBoltMagicINI", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../Magic.ini"));
+                iBCustomProperty host = window.CreatePropertyNew(null, new RS_Property_Definition() { ID = "3", Name = "Host", Type = "A", LogicalNameSupport = "1" }, entry);
 
                 Assert.Equal("30", iBUtility.FromXml<iBResourceSettings>(file, false).GetResourceByID("1")["1"].GetPropertyValueByName("Timeout"));
+                Assert.Contains("HostName", ((IEnumerable<CustomListItem>)host.Datasource).Select(item => item.Text));
             }
             finally
             {

@@ -638,7 +638,7 @@ namespace TorriMex.iBolt.RcToolWindow
                 currentUIItem.IsLogical = true;
                 currentUIItem.DisplayMember = "Text";
                 currentUIItem.ValueMember="Value";
-                currentUIItem.Datasource=iBUtility.GetLogNamesFromINI(@"C:\magic.ini");
+                currentUIItem.Datasource=iBUtility.GetLogNamesFromINI(iBConstants.iBoltMagicINI);
             }
 
             //If this property should be set according to other defined property - 

@@ -350,8 +350,8 @@ namespace TorriMex.iBolt.ServToolWindow
                 property.IsLogical = true;
                 property.DisplayMember = "Text";
                 property.ValueMember = "Value";
-                // Logical names are always read from this fixed ini path.
-                property.Datasource = iBUtility.GetLogNamesFromINI(@"C:\magic.ini");
+                // Logical names are read from the Magic.ini of the installation root.
+                property.Datasource = iBUtility.GetLogNamesFromINI(iBConstants.iBoltMagicINI);
             }
 
             // A dependent parameter ID of "0", the default when none is given, means the property

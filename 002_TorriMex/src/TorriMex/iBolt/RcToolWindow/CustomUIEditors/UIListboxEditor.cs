@@ -158,7 +158,7 @@ namespace TorriMex.iBolt.RcToolWindow.CustomUIEditors
                     // attribute is ignored for them.
                     if (obj.IsLogical)
                     {
-                        oList.DataSource = iBUtility.GetLogNamesFromINI(@"C:\magic.ini");
+                        oList.DataSource = iBUtility.GetLogNamesFromINI(iBConstants.iBoltMagicINI);
                         if (dsDisplay != null)
                         {
                             oList.DisplayMember = dsDisplay.Value;
