@@ -107,7 +107,7 @@ namespace Mapper.Tests
                 { "BP_Sales/BPVariables.bpr", "<BpVariableRepository />" },
                 { "BP_Sales/FlowOrders/Flow.flw", "<Flow><Properties><ID>2</ID><Name>Orders</Name></Properties></Flow>" },
                 { "BP_Sales/FlowOrders/Variables.flr", "<FlowVariables" + Xsi + ">" + Var(VarGuid, "F.OrderID", "Alpha")
-                    + Var(VarGuid.Replace('1', '3'), "F.Order", "UDS").Replace("</Variable>", "<UDSType_GUID>" + UdsGuid + "</UDSType_GUID></Variable>") + "</FlowVariables>" },
+                    + Var(VarGuid.Replace('1', '3'), "F.Order", "UDS").Replace("<Picture>10</Picture>", "<Picture />").Replace("</Variable>", "<UDSType_GUID>" + UdsGuid + "</UDSType_GUID></Variable>") + "</FlowVariables>" },
                 { "BP_Sales/FlowShip/Flow.flw", "<Flow><Properties><ID>3</ID><Name>Ship</Name></Properties></Flow>" },
                 { "BP_Sales/FlowShip/Variables.flr", "<FlowVariables" + Xsi + ">" + Var(VarGuid.Replace('1', '2'), "F.Qty", "Numeric") + "</FlowVariables>" },
             };
@@ -166,10 +166,13 @@ namespace Mapper.Tests
         {
             Variable variables = new Variable();
             variables.variableData.VariablesList.Add(new VariableItem(VarGuid));
+            // A structure variable, whose type has no picture, is a field of the task as well.
+            variables.variableData.VariablesList.Add(new VariableItem(VarGuid.Replace('1', '3')));
             string log;
             string export = Generate(FlatFileSchema("Id"), variables, Connect("Id", "F.OrderID"), out log, Project());
             // Flow variables are parameters named by BP 1 and flow 2.
             Assert.Contains("SetParam('000000000001000000000002F.OrderID',IF(trim(C)", export);
+            Assert.Contains("<Column id=\"3\" name=\"D_2_F.Order\">", export);
         }
 
         [Fact]

@@ -85,9 +85,11 @@ namespace TorriMex.iBolt.Generate.MapperGenerate.Logic.Visitors
                         break;
                     default:
                         CreateProg.FldStructSet.PropertyList_ModelAttrObj = XmlSerializationHowTo.MODEL_TYPEAttr_obj.FIELD_ALPHA;
-                        // Any other field type is treated as alpha, and its picture must parse as
-                        // an integer, or the field is never added.
-                        CreateProg.FldStructSet.PropertyListSizeVal = Int32.Parse(simpleField.MagicPicture);
+                        // Any other field type is treated as alpha. Its picture gives the size when
+                        // it is an integer; otherwise, as for a structure variable, it has none.
+                        int size;
+                        Int32.TryParse(simpleField.MagicPicture, out size);
+                        CreateProg.FldStructSet.PropertyListSizeVal = size;
                         break;
 
                 }
