@@ -1436,6 +1436,9 @@ namespace TorriMex.iBolt.Repositories.Editor
                     repoCntrl = (GenricRepositoryControl)this.Content;
                     repoCntrl.Save();
                 }
+                // The control writes the repository's own file; a new name gets a copy of it.
+                if (!isSameFile)
+                    File.Copy(this.fileName, pszFilename, true);
             }
             catch (System.ArgumentException)
             {
