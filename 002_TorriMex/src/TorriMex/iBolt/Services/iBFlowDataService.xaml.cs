@@ -244,18 +244,18 @@ namespace TorriMex.iBolt.Services
 
             // Swaps the target cell between a pick list for a static target and an expression
             // editor for a dynamic one, seeding either with the current target name so the text
-            // carries over.
+            // carries over; a row with no target yet gives none.
             if (!((iBFlowDataServiceData)dgr.Item).isTargetDynamic)
             {
                 pl = new iBDataGridPickListColumne();
-                pl.MixData = ((iBFlowDataServiceData)dgr.Item).TargetInfo.NameExp.ExpressionVal;
+                pl.MixData = ((iBFlowDataServiceData)dgr.Item).MixData;
                 pl.Path = "MixData";
                 ((iBFlowDataServiceData)dgr.Item).MIX.DataGridCell = pl;
             }
             else if (((iBFlowDataServiceData)dgr.Item).isTargetDynamic == temp)
             {
                 ic = new iBDataGridExpColumne();
-                ic.MixData = ((iBFlowDataServiceData)dgr.Item).TargetInfo.NameExp.ExpressionVal;
+                ic.MixData = ((iBFlowDataServiceData)dgr.Item).MixData;
                 ic.Path = "MixData";
                 ((iBFlowDataServiceData)dgr.Item).MIX.DataGridCell = ic;
             }
