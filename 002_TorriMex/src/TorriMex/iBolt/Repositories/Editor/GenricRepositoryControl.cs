@@ -88,6 +88,14 @@ namespace TorriMex.iBolt.Repositories.Editor
         }
 
         /// <summary>
+        /// Writes the repository to another file (Save As, Save Copy As); Save still writes its own.
+        /// </summary>
+        public void SaveCopy(string filePath)
+        {
+            repositoryData.Save(filePath);
+        }
+
+        /// <summary>
         /// Puts the items back as last saved (the project's repositories share this data).
         /// </summary>
         public virtual void RollBack()

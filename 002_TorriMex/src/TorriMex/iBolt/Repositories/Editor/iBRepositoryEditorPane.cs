@@ -1436,9 +1436,9 @@ namespace TorriMex.iBolt.Repositories.Editor
                     repoCntrl = (GenricRepositoryControl)this.Content;
                     repoCntrl.Save();
                 }
-                // The control writes the repository's own file; a new name gets a copy of it.
+                // The control writes the repository's own file; a new name gets a copy of the data.
                 if (!isSameFile)
-                    File.Copy(this.fileName, pszFilename, true);
+                    ((GenricRepositoryControl)this.Content).SaveCopy(pszFilename);
             }
             catch (System.ArgumentException)
             {
